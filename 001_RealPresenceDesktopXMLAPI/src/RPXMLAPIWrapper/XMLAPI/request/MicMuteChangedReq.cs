@@ -1,0 +1,22 @@
+using System.Xml.Serialization;
+
+namespace RealPresenceDesktop.XMLAPI.request
+{
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.dratavia.com/cmad/xml/request")]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace = "http://www.dratavia.com/cmad/xml/request", IsNullable = false)]
+    public class MicMuteChangedReq {
+
+        private bool isMuteField;
+
+        [System.Xml.Serialization.XmlElementAttribute(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public bool isMute {
+            get {
+                return this.isMuteField;
+            }
+            set {
+                this.isMuteField = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace RealPresenceContent.USBDevice
+{
+    public delegate void UsbStateChangedEventHandler(bool arrival, int deviceIndex);
+}

@@ -1,0 +1,4 @@
+namespace RealPresenceContent.ViewModel.PPCIP
+{
+    public delegate void RoomControlStatusCallback(RealPresenceDesktop.XMLAPI.schema.PPCIPStatus status);
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace RealPresenceContent.ServiceEngine
+{
+    public class HendrixStopSharingContentEventArgs : EventArgs
+    {
+        public string StopSharingFileId = string.Empty;
+    }
+
+    public class HendrixEndSessionEventArgs : EventArgs
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+using System.Security.Cryptography;
+
+
+namespace RealPresenceContent.Utilities
+{
+    public class AESCryptoUtil
+    {
+    }
+}

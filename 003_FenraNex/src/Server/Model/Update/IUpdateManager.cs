@@ -1,0 +1,21 @@
+using System;
+
+namespace RealPresenceContent.Model.Update
+{
+    public interface IUpdateManager
+    {
+        event EventHandler<EventArgs> NeedUpdated;
+        event EventHandler<DownloadPercentChangedEventArgs> DownloadPercentChanged;
+
+        bool CheckUpdate();
+
+        bool Download();
+
+        void Cancel();
+
+        void ExecNewPackage();
+
+        string NewerVersionNumber { get; }
+        string NewerVersionPath { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace RealPresenceContent.View
+{
+    public enum BubbleProjecturePosition
+    {
+        TopRight,
+        BottomRight
+    }
+}
