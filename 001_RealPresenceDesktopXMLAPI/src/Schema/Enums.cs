@@ -5,13 +5,208 @@ namespace RealPresenceDesktop.XMLAPI.schema
 {
     [Serializable]
     [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum AECStatus
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum AESEncryptionType
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum AddressType
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum CallMode
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum CallSettingsType
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum CallType
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum CallWindowMode
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum ComponentId
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum ComponentStatus
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum ContentStatus
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum DTMFKey
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum DirectoryServiceErrorCode
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum DirectoryServiceOperationType
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum DisconnectCause
+    {
+        ABORTED
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum FECCAction
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum FECCKey
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum FileType
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum IceStatus
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum LDAPAuthenticationType
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum LDAPServerType
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum LayoutStyle
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum LogLevel
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum MonitorVideoAdjustment
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum MonitorVideoFormat
+    {
+        UNKNOWN
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
+    public enum PPCIPError
+    {
+        PPCIP_ERROR_NONE,
+        APP_ERR_OK = PPCIP_ERROR_NONE,
+        CONNECTED = PPCIP_ERROR_NONE,
+        PPCIP_ERROR_BAD_CONNECTION,
+        INSUFFICIENT_MEMORY = PPCIP_ERROR_BAD_CONNECTION,
+        PPCIP_ERROR_CONTENT_COVERED,
+        PPCIP_ERROR_AUTHENTICATION_NEEDED,
+        AUTHENTICATION_FAILURE = PPCIP_ERROR_AUTHENTICATION_NEEDED,
+        APP_ERR_INVALID_PASSWORD = PPCIP_ERROR_AUTHENTICATION_NEEDED,
+        tmodernerrInvalidPassword = PPCIP_ERROR_AUTHENTICATION_NEEDED,
+        APP_ERR_CONNECTION_FAILED,
+        tmodernerrConnection = APP_ERR_CONNECTION_FAILED,
+        CONNECTION_TIME_OUT = APP_ERR_CONNECTION_FAILED,
+        APP_ERR_CONSUMER_BUSY,
+        tmodernerrFarEndBusy = APP_ERR_CONSUMER_BUSY,
+        APP_ERR_SW_INCOMPATIBLE,
+        tmodernerrIncorrectVersion = APP_ERR_SW_INCOMPATIBLE,
+        APP_ERR_GENERIC,
+        tmodernerrUnknown = APP_ERR_GENERIC,
+        REQUESTED_DATA_UNAVAILABLE
+    }
+
+    [Serializable]
+    [XmlType(Namespace= "http://www.dratavia.com/cmad/xml/schema")]
     public enum PPCIPStatus
     {
         PPCIP_STAT_IDLE,
         PPCIP_STAT_CONNECTING,
         PPCIP_STAT_CONNECTED,
         PPCIP_STAT_TRYPLAY,
-        PPCIP_STAT_PLAYING
+        PPCIP_STAT_PLAYING,
+        PPCIP_STATUS_DISCONNECTED = PPCIP_STAT_IDLE, PPCIP_STATUS_CONNECTING, PPCIP_STATUS_CONNECTED, PPCIP_STATUS_START, PPCIP_STATUS_PLAYING
     }
 
     [Serializable]

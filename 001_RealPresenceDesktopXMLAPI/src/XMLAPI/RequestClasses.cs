@@ -163,7 +163,7 @@ namespace RealPresenceDesktop.XMLAPI.request {
         
         private RealPresenceDesktop.XMLAPI.schema.PPCIPError errInfoField;
         
-        [System.Xml.Serialization.XmlElementAttribute("PPCIPStatus", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public RealPresenceDesktop.XMLAPI.schema.PPCIPStatus oldStatus {
             get {
                 return this.oldStatusField;
@@ -173,7 +173,7 @@ namespace RealPresenceDesktop.XMLAPI.request {
             }
         }
         
-        [System.Xml.Serialization.XmlElementAttribute("PPCIPStatus", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public RealPresenceDesktop.XMLAPI.schema.PPCIPStatus newStatus {
             get {
                 return this.newStatusField;

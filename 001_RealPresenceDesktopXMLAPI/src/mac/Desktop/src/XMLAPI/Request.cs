@@ -362,7 +362,7 @@ namespace RealPresenceDesktop.XMLAPI.request {
             }
         }
         
-        [System.Xml.Serialization.XmlElementAttribute("MonitorVideoAdjustment", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public RealPresenceDesktop.XMLAPI.schema.MonitorVideoAdjustment peopleVideo {
             get {
                 return this.peopleVideoField;
@@ -372,7 +372,7 @@ namespace RealPresenceDesktop.XMLAPI.request {
             }
         }
         
-        [System.Xml.Serialization.XmlElementAttribute("MonitorVideoAdjustment", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public RealPresenceDesktop.XMLAPI.schema.MonitorVideoAdjustment contentVideo {
             get {
                 return this.contentVideoField;
