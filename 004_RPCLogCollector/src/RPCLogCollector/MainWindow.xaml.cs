@@ -167,6 +167,7 @@ namespace RPCLogCollector
             {
                 System.Diagnostics.Process pro = new System.Diagnostics.Process();
                 pro.StartInfo.FileName = folderPath;
+                pro.StartInfo.UseShellExecute = true;
                 pro.Start();
             }
             catch (Exception)
