@@ -113,7 +113,9 @@ namespace RealPresenceContent.ServiceEngine
                         Thread.Sleep(10);
                         if (mySocket.Poll(200, SelectMode.SelectRead))
                         {
-                            leftBytes -= mySocket.Receive(buffer, (headerSize - leftBytes), leftBytes, SocketFlags.None);
+                            int received = mySocket.Receive(buffer, (headerSize - leftBytes), leftBytes, SocketFlags.None);
+                            if (received == 0) throw new SocketException((int)SocketError.ConnectionReset); // the engine closed the link
+                            leftBytes -= received;
                         }
                         else if (_stopThread)
                         {

@@ -1,0 +1,9 @@
+namespace RealPresenceContent.Model.DataCollection
+{
+    public enum DataCollectionType
+    {
+        COUNT,
+        DURATION,
+        PERFORMANCE,
+    }
+}

@@ -1,0 +1,22 @@
+namespace RealPresenceContent.ServiceEngine
+{
+    /// <summary>
+    /// Hands out the engines of the app, one of each.
+    /// </summary>
+    internal class ServiceEngineFactory
+    {
+        private static readonly ServiceEngineFactory _instance = new ServiceEngineFactory();
+
+        private readonly IPPCIPEngine _ppcipEngine = new PPCIPEngine();
+
+        public static ServiceEngineFactory Instance()
+        {
+            return _instance;
+        }
+
+        public IPPCIPEngine GetPPCIPEngine()
+        {
+            return _ppcipEngine;
+        }
+    }
+}

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using RealPresenceContent.Model.Configuration;
+using RealPresenceContent.Model.DataCollection;
+using RealPresenceContent.Model.PairHistory;
+using RealPresenceContent.ServiceEngine;
+using Xunit;
+
+namespace FenraNex.Tests
+{
+    // The database is static (SQLiteDBProvider) and DBManager a singleton: these tests share one class so they never run at once.
+    public class DatabaseTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "FenraNexDbTests_" + Guid.NewGuid().ToString("N"));
+        private readonly string dbFilePath;
+
+        public DatabaseTests()
+        {
+            Directory.CreateDirectory(folder);
+            dbFilePath = Path.Combine(folder, "PPA.s3db");
+            // What SQLiteDBProvider.EnsureFilePath does; it finds the folder through WPF's Application.Current, which can't load on Linux.
+            Type provider = typeof(SQLiteDBProvider);
+            provider.GetProperty("DBFilePath").SetValue(null, dbFilePath);
+            provider.GetProperty("DBBackupFilePath").SetValue(null, dbFilePath + ".bak");
+            provider.GetProperty("Lock").SetValue(null, new SqliteLock(dbFilePath));
+        }
+
+        public void Dispose()
+        {
+            SQLiteConnection.ClearAllPools();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void PairHistory_AddsNewDevicesAndUpdatesAKnownIp_ListedNewestFirst()
+        {
+            ((SQLitePairHistoryTable)DBManager.Instance.PairHistoryTable).Initialize();
+            IPairHistoryTable table = DBManager.Instance.PairHistoryTable;
+            DateTime t0 = new DateTime(2024, 5, 1, 9, 0, 0);
+
+            table.UpdatePairInfo(new PairHistoryInfo("Room A", "Pano A", "127.0.0.11", t0));
+            table.UpdatePairInfo(new PairHistoryInfo("Room B", "Pano B", "127.0.0.12", t0.AddHours(1)));
+            table.UpdatePairInfo(new PairHistoryInfo("Room A2", "Pano A2", "127.0.0.11", t0.AddHours(2)));
+
+            List<PairHistoryInfo> list = table.GetRecentPairList();
+            Assert.Equal(new[] { "127.0.0.11", "127.0.0.12" }, list.Select(p => p.DeviceIp));
+            Assert.Equal("Room A2", list[0].RoomName);
+            Assert.Equal("Pano A2", list[0].DeviceName);
+            Assert.Equal(t0.AddHours(2), list[0].LastPairTime);
+        }
+
+        [Fact]
+        public void PairHistory_DeleteRemovesOnlyThatIp_AndAnUnknownIpIsIgnored()
+        {
+            ((SQLitePairHistoryTable)DBManager.Instance.PairHistoryTable).Initialize();
+            IPairHistoryTable table = DBManager.Instance.PairHistoryTable;
+            table.UpdatePairInfo(new PairHistoryInfo("Room A", "Pano A", "127.0.0.11", DateTime.Now));
+            table.UpdatePairInfo(new PairHistoryInfo("Room B", "Pano B", "127.0.0.12", DateTime.Now));
+
+            table.DeletePairInfo(new PairHistoryInfo("", "", "127.0.0.11", DateTime.Now));
+            table.DeletePairInfo(new PairHistoryInfo("", "", "127.0.0.99", DateTime.Now));
+
+            Assert.Equal(new[] { "127.0.0.12" }, table.GetRecentPairList().Select(p => p.DeviceIp));
+            // The table must still take writes after a delete (the write lock is released).
+            table.UpdatePairInfo(new PairHistoryInfo("Room C", "Pano C", "127.0.0.13", DateTime.Now));
+            Assert.Equal(2, table.GetRecentPairList().Count);
+        }
+
+        [Fact]
+        public void Config_InitializeOnAnEarlierDatabaseKeepsItsValues_AndAValueSetIsReadBack()
+        {
+            // A database from an earlier run, whose download folder was set then.
+            using (SQLiteConnection connection = new SQLiteConnection("Data Source = " + dbFilePath))
+            {
+                connection.Open();
+                SQLiteCommand command = connection.CreateCommand();
+                command.CommandText = "CREATE TABLE ConfigTable (Name TEXT NOT NULL, Value TEXT); " +
+                    "INSERT INTO ConfigTable (Name, Value) VALUES ('PPA_SETTING_DOWNLOAD_LOCATION', '/home/user/Downloads')";
+                command.ExecuteNonQuery();
+            }
+            SQLiteConfigTable table = (SQLiteConfigTable)DBManager.Instance.ConfigTable;
+
+            Assert.True(table.Initialize());
+            Assert.True(table.Initialize());
+
+            Assert.Equal("/home/user/Downloads", ConfigManager.Instance.GetConfig(ConfigType.PPA_SETTING_DOWNLOAD_LOCATION));
+            Assert.Equal(Enum.GetNames(typeof(ConfigType)).OrderBy(n => n), table.GetConfig().Keys.OrderBy(n => n));
+            ConfigManager.Instance.SetConfig(ConfigType.PPA_SETTING_DOWNLOAD_LOCATION, "/tmp/shared files");
+            Assert.Equal("/tmp/shared files", ConfigManager.Instance.GetConfig(ConfigType.PPA_SETTING_DOWNLOAD_LOCATION));
+        }
+
+        [Fact]
+        public void DataCollection_CountsOneRowPerAction_KeepsOtherRows_AndDeletesAll()
+        {
+            SQLiteDataCollectionTable table = (SQLiteDataCollectionTable)DBManager.Instance.DataCollectionTable;
+            table.Initialize();
+
+            table.UpdateDataCollectionCountInfo(DataCollectionType.COUNT, DataCollectionAction.pairManual);
+            table.UpdateDataCollectionCountInfo(DataCollectionType.COUNT, DataCollectionAction.pairManual);
+            table.UpdateDataCollectionCountInfo(DataCollectionType.COUNT, DataCollectionAction.shareCloud);
+            table.InsertDataCollectionInfo(DataCollectionType.DURATION, DataCollectionAction.shareDuration, "1500");
+
+            Dictionary<string, string> counts = table.GetDataCollectionCountInfo().ToDictionary(i => i.Action, i => i.Value);
+            Assert.Equal(new Dictionary<string, string> { { "pairManual", "2" }, { "shareCloud", "1" } }, counts);
+            DataCollectionInfo duration = Assert.Single(table.GetAllOfDataCollectionInfo(), i => i.Type == "DURATION");
+            Assert.Equal("shareDuration", duration.Action);
+            Assert.Equal("1500", duration.Value);
+
+            table.DeleteAllDataCollectionInfo();
+            Assert.Empty(table.GetAllOfDataCollectionInfo());
+        }
+    }
+}

@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Concurrent;
+using System.Configuration;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using RealPresenceContent.ServiceEngine;
+using RealPresenceDesktop.XMLAPI.request;
+using RealPresenceDesktop.XMLAPI.response;
+using RealPresenceDesktop.XMLAPI.schema;
+using Xunit;
+
+namespace FenraNex.Tests
+{
+    // ServiceEngine is a singleton over one engine process: these tests share one class so they never run at once.
+    // The engine is the media engine stand-in (stubs/MediaEngine), built beside the tests; the app setting that names it
+    // is written into the test host's config.
+    public class ServiceEngineTests : IDisposable
+    {
+        private const int WAIT = 10000;
+
+        private readonly BlockingCollection<object> notifications = new BlockingCollection<object>();
+        private readonly BlockingCollection<ServiceEngineStatus> engineStatuses = new BlockingCollection<ServiceEngineStatus>();
+        private readonly BlockingCollection<PPCIPStatusChangedEventArgs> ppcipStatuses = new BlockingCollection<PPCIPStatusChangedEventArgs>();
+        private readonly IPPCIPEngine ppcip = ServiceEngineFactory.Instance().GetPPCIPEngine();
+
+        public ServiceEngineTests()
+        {
+            SetEnginePath("MediaEngine");
+            ServiceEngine.Instance.NotificationReceived += OnNotificationReceived;
+            ServiceEngine.Instance.StatusChanged += OnStatusChanged;
+            ppcip.PPCIPStatusChanged += OnPPCIPStatusChanged;
+        }
+
+        public void Dispose()
+        {
+            ServiceEngine.Instance.Stop();
+            ServiceEngine.Instance.NotificationReceived -= OnNotificationReceived;
+            ServiceEngine.Instance.StatusChanged -= OnStatusChanged;
+            ppcip.PPCIPStatusChanged -= OnPPCIPStatusChanged;
+        }
+
+        [Fact]
+        public void Start_LinksTheEngine_RequestsAreAnsweredAndNotificationsAcked()
+        {
+            Assert.True(ServiceEngine.Instance.Start());
+            Assert.Contains(ServiceEngineStatus.Ready, engineStatuses);
+
+            for (int i = 0; i < 2; i++)
+            {
+                object response = new PPCIPDisconnectResp();
+                object sent = response;
+                Assert.Equal(0, ServiceEngine.Instance.SendRequest(new PPCIPDisconnectReq(), ref response));
+                Assert.IsType<PPCIPDisconnectResp>(response);
+                Assert.NotSame(sent, response);
+
+                // The engine reports each disconnect, and sends its next notification only once it has read this one's ack.
+                PPCIPStatusChangedReq notification = Assert.IsType<PPCIPStatusChangedReq>(Take(notifications));
+                Assert.Equal(PPCIPStatus.PPCIP_STATUS_DISCONNECTED, notification.newStatus);
+            }
+        }
+
+        [Fact]
+        public void PPCIPEngine_ConnectsToTheRoomDevice_AndPlayStopDisconnectMoveTheStatusOn()
+        {
+            Assert.True(ServiceEngine.Instance.Start());
+            using (RoomDevice room = new RoomDevice())
+            {
+                ppcip.ConnectPPCIPEndpoint("user", "1234", room.Address);
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_CONNECTING, PPCIPError.PPCIP_ERROR_NONE);
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_CONNECTED, PPCIPError.PPCIP_ERROR_NONE);
+                Assert.Equal("PAIR user\t1234", Take(room.Lines));
+
+                ppcip.ShareContentToEndpoint("1", ContentType.CONTENT_TYPE_MONITOR, 30, true, 0);
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_START, PPCIPError.PPCIP_ERROR_NONE);
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_PLAYING, PPCIPError.PPCIP_ERROR_NONE);
+                Assert.Equal("PLAY 1", Take(room.Lines));
+
+                ppcip.StopShareContent();
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_CONNECTED, PPCIPError.PPCIP_ERROR_NONE);
+                Assert.Equal("STOP", Take(room.Lines));
+
+                ppcip.DisconnectPPCIPEndpoint();
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_DISCONNECTED, PPCIPError.PPCIP_ERROR_NONE);
+                Assert.Equal("BYE", Take(room.Lines));
+            }
+        }
+
+        [Fact]
+        public void PPCIPEngine_ConnectWhereNothingAnswers_ReportsTheConnectionError()
+        {
+            Assert.True(ServiceEngine.Instance.Start());
+
+            ppcip.ConnectPPCIPEndpoint("user", "1234", RoomDevice.FreeLoopbackAddress());
+            AssertNextStatus(PPCIPStatus.PPCIP_STATUS_CONNECTING, PPCIPError.PPCIP_ERROR_NONE);
+            AssertNextStatus(PPCIPStatus.PPCIP_STATUS_DISCONNECTED, PPCIPError.APP_ERR_CONNECTION_FAILED);
+        }
+
+        [Fact]
+        public void Start_WhenNoEngineComesUp_ReturnsFalseAndReportsTheError()
+        {
+            SetEnginePath("NoMediaEngineHere");
+
+            Assert.False(ServiceEngine.Instance.Start());
+            Assert.Contains(ServiceEngineStatus.Error, engineStatuses);
+            object response = new PPCIPDisconnectResp();
+            Assert.Equal(-1, ServiceEngine.Instance.SendRequest(new PPCIPDisconnectReq(), ref response));
+        }
+
+        [Fact]
+        public void Skeleton_WhenTheEngineClosesTheLink_ReportsANetworkError()
+        {
+            TcpListener engine = new TcpListener(IPAddress.Loopback, 0);
+            engine.Start();
+            Skeleton skeleton = Skeleton.CreateInstance("MpToUi");
+            ManualResetEventSlim networkError = new ManualResetEventSlim();
+            skeleton.NetworkErrorEventHandler += (sender, e) => networkError.Set();
+
+            skeleton.ConnectToServer(IPAddress.Loopback.ToString(), ((IPEndPoint)engine.LocalEndpoint).Port);
+            engine.AcceptSocket().Close();
+
+            Assert.True(networkError.Wait(WAIT));
+            skeleton.Stop();
+            engine.Stop();
+        }
+
+        private void OnNotificationReceived(object sender, ServiceEngineNotificationEventArgs e)
+        {
+            notifications.Add(e.xmlEvent);
+        }
+
+        private void OnStatusChanged(object sender, ServiceEngineStatusEventArgs e)
+        {
+            engineStatuses.Add(e.Status);
+        }
+
+        private void OnPPCIPStatusChanged(object sender, PPCIPStatusChangedEventArgs e)
+        {
+            ppcipStatuses.Add(e);
+        }
+
+        private void AssertNextStatus(PPCIPStatus status, PPCIPError error)
+        {
+            PPCIPStatusChangedEventArgs e = Take(ppcipStatuses);
+            Assert.Equal(status, e.Status);
+            Assert.Equal(error, e.Error);
+        }
+
+        private static T Take<T>(BlockingCollection<T> collection)
+        {
+            T item;
+            Assert.True(collection.TryTake(out item, WAIT), "nothing came");
+            return item;
+        }
+
+        // ServiceEngine reads the app setting MEDIA_ENGINE_PATH (relative to the app folder, here the tests' folder).
+        private static void SetEnginePath(string path)
+        {
+            Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            config.AppSettings.Settings.Remove("MEDIA_ENGINE_PATH");
+            config.AppSettings.Settings.Add("MEDIA_ENGINE_PATH", path);
+            config.Save(ConfigurationSaveMode.Modified);
+            ConfigurationManager.RefreshSection("appSettings");
+        }
+
+        // The room device's end of the PPCIP link (/work/notes/ppcip-link.md): port 5001 on a loopback address of its own,
+        // answering OK to each line until BYE.
+        private sealed class RoomDevice : IDisposable
+        {
+            private readonly TcpListener listener;
+
+            public RoomDevice()
+            {
+                Address = FreeLoopbackAddress();
+                listener = new TcpListener(IPAddress.Parse(Address), 5001);
+                listener.Start();
+                Task.Run(Serve);
+            }
+
+            public string Address { get; private set; }
+
+            public BlockingCollection<string> Lines { get; } = new BlockingCollection<string>();
+
+            public static string FreeLoopbackAddress()
+            {
+                Random random = new Random();
+                return string.Format("127.{0}.{1}.{2}", random.Next(1, 255), random.Next(0, 256), random.Next(1, 255));
+            }
+
+            public void Dispose()
+            {
+                listener.Stop();
+            }
+
+            private void Serve()
+            {
+                using (TcpClient client = listener.AcceptTcpClient())
+                using (StreamReader reader = new StreamReader(client.GetStream()))
+                using (StreamWriter writer = new StreamWriter(client.GetStream()))
+                {
+                    string line;
+                    while ((line = reader.ReadLine()) != null && line != "BYE")
+                    {
+                        Lines.Add(line);
+                        writer.Write("OK\n");
+                        writer.Flush();
+                    }
+                    Lines.Add(line);
+                }
+            }
+        }
+    }
+}
