@@ -54,14 +54,18 @@ namespace RealPresenceContent
         }
 
         /// <summary>
-        /// Where start-up goes on after the splash. The main window (WPFWindow) comes with the views issue:
-        /// it is created here, made MainWindow and shown, the splash is closed, and then
-        /// StartupManager.Instance().PostStartup() runs. Until then start-up ends here.
+        /// Where start-up goes on after the splash: the main window (WPFWindow) is made MainWindow (ViewUtils finds it there)
+        /// and shown, its USB detection registered, the splash closed, and then the post start-up stages run.
         /// </summary>
         private void ShowMainWindow()
         {
+            WPFWindow mainWindow = new WPFWindow();
+            mainWindow.SplashWindow = _splashWindow;
+            MainWindow = mainWindow;
+            mainWindow.Show();
+            mainWindow.WPFWindow_RegisterUSBDeviceDetect();
             _splashWindow.Close();
-            Shutdown();
+            StartupManager.Instance().PostStartup();
         }
 
         protected override void OnExit(ExitEventArgs e)

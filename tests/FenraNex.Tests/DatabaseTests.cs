@@ -12,6 +12,7 @@ using Xunit;
 namespace FenraNex.Tests
 {
     // The database is static (SQLiteDBProvider) and DBManager a singleton: these tests share one class so they never run at once.
+    [Collection("Database")]
     public class DatabaseTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "FenraNexDbTests_" + Guid.NewGuid().ToString("N"));

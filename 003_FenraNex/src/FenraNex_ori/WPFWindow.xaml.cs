@@ -17,13 +17,10 @@ using System.Threading;
 using System.Diagnostics;
 using RealPresenceContent.ServiceEngine;
 using RealPresenceContent.USBDevice;
-using RealPresenceContent.PPCIPModule;
 using RealPresenceContent.View.PPCIP;
 using RealPresenceContent.View.Orion;
 using RealPresenceContent.Model.SmartPairing;
 using RealPresenceContent.Model.Hendrix;
-using RealPresenceContent.View.Plugin;
-using RealPresenceContent.Model.Plugin;
 using RealPresenceContent.Model.Configuration;
 
 
@@ -733,7 +730,7 @@ namespace RealPresenceContent
         {
             RealPresenceContent.View.Update.UpdateProgressView progressView = new RealPresenceContent.View.Update.UpdateProgressView();
             progressView.ShowDialog();
-            if (progressView.Result == RealPresenceContent.View.Update.DownloadResult.SUCCESS)
+            if (progressView.Result == RealPresenceContent.View.Update.DownloadResult.OK)
             {
                 ModuleContext.Instance.UpdateManager.ExecNewPackage();
             }
@@ -910,7 +907,7 @@ namespace RealPresenceContent
                     case _HelpSysMenuID:
                         try
                         {
-                            System.Diagnostics.Process.Start("http://downloads.vendor.example/docs/desktop_user_guide.pdf");
+                            System.Diagnostics.Process.Start(new ProcessStartInfo("http://downloads.vendor.example/docs/desktop_user_guide.pdf") { UseShellExecute = true });
                         }
                         catch (Exception e)
                         {

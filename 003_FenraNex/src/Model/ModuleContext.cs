@@ -3,7 +3,16 @@
 global using RealPresenceContent.Model;
 
 using System.Windows.Threading;
+using RealPresenceContent.Model.Configuration;
+using RealPresenceContent.Model.DataCollection;
+using RealPresenceContent.Model.GsHdxDevice;
+using RealPresenceContent.Model.Hendrix;
+using RealPresenceContent.Model.Orion;
+using RealPresenceContent.Model.Pholio;
+using RealPresenceContent.Model.SmartPairing;
 using RealPresenceContent.Model.Startup;
+using RealPresenceContent.Model.Update;
+using RealPresenceContent.ServiceEngine;
 
 namespace RealPresenceContent.Model
 {
@@ -30,6 +39,8 @@ namespace RealPresenceContent.Model
             set
             {
                 _uiDispatcher = value;
+                ServiceEngineEventDispatcher.Instance.UIDispatcher = value;
+                ServiceEngineEventDispatcher.Instance.Start();
             }
         }
 
@@ -45,11 +56,45 @@ namespace RealPresenceContent.Model
 
         public StartupStatus PostStartupStatus { get; set; }
 
+        public IPholioManager PholioManager { get; private set; }
+
+        public IHendrixManager HendrixManager { get; private set; }
+
+        public ILocalPairManager LocalPairManager { get; private set; }
+
         /// <summary>
-        /// Runs on the UI thread before start-up. The managers that later issues bring in are created here.
+        /// The pair history; DBManager keeps the table (the database opens later, in start-up).
+        /// </summary>
+        public IPairHistoryTable HistoryPairManager
+        {
+            get { return DBManager.Instance.PairHistoryTable; }
+        }
+
+        public ConfigManager ConfigManager
+        {
+            get { return ConfigManager.Instance; }
+        }
+
+        public GsHdxDeviceManager GsHdxDeviceManager { get; private set; }
+
+        public DataCollectionInfoManager DataCollectionInfoManager { get; private set; }
+
+        public IUpdateManager UpdateManager { get; private set; }
+
+        internal IOrionLoginManager OrionLoginManager { get; private set; }
+
+        /// <summary>
+        /// Runs on the UI thread before start-up. The managers are created here, since several make DispatcherTimers.
         /// </summary>
         public void Initialize()
         {
+            PholioManager = Pholio.PholioManager.Instance;
+            HendrixManager = new Hendrix.HendrixManager();
+            LocalPairManager = new SmartPairing.LocalPairManager();
+            GsHdxDeviceManager = new GsHdxDeviceManager();
+            DataCollectionInfoManager = new DataCollectionInfoManager();
+            OrionLoginManager = new Orion.OrionLoginManager();
+            UpdateManager = new Update.UpdateManager(OrionLoginManager);
         }
     }
 }

@@ -8,7 +8,6 @@ using System.Net.Sockets;
 using WebSocketSharp;
 using System.Security.Authentication;
 using RealPresenceContent.Model.SmartPairing;
-using RealPresenceContent.WebServices;
 using System.Text;
 
 namespace RealPresenceContent.ServiceEngine

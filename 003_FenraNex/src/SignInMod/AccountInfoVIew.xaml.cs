@@ -1,5 +1,4 @@
 using RealPresenceContent.ServiceEngine;
-using RealPresenceContent.ServiceEngine.Model;
 using RealPresenceContent.Utilities;
 using RealPresenceContent.ViewModel;
 using System.Text;

@@ -8,7 +8,6 @@ using RealPresenceContent.Model.Hendrix;
 using RealPresenceContent.Model.Pholio;
 using RealPresenceContent.Model.Pholio.JsonData;
 using RealPresenceContent.Utilities;
-using Logger = RealPresenceContent.Utilities.Logger;
 
 namespace RealPresenceContent.ViewModel.SignInMode
 {

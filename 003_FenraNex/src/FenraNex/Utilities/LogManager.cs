@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 
@@ -74,6 +76,35 @@ namespace RealPresenceContent.Utilities
         public static void Debug(string format, params object[] args)
         {
             Write(LEVEL.DEBUG, format, args);
+        }
+
+        /// <summary>
+        /// Debug, with the method that logs it in front.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void DebugEx(string format, params object[] args)
+        {
+            Write(LEVEL.DEBUG, CallerName() + " " + format, args);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void DebugMethodEnter()
+        {
+            Write(LEVEL.DEBUG, "{0} Enter", new object[] { CallerName() });
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void DebugMethodExit()
+        {
+            Write(LEVEL.DEBUG, "{0} Exit", new object[] { CallerName() });
+        }
+
+        // The method that called the LogManager method which calls this.
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static string CallerName()
+        {
+            MethodBase method = new StackFrame(2).GetMethod();
+            return method == null ? string.Empty : method.DeclaringType?.Name + "::" + method.Name;
         }
 
         public static void Info(string format, params object[] args)

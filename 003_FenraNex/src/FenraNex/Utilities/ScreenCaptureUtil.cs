@@ -11,7 +11,7 @@ namespace RealPresenceContent.Utilities
         {
             IntPtr handle = hWnd;
 
-            if (screenCaptureMode == enmScreenCaptureMode.FullScreen)
+            if (screenCaptureMode == enmScreenCaptureMode.Screen)
             {
                 handle = PlatformInvokeUSER32.GetDesktopWindow();
                 Rectangle screenBounds = DeviceUtils.GetScreenBounds((int)hWnd);

@@ -27,8 +27,6 @@ using RealPresenceContent.ViewModel.PPCIP;
 using RealPresenceContent.Model.DataCollection;
 using RealPresenceContent.ViewModel.SignInMode;
 using RealPresenceContent.Model.Hendrix;
-using RealPresenceDeskManager;
-using RealPresenceContent.Model.EasyControl;
 
 #endregion
 
@@ -295,6 +293,7 @@ namespace RealPresenceContent.View
                 if (surMonitor != null)
                 {
                     surMonitor.IsSend = true;
+                    ViewUtils.ShareMonitorIndex = surMonitor.Index - 1;
                 }
             }
             else
@@ -305,6 +304,7 @@ namespace RealPresenceContent.View
                 {
                     surApplication.IsSend = true;
                 }
+                ViewUtils.ShareAppHwnd = pendingSendAppContentInfo.HWND;
 
                 if (previousStatus != RealPresenceContent.Model.SmartPairing.PlayContentStatus.ContentCovered)
                 {                   
@@ -378,7 +378,7 @@ namespace RealPresenceContent.View
 
                     switch (previousStatus)
                     {
-                        case Model.SmartPairing.PlayContentStatus.Offering:
+                        case Model.SmartPairing.PlayContentStatus.Start:
                             ShowContentErrorMsg(StringUtils.GetString("PPA_NOTIFICATIONFAILEDERROR"));
                             LogManager.Debug("Share content failed, reason:{0}", smartPairingUIMgr.SmartPairingManager.PPCIP.CurrentPPCIPError.ToString());
                             break;
@@ -763,7 +763,7 @@ namespace RealPresenceContent.View
                 lstBox.SelectedItem == null ||
                 this.pendingSendAppContentInfo == lstBox.SelectedItem || // avoid mutiple clicks
                 sendMonitorContentIndex != -1 || // if monitor content is sharing, forbid send applicaion content
-                SmartPairingManager.SharedInstance().PlayContentStatus == PlayContentStatus.Offering ||
+                SmartPairingManager.SharedInstance().PlayContentStatus == PlayContentStatus.Start ||
                 SmartPairingManager.SharedInstance().PPCIP.IsSwitchingPPCIPStatus)
             {
                 Utilities.LogManager.Debug("sharedAppsList_SelectionChanged:: invalid selection");

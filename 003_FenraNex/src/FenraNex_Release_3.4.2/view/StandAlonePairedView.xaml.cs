@@ -73,7 +73,7 @@ namespace RealPresenceContent.View
         {
             try
             {
-                System.Diagnostics.Process.Start(RealPresenceContent.Model.ModuleContext.Instance.ConfigManager.GetConfig(RealPresenceContent.Model.Configuration.ConfigType.PPA_SETTING_DOWNLOAD_LOCATION));
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(RealPresenceContent.Model.ModuleContext.Instance.ConfigManager.GetConfig(RealPresenceContent.Model.Configuration.ConfigType.PPA_SETTING_DOWNLOAD_LOCATION)) { UseShellExecute = true });
             }
             catch (Exception ex)
             {

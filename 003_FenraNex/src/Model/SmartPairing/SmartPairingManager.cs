@@ -6,7 +6,6 @@ using System.Resources;
 using RealPresenceDesktop.XMLAPI;
 using Microsoft.Win32;
 using System.Windows.Interop;
-using RealPresenceContent.Model.EVMA.Messages;
 using RealPresenceContent.Model.SmartPairing.PPCIP;
 using RealPresenceContent.Utilities;
 
@@ -35,7 +34,7 @@ namespace RealPresenceContent.Model.SmartPairing
 
 		#region Constructor and Registration
 
-		private RoomDeviceCallStatus _callStatus = RoomDeviceCallStatus.NotInCall;
+		private RoomDeviceCallStatus _callStatus = RoomDeviceCallStatus.Disconnected;
 		private RoomDeviceConnectionStatus _connectionStatus = RoomDeviceConnectionStatus.Disconnected;
 		private RoomDeviceConnectionStatus _lastConnectionStatus = RoomDeviceConnectionStatus.Disconnected;
 		private IPPCIPManager _ppcip = null;

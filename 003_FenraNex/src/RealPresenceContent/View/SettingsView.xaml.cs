@@ -105,12 +105,12 @@ namespace RealPresenceContent.View
         private void help_Click(object sender, RoutedEventArgs e)
         {
             //Opens the specified target
-            Process.Start(Properties.Resources.HelpLink);
+            Process.Start(new ProcessStartInfo(Properties.Resources.HelpLink) { UseShellExecute = true });
         }
 
         private void Hyperlink_RequestNavigate(object sender, RequestNavigateEventArgs e)
         {
-            Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri));
+            Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri) { UseShellExecute = true });
             e.Handled = true;
         }
 

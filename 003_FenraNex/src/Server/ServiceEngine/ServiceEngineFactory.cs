@@ -18,5 +18,21 @@ namespace RealPresenceContent.ServiceEngine
         {
             return _ppcipEngine;
         }
+
+        public IOrionEngine GetOrionEngine()
+        {
+            return OrionEngine.Instance();
+        }
+
+        // PholioEngine makes DispatcherTimers: it is created on first use, by ModuleContext.Initialize on the UI thread.
+        public IPholioEngine GetPholioEngine()
+        {
+            return PholioEngine.Instance;
+        }
+
+        public IPholioEngineEventDispatcher GetPholioEngineEventDispatcher()
+        {
+            return ServiceEngineEventDispatcher.Instance;
+        }
     }
 }

@@ -3,7 +3,7 @@ using RealPresenceContent.Model.Orion;
 
 namespace RealPresenceContent.ViewModel.Orion
 {
-    internal class SignInWebViewModel : ViewModelBase
+    internal partial class SignInWebViewModel : ViewModelBase
     {
 
         private string m_errorMessageInStaticNotification = "";

@@ -1,4 +1,3 @@
-using DocumentLibrary;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -248,6 +247,7 @@ namespace RealPresenceContent.ServiceEngine
         /// <param name="e"></param>
         private void m_orionEngine_LoginSuccess(object sender, EventArgs e)
         {
+            Login();
         }
 
         
@@ -818,7 +818,7 @@ namespace RealPresenceContent.ServiceEngine
 
             m_latestWssCommand = WSS_COMMAND_TYPE.CONNECT;
             string sessionManagerServiceUrl = m_orionEngine.GetUrl("session-manager");
-            if (!string.IsNullOrEmpty(sessionManagerServiceUrl) || string.IsNullOrEmpty(sessionUrl))
+            if (!string.IsNullOrEmpty(sessionManagerServiceUrl) || !string.IsNullOrEmpty(sessionUrl))
             {
                 string wssUrl = string.Empty;
                 if (!string.IsNullOrEmpty(sessionUrl))
@@ -925,7 +925,6 @@ namespace RealPresenceContent.ServiceEngine
         private void WssSend(string message)
         {
             LogManager.Debug(string.Format("[Pholio] WSS Send: {0}", message));
-            m_webSocket.SetCookie(new WebSocketSharp.Net.Cookie(m_cookie.Name, m_cookie.Value));
             m_webSocket.Send(message);
         }
         #endregion

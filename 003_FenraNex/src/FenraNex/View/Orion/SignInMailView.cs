@@ -6,11 +6,8 @@ using RealPresenceContent.Utilities;
 using System.Text.RegularExpressions;
 using RealPresenceContent.ViewModel.Orion;
 using System.Windows;
-using RealPresenceContent.ViewModel.Orion.Response.OAuth;
 using RealPresenceContent.Model.Configuration;
-using br.com.rose;
 using RealPresenceContent.Model.Hendrix;
-using RealPresenceContent.Presenter.Hendrix;
 using System.Windows.Media.Animation;
 
 namespace RealPresenceContent.View.Orion
@@ -62,7 +59,7 @@ namespace RealPresenceContent.View.Orion
             }
             else if (!(bool)e.OldValue && (bool)e.NewValue)
             {
-                if (ViewUtils.WPFWindow().GetLastCentralView() != CentralViewType.InvalidValueView)
+                if (ViewUtils.WPFWindow().GetLastCentralView() != CentralViewType.Unknown)
                     backButton.Visibility = Visibility.Visible;
 
                 string remember = ConfigManager.Instance.GetConfig(ConfigType.CLOUD_SIGNIN_REMEMBER_EMAIL);
@@ -177,12 +174,12 @@ namespace RealPresenceContent.View.Orion
 
         private void help_Click(object sender, RoutedEventArgs e)
         {
-            System.Diagnostics.Process.Start(Properties.Resources.HelpLink);
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Properties.Resources.HelpLink) { UseShellExecute = true });
         }
 
         private void Hyperlink_RequestNavigate(object sender, System.Windows.Navigation.RequestNavigateEventArgs e)
         {
-            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(e.Uri.AbsoluteUri));
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(e.Uri.AbsoluteUri) { UseShellExecute = true });
             e.Handled = true;
         }
     }

@@ -3,10 +3,8 @@ using System.Windows.Controls;
 using RealPresenceContent.ViewModel.Orion;
 using RealPresenceContent.Utilities;
 using RealPresenceContent.Model.DataCollection;
-using RealPresenceContent.DataCollectionEngine;
 using RealPresenceContent.Model.Configuration;
 using RealPresenceContent.ServiceEngine;
-using RealPresenceContent.Model.Software;
 
 namespace RealPresenceContent.View.Orion
 {

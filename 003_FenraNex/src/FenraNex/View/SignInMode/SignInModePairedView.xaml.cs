@@ -235,6 +235,7 @@ namespace RealPresenceContent.View.SignInMode
             {
                 Process exploreProcess = new Process();
                 exploreProcess.StartInfo.FileName = ViewModel.DesFolderPath;
+                exploreProcess.StartInfo.UseShellExecute = true;
                 exploreProcess.Start();
             }
             catch (Exception ex)

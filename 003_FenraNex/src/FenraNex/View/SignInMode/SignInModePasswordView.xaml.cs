@@ -78,7 +78,7 @@ namespace RealPresenceContent.View.SignInMode
 
         private void cancel_Click(object sender, RoutedEventArgs e)
         {
-            if (ViewUtils.PairFrom == PairFrom.RECENT || ViewUtils.PairFrom == PairFrom.NONE)
+            if (ViewUtils.PairFrom == PairFrom.RECENT || ViewUtils.PairFrom == PairFrom.AUTO)
             {
                 ViewUtils.ResetView(CentralViewType.DeviceListView);
                 return;

@@ -3,13 +3,11 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using RealPresenceContent.Model;
 using RealPresenceContent.Utilities;
-using br.com.rose;
 using System.Windows;
 using RealPresenceContent.ViewModel.SignInMode;
 using System.Windows.Threading;
 using System;
 using System.Text.RegularExpressions;
-using RealPresenceContent.Presenter.Hendrix;
 using RealPresenceContent.Model.Configuration;
 using RealPresenceContent.Model.Hendrix;
 
@@ -137,7 +135,7 @@ namespace RealPresenceContent.View.SignInMode
         #region cancel
         private void cancel_Click(object sender, RoutedEventArgs e)
         {
-            if (ViewUtils.PairFrom == PairFrom.RECENT || ViewUtils.PairFrom == PairFrom.SINGLE_SUGGESTION)
+            if (ViewUtils.PairFrom == PairFrom.RECENT || ViewUtils.PairFrom == PairFrom.AUTO)
             {
                 ViewUtils.ResetView(CentralViewType.DeviceListView);
             }

@@ -9,9 +9,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Windows.Interop;
-using RealPresenceContent.WebServerManagement.XmlApi.Model;
-using watchmaker.Controls.ListControls.XmlControls;
-using watchmaker.Controls.XmlControls.Primitives;
 using RealPresenceContent.Utilities;
 using RealPresenceContent.ViewModel;
 using System.Windows.Threading;
@@ -21,7 +18,7 @@ using System.Net.NetworkInformation;
 using RealPresenceContent.Model.SmartPairing;
 using RealPresenceContent.Model;
 using RealPresenceContent.Model.Hendrix;
-using RealPresenceContent.ResourceManage;
+using GsHdxDevice = RealPresenceContent.Model.GsHdxDevice;
 
 namespace RealPresenceContent.View
 {
@@ -63,7 +60,7 @@ namespace RealPresenceContent.View
 
         #region Variables and Objects
 
-        protected ISmartPairingUIManager smartPairingUIMgr = SmartPairingUIManager.SharedInstance();
+        private ISmartPairingUIManager smartPairingUIMgr = SmartPairingUIManager.SharedInstance();
         private Point positionBeforeHide = new Point { X = 0, Y = 0 };
         bool layOutControlVisible = false;
         ToolTip tooltipVideo = null;

@@ -63,7 +63,7 @@ namespace RealPresenceContent.Model.SmartPairing.PPCIP
 		private static PPCIPManager _sharedInstance = null;
 		private DispatcherTimer pairTimeoutTimer;
 
-		ContentType _currentContentType = ContentType.RealPresenceDesktop;
+		ContentType _currentContentType = ContentType.CONTENT_TYPE_MONITOR;
 		ConnectItem _currentConnectItem = null;
 		string currentContentHWND = String.Empty;
 		RoomDeviceConnectionStatus _connectionStatus = RoomDeviceConnectionStatus.Disconnected;

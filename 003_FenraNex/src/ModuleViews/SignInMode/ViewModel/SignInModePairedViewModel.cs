@@ -415,7 +415,7 @@ namespace RealPresenceContent.ViewModel.SignInMode
                 }
             }
 
-            if (e.PlayContentStatus == PlayContentStatus.Playing || e.PlayContentStatus == PlayContentStatus.Starting)
+            if (e.PlayContentStatus == PlayContentStatus.Playing || e.PlayContentStatus == PlayContentStatus.Start)
             {
                 this.m_disconnectConfirmTimer.Stop();
                 LogManager.Debug("SignInModePairedViewModel::SignInModePairedViewModel_PlayContentStatusChanged, start share, stop disconnect timer.");

@@ -4,7 +4,6 @@ using RealPresenceContent.Utilities;
 using RealPresenceContent.ViewModel;
 using RealPresenceContent.ViewModel.SignInMode;
 using RealPresenceContent.Model.SmartPairing;
-using RealPresenceContent.Model.Sharing;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

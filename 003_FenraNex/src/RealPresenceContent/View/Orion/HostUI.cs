@@ -2,7 +2,6 @@ using mshtml;
 using RealPresenceContent.Model.Pholio;
 using RealPresenceContent.ServiceEngine;
 using RealPresenceContent.Utilities;
-using RealPresenceContent.View.ExtensionClass;
 using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices.ComTypes;

@@ -1,7 +1,7 @@
 using RealPresenceDesktop.XMLAPI.schema;
 using System;
 
-using static RealPresenceContent.Model.GsHdxDevice;
+using RealPresenceContent.Model.GsHdxDevice;
 
 namespace RealPresenceContent.Model.SmartPairing
 {

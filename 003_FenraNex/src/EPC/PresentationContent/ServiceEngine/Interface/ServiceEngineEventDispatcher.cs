@@ -5,7 +5,6 @@ using System.Windows.Threading;
 using RealPresenceDesktop.XMLAPI;
 using RealPresenceContent.Utilities;
 using RealPresenceDesktop.XMLAPI.request;
-using VideoControl;
 
 namespace RealPresenceContent.ServiceEngine
 {

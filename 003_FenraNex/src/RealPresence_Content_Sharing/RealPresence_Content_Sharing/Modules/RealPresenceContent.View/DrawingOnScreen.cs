@@ -7,11 +7,11 @@ using RealPresenceContent.Model;
 using RealPresenceContent.Model.SmartPairing.PPCIP;
 using RealPresenceContent.Model.SmartPairing;
 using RealPresenceContent.Model.Pholio;
+using DataCollection = RealPresenceContent.Model.DataCollection;
+using GsHdxDevice = RealPresenceContent.Model.GsHdxDevice;
 using RealPresenceContent.ServiceEngine;
 using System.Net.NetworkInformation;
-using RealPresenceContent.Model.Sharing;
 using RealPresenceContent.Utilities;
-using RealPresenceContent.Model.Ipc;
 using System.Windows;
 
 namespace RealPresenceContent.View
@@ -348,7 +348,7 @@ namespace RealPresenceContent.View
 
         void PPCIP_RoomDeviceConnectionStatusChanged(object sender, RoomDeviceConnectionStatusChangedEventArgs e)
         {
-            if (e.Status == PPCIP_ROOM_DEVICE_COMA_STATUS.DESTROYED)
+            if (e.Status == RoomDeviceConnectionStatus.Disconnected)
             {
                 endSessionButton.Visibility = System.Windows.Visibility.Collapsed;
             }

@@ -110,6 +110,7 @@ namespace RealPresenceContent.Utilities
             return (s.Length % 4 == 0) && Regex.IsMatch(s, @"^[a-zA-Z0-9\+/]*={1,4}$", RegexOptions.None);
         }
 
+#pragma warning disable SYSLIB0011 // BinaryFormatter is obsolete on .NET and throws there: these two (uncalled) then return false
         public static bool SerializeObjToStr(object obj, out string serializedStr)
         {
             bool result = false;

@@ -33,7 +33,7 @@ namespace RealPresenceContent.View.Orion
         #endregion
         private void help_Click(object sender, RoutedEventArgs e)
         {
-            System.Diagnostics.Process.Start(Properties.Resources.HelpLink);
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Properties.Resources.HelpLink) { UseShellExecute = true });
         }
     }
 

@@ -437,7 +437,7 @@ namespace RealPresenceContent.ViewModel.PPCIP
                 IsPairing = true;
                 PairingInformation = StringUtils.GetString("PPA_PARING_CONNECTING_INFORMATION");
                 ErrorMessage = string.Empty;
-                if (smartPairingUIMgr.SmartPairingManager.ConnectionStatus != RoomDeviceConnectionStatus.NotConnected
+                if (smartPairingUIMgr.SmartPairingManager.ConnectionStatus != RoomDeviceConnectionStatus.Disconnected
                                      && smartPairingUIMgr.SmartPairingManager.ConnectionStatus != RoomDeviceConnectionStatus.Disconnecting)
                 {
                     smartPairingUIMgr.SmartPairingManager.Disconnect();
@@ -632,7 +632,7 @@ namespace RealPresenceContent.ViewModel.PPCIP
                 IsPairing = true;
                 ErrorMessage = "";
                 // prepare pair
-                if (smartPairingUIMgr.SmartPairingManager.ConnectionStatus != RoomDeviceConnectionStatus.NotConnected
+                if (smartPairingUIMgr.SmartPairingManager.ConnectionStatus != RoomDeviceConnectionStatus.Disconnected
                                      && smartPairingUIMgr.SmartPairingManager.ConnectionStatus != RoomDeviceConnectionStatus.Disconnecting)
                 {
                     smartPairingUIMgr.SmartPairingManager.Disconnect();

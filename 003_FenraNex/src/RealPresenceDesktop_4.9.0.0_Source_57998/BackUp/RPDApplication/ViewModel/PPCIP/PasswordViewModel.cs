@@ -215,7 +215,7 @@ namespace RealPresenceContent.ViewModel.PPCIP
                         ErrorMessage = String.Empty;
                         IsPairing = true;
                         PairingInformation = StringUtils.GetString("PPA_PARING_CONNECTING_INFORMATION");
-                        if (m_smartPairingUIMgr.SmartPairingManager.ConnectionStatus != RoomDeviceConnectionStatus.NotConnected
+                        if (m_smartPairingUIMgr.SmartPairingManager.ConnectionStatus != RoomDeviceConnectionStatus.Disconnected
                             && m_smartPairingUIMgr.SmartPairingManager.ConnectionStatus != RoomDeviceConnectionStatus.Disconnecting)
                         {
                             m_smartPairingUIMgr.SmartPairingManager.Disconnect();
@@ -327,7 +327,7 @@ namespace RealPresenceContent.ViewModel.PPCIP
         {
             if (m_smartPairingUIMgr.SmartPairingManager.CurrentSmartPairingMode == e.SmartPairingMode)
             {
-                if (e.AuthenticationStatus != AuthenticationStatus.Authenticated)
+                if (e.AuthenticationStatus != RoomDeviceAuthenticationStatus.Success)
                 {
                     ErrorMessage = StringUtils.GetString("PPA_PPCIP_INVALID_PASSWORD");
                 }
@@ -352,7 +352,7 @@ namespace RealPresenceContent.ViewModel.PPCIP
             LogManager.DebugMethodEnter();
             try
             {
-                if (m_smartPairingUIMgr.SmartPairingManager.ConnectionStatus != RoomDeviceConnectionStatus.NotConnected
+                if (m_smartPairingUIMgr.SmartPairingManager.ConnectionStatus != RoomDeviceConnectionStatus.Disconnected
                         && m_smartPairingUIMgr.SmartPairingManager.ConnectionStatus != RoomDeviceConnectionStatus.Disconnecting)
                 {
                     m_smartPairingUIMgr.SmartPairingManager.Disconnect();

@@ -12,7 +12,6 @@ using System.Windows.Markup;
 using System.Windows.Navigation;
 using RealPresenceContent.ViewModel.SignInMode;
 using RealPresenceContent.ViewModel;
-using RealPresenceContent.GeneratedCode.Common;
 using RealPresenceContent.ServiceEngine;
 using RealPresenceContent.Model.SmartPairing;
 using RealPresenceContent.ViewModel.PPCIP;

@@ -1,0 +1,116 @@
+using System.Collections.ObjectModel;
+using RealPresenceContent.Model.Hendrix;
+using RealPresenceContent.Model.SmartPairing;
+using RealPresenceContent.ViewModel.PPCIP;
+
+namespace RealPresenceContent.ViewModel
+{
+    /// <summary>
+    /// The bar shown while local content is shared: who the room shows it as, the layout of the shared panel on the
+    /// room display and the layout buttons, and the resolutions the shared monitor can be sent in.
+    /// </summary>
+    public class ShareContentToolbarViewModel : ViewModelBase
+    {
+        private ISmartPairingUIManager m_smartPairingUIMgr = SmartPairingUIManager.SharedInstance();
+        private string m_h323DisplayName = string.Empty;
+        private bool m_isWhiteBoardVisible;
+        private bool m_bSupportLayoutControl;
+        private bool m_secondSwitchBtnVisiblility;
+        private bool m_secondSwitchBtnIsEnable;
+        private PanelViewState m_state = PanelViewState.allState;
+        private bool m_restorable;
+
+        public ShareContentToolbarViewModel()
+        {
+            ResolutionList = new ObservableCollection<string>();
+            m_smartPairingUIMgr.RoomDeviceInfoChanged += SmartPairingUIMgr_RoomDeviceInfoChanged;
+        }
+
+        /// <summary>The name the room device goes by, as it reports it.</summary>
+        public string H323DisplayName
+        {
+            get { return m_h323DisplayName; }
+            set
+            {
+                m_h323DisplayName = value;
+                OnPropertyChanged("H323DisplayName");
+            }
+        }
+
+        public ObservableCollection<string> ResolutionList { get; private set; }
+
+        public bool IsWhiteBoardVisible
+        {
+            get { return m_isWhiteBoardVisible; }
+            set
+            {
+                m_isWhiteBoardVisible = value;
+                OnPropertyChanged("IsWhiteBoardVisible");
+            }
+        }
+
+        public bool BSupportLayoutControl
+        {
+            get { return m_bSupportLayoutControl; }
+            set
+            {
+                m_bSupportLayoutControl = value;
+                OnPropertyChanged("BSupportLayoutControl");
+            }
+        }
+
+        public bool SecondSwitchBtnVisiblility
+        {
+            get { return m_secondSwitchBtnVisiblility; }
+            set
+            {
+                m_secondSwitchBtnVisiblility = value;
+                OnPropertyChanged("SecondSwitchBtnVisiblility");
+            }
+        }
+
+        public bool SecondSwitchBtnIsEnable
+        {
+            get { return m_secondSwitchBtnIsEnable; }
+            set
+            {
+                m_secondSwitchBtnIsEnable = value;
+                OnPropertyChanged("SecondSwitchBtnIsEnable");
+            }
+        }
+
+        public PanelViewState State
+        {
+            get { return m_state; }
+            set
+            {
+                m_state = value;
+                OnPropertyChanged("State");
+            }
+        }
+
+        public bool Restorable
+        {
+            get { return m_restorable; }
+            set
+            {
+                m_restorable = value;
+                OnPropertyChanged("Restorable");
+            }
+        }
+
+        /// <summary>The toolbar closes: it stops listening to the room device.</summary>
+        public void UnRegisterEvents()
+        {
+            m_smartPairingUIMgr.RoomDeviceInfoChanged -= SmartPairingUIMgr_RoomDeviceInfoChanged;
+        }
+
+        private void SmartPairingUIMgr_RoomDeviceInfoChanged(object sender, RoomDeviceInfoChangedEventArgs e)
+        {
+            if (e.Type == RoomDeviceInfoType.DeviceName)
+            {
+                H323DisplayName = e.StringValue;
+            }
+        }
+    }
+}

@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data.SQLite;
+using System.IO;
+using System.Reflection;
+using RealPresenceContent.Model;
+using RealPresenceContent.Model.Configuration;
+using RealPresenceContent.Model.Update;
+using RealPresenceContent.ServiceEngine;
+using RealPresenceContent.Utilities;
+using RealPresenceContent.ViewModel.Update;
+using Xunit;
+
+namespace FenraNex.Tests
+{
+    // The main window (WPFWindow) and its views can't load here: these test what they rest on beneath WPF.
+    // The launch mode lives in the app's SQLite database, static: this class joins the "Database" collection.
+    [Collection("Database")]
+    public class LaunchModeTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "FenraNexLaunchModeTests_" + Guid.NewGuid().ToString("N"));
+
+        public LaunchModeTests()
+        {
+            Directory.CreateDirectory(folder);
+            string dbFilePath = Path.Combine(folder, "PPA.s3db");
+            // What SQLiteDBProvider.EnsureFilePath does; it finds the folder through WPF's Application.Current, which can't load on Linux.
+            Type provider = typeof(SQLiteDBProvider);
+            provider.GetProperty("DBFilePath").SetValue(null, dbFilePath);
+            provider.GetProperty("DBBackupFilePath").SetValue(null, dbFilePath + ".bak");
+            provider.GetProperty("Lock").SetValue(null, new SqliteLock(dbFilePath));
+            using (SQLiteConnection connection = new SQLiteConnection("Data Source = " + dbFilePath))
+            {
+                // The download folder is set, as after a first run: Initialize would look it up through the Windows shell.
+                connection.Open();
+                SQLiteCommand command = connection.CreateCommand();
+                command.CommandText = "CREATE TABLE ConfigTable (Name TEXT NOT NULL, Value TEXT); " +
+                    "INSERT INTO ConfigTable (Name, Value) VALUES ('PPA_SETTING_DOWNLOAD_LOCATION', '/tmp')";
+                command.ExecuteNonQuery();
+            }
+            Assert.True(((SQLiteConfigTable)DBManager.Instance.ConfigTable).Initialize());
+        }
+
+        public void Dispose()
+        {
+            SQLiteConnection.ClearAllPools();
+            Directory.Delete(folder, true);
+        }
+
+        // WPFWindow opens on LAUNCH_MODE: "" or "0" the welcome screen, "1" the mail sign-in, "2" the room list.
+        [Fact]
+        public void SetLaunchMode_KeepsTheNumberOfTheScreenTheNextStartOpens()
+        {
+            Assert.Equal(string.Empty, ConfigManager.Instance.GetConfig(ConfigType.LAUNCH_MODE));
+
+            ViewUtils.SetLaunchMode(LaunchMode.StandAloneMode);
+            Assert.Equal("2", ConfigManager.Instance.GetConfig(ConfigType.LAUNCH_MODE));
+            ViewUtils.SetLaunchMode(LaunchMode.SignInMode);
+            Assert.Equal("1", ConfigManager.Instance.GetConfig(ConfigType.LAUNCH_MODE));
+            ViewUtils.SetLaunchMode(LaunchMode.FirstLaunch);
+            Assert.Equal("0", ConfigManager.Instance.GetConfig(ConfigType.LAUNCH_MODE));
+        }
+    }
+
+    // ModuleContext is a singleton: its update manager is swapped for a recording one, and put back after.
+    public class UpdateProgressViewModelTests : IDisposable
+    {
+        private readonly IUpdateManager previous = ModuleContext.Instance.UpdateManager;
+        private readonly UpdateManagerRecorder recorder;
+
+        public UpdateProgressViewModelTests()
+        {
+            IUpdateManager manager = DispatchProxy.Create<IUpdateManager, UpdateManagerRecorder>();
+            recorder = (UpdateManagerRecorder)(object)manager;
+            SetUpdateManager(manager);
+        }
+
+        public void Dispose()
+        {
+            SetUpdateManager(previous);
+        }
+
+        // UpdateProgressView's bar is bound to Percent while the update manager downloads the package.
+        [Fact]
+        public void Percent_FollowsTheDownloadOfTheUpdate_AndTellsTheBinding()
+        {
+            UpdateProgressViewModel viewModel = new UpdateProgressViewModel();
+            List<string> changed = new List<string>();
+            ((INotifyPropertyChanged)viewModel).PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+            recorder.RaiseDownloadPercentChanged(40);
+            recorder.RaiseDownloadPercentChanged(100);
+
+            Assert.Equal(100, viewModel.Percent);
+            Assert.Equal(new[] { "Percent", "Percent" }, changed);
+        }
+
+        private static void SetUpdateManager(IUpdateManager manager)
+        {
+            typeof(ModuleContext).GetProperty("UpdateManager").SetValue(ModuleContext.Instance, manager);
+        }
+    }
+
+    // Keeps the DownloadPercentChanged handlers added to it so a test can raise the event; other members do nothing.
+    public class UpdateManagerRecorder : DispatchProxy
+    {
+        private readonly List<EventHandler<DownloadPercentChangedEventArgs>> handlers = new List<EventHandler<DownloadPercentChangedEventArgs>>();
+
+        public void RaiseDownloadPercentChanged(int percent)
+        {
+            foreach (EventHandler<DownloadPercentChangedEventArgs> handler in handlers)
+            {
+                handler(this, new DownloadPercentChangedEventArgs(percent));
+            }
+        }
+
+        protected override object Invoke(MethodInfo targetMethod, object[] args)
+        {
+            if (targetMethod.Name == "add_DownloadPercentChanged")
+            {
+                handlers.Add((EventHandler<DownloadPercentChangedEventArgs>)args[0]);
+            }
+            return targetMethod.ReturnType.IsValueType && targetMethod.ReturnType != typeof(void) ? Activator.CreateInstance(targetMethod.ReturnType) : null;
+        }
+    }
+}
