@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RealPresenceContent.Model.EVMA.Configuration;
 using RealPresenceContent.Utilities;
 
 namespace RealPresenceContent.Model.PipelineAction

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using RealPresenceContent.Utilities;
-using RealPresenceContent.Utilities.Extensions.CharExtensions;
 using RealPresenceContent.Model.Configuration;
 
 

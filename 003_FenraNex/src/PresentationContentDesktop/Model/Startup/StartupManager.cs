@@ -3,7 +3,6 @@ using System.Text;
 using RealPresenceContent.Model.PipelineAction;
 using RealPresenceContent.Utilities;
 using RealPresenceContent.ServiceEngine;
-using RealPresenceContent.Model.Content;
 using System.ComponentModel;
 
 namespace RealPresenceContent.Model.Startup

@@ -1,4 +1,3 @@
-using RealPresenceContent.Model.ContentSharing;
 using RealPresenceContent.Model.PairHistory;
 using RealPresenceContent.Utilities;
 using System;
