@@ -40,8 +40,10 @@ namespace FenraNex.Tests
         }
     }
 
-    // OrionEngine is a singleton: these tests share one class so they never run at once. The cloud is a tiny loopback
+    // OrionEngine is a singleton: these tests share one class so they never run at once, and the
+    // "App settings" collection with the other classes that write the test host's app settings. The cloud is a tiny loopback
     // HttpListener whose address the app setting GLOBLE_SERVICE_DIRECTORY names (written into the test host's config).
+    [Collection("App settings")]
     public class OrionEngineTests : IDisposable
     {
         private const string MAIL = "user@example.com";

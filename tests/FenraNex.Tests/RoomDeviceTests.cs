@@ -240,8 +240,8 @@ namespace FenraNex.Tests
 
     // PPCIP pairing to a Hendrix room through the media engine stand-in (stubs/MediaEngine), which links to the room
     // device stand-in on port 5001 of its address. ServiceEngine is one engine process for the test run: this class
-    // joins ServiceEngineTests' collection (xunit names a class's own collection so) so they never run at the same time.
-    [Collection("Test collection for FenraNex.Tests.ServiceEngineTests")]
+    // joins ServiceEngineTests' collection, the classes that write the test host's app settings, so they never run at once.
+    [Collection("App settings")]
     public class RoomDevicePairingTests : IDisposable
     {
         private const int WAIT = 10000;

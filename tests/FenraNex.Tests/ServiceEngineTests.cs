@@ -14,9 +14,11 @@ using Xunit;
 
 namespace FenraNex.Tests
 {
-    // ServiceEngine is a singleton over one engine process: these tests share one class so they never run at once.
+    // ServiceEngine is a singleton over one engine process: these tests share one class so they never run at once, and the
+    // "App settings" collection with the other classes that write the test host's app settings.
     // The engine is the media engine stand-in (stubs/MediaEngine), built beside the tests; the app setting that names it
     // is written into the test host's config.
+    [Collection("App settings")]
     public class ServiceEngineTests : IDisposable
     {
         private const int WAIT = 10000;
