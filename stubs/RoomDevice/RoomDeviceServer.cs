@@ -29,7 +29,7 @@ namespace Stubs.RoomDevice
         private enum PanelActions { ADD_TO_STAGE, MAXIMIZE_TO_FULL_SCREEN, RESTORE_FROM_FULL_SCREEN }
 
         // The iBeacon UUID as HendrixManager's filter reads it (app setting BLE_SIGNAL_GUID_IP_ADDRESS).
-        public static readonly Guid BeaconUuid = new Guid("{9347a518-755c-ae49-af6d-3edda84dffc3}");
+        private static readonly Guid BeaconUuid = new Guid("{9347a518-755c-ae49-af6d-3edda84dffc3}");
         private const string LayoutSocketPath = "/ws";
 
         private class Panel
@@ -56,7 +56,7 @@ namespace Stubs.RoomDevice
 
         public IPAddress Address { get; }
         public int Port { get; }
-        public int PpcipPort { get; }
+        private int PpcipPort { get; }
         public string RoomName { get; set; } = "Pano Room";
         public string LocationId { get; set; } = string.Empty;
         public int LocatorId { get; set; }
@@ -69,7 +69,7 @@ namespace Stubs.RoomDevice
         public string CurrentPin { get; private set; }
 
         // A session runs while a PPCIP link is paired.
-        public bool InSession
+        private bool InSession
         {
             get { lock (m_lock) { return m_links.Count > 0; } }
         }

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using RealPresenceContent.Model.Orion;
@@ -54,7 +52,8 @@ namespace FenraNex.Tests
 
         public OrionEngineTests()
         {
-            SetServiceDirectory(cloud.BaseUrl + "/dir");
+            // OrionEngine reads the app setting GLOBLE_SERVICE_DIRECTORY each time.
+            TestSetup.SetAppSetting("GLOBLE_SERVICE_DIRECTORY", cloud.BaseUrl + "/dir");
             cloud.Routes["GET /dir/tenant"] = r => r.QueryString["mail"] == MAIL ? Json("{\"tid\":\"" + TID + "\"}") : Answer(404, "");
             cloud.Routes["GET /dir/services"] = r => r.QueryString["tid"] == TID ? Json("{"
                 + "\"auth-user\":\"" + cloud.BaseUrl + "/auth\","
@@ -195,16 +194,6 @@ namespace FenraNex.Tests
             return Tuple.Create(status, body);
         }
 
-        // OrionEngine reads the app setting GLOBLE_SERVICE_DIRECTORY each time.
-        private static void SetServiceDirectory(string url)
-        {
-            Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            config.AppSettings.Settings.Remove("GLOBLE_SERVICE_DIRECTORY");
-            config.AppSettings.Settings.Add("GLOBLE_SERVICE_DIRECTORY", url);
-            config.Save(ConfigurationSaveMode.Modified);
-            ConfigurationManager.RefreshSection("appSettings");
-        }
-
         // The cloud's end: answers "METHOD /path" from Routes, 404 for the rest, and keeps each request line.
         private sealed class Cloud : IDisposable
         {
@@ -212,12 +201,7 @@ namespace FenraNex.Tests
 
             public Cloud()
             {
-                TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-
-                BaseUrl = "http://127.0.0.1:" + port;
+                BaseUrl = "http://127.0.0.1:" + TestSetup.FreePort();
                 listener.Prefixes.Add(BaseUrl + "/");
                 listener.Start();
                 Task.Run(Serve);

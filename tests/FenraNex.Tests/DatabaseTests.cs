@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SQLite;
-using System.IO;
 using System.Linq;
 using RealPresenceContent.Model.Configuration;
 using RealPresenceContent.Model.DataCollection;
@@ -15,24 +13,11 @@ namespace FenraNex.Tests
     [Collection("Database")]
     public class DatabaseTests : IDisposable
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "FenraNexDbTests_" + Guid.NewGuid().ToString("N"));
-        private readonly string dbFilePath;
-
-        public DatabaseTests()
-        {
-            Directory.CreateDirectory(folder);
-            dbFilePath = Path.Combine(folder, "PPA.s3db");
-            // What SQLiteDBProvider.EnsureFilePath does; it finds the folder through WPF's Application.Current, which can't load on Linux.
-            Type provider = typeof(SQLiteDBProvider);
-            provider.GetProperty("DBFilePath").SetValue(null, dbFilePath);
-            provider.GetProperty("DBBackupFilePath").SetValue(null, dbFilePath + ".bak");
-            provider.GetProperty("Lock").SetValue(null, new SqliteLock(dbFilePath));
-        }
+        private readonly TestDatabase database = new TestDatabase();
 
         public void Dispose()
         {
-            SQLiteConnection.ClearAllPools();
-            Directory.Delete(folder, true);
+            database.Dispose();
         }
 
         [Fact]
@@ -74,14 +59,7 @@ namespace FenraNex.Tests
         public void Config_InitializeOnAnEarlierDatabaseKeepsItsValues_AndAValueSetIsReadBack()
         {
             // A database from an earlier run, whose download folder was set then.
-            using (SQLiteConnection connection = new SQLiteConnection("Data Source = " + dbFilePath))
-            {
-                connection.Open();
-                SQLiteCommand command = connection.CreateCommand();
-                command.CommandText = "CREATE TABLE ConfigTable (Name TEXT NOT NULL, Value TEXT); " +
-                    "INSERT INTO ConfigTable (Name, Value) VALUES ('PPA_SETTING_DOWNLOAD_LOCATION', '/home/user/Downloads')";
-                command.ExecuteNonQuery();
-            }
+            database.CreateConfigTable("/home/user/Downloads");
             SQLiteConfigTable table = (SQLiteConfigTable)DBManager.Instance.ConfigTable;
 
             Assert.True(table.Initialize());

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Data.SQLite;
-using System.IO;
 using System.Reflection;
 using RealPresenceContent.Model;
 using RealPresenceContent.Model.Configuration;
@@ -19,33 +17,17 @@ namespace FenraNex.Tests
     [Collection("Database")]
     public class LaunchModeTests : IDisposable
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "FenraNexLaunchModeTests_" + Guid.NewGuid().ToString("N"));
+        private readonly TestDatabase database = new TestDatabase();
 
         public LaunchModeTests()
         {
-            Directory.CreateDirectory(folder);
-            string dbFilePath = Path.Combine(folder, "PPA.s3db");
-            // What SQLiteDBProvider.EnsureFilePath does; it finds the folder through WPF's Application.Current, which can't load on Linux.
-            Type provider = typeof(SQLiteDBProvider);
-            provider.GetProperty("DBFilePath").SetValue(null, dbFilePath);
-            provider.GetProperty("DBBackupFilePath").SetValue(null, dbFilePath + ".bak");
-            provider.GetProperty("Lock").SetValue(null, new SqliteLock(dbFilePath));
-            using (SQLiteConnection connection = new SQLiteConnection("Data Source = " + dbFilePath))
-            {
-                // The download folder is set, as after a first run: Initialize would look it up through the Windows shell.
-                connection.Open();
-                SQLiteCommand command = connection.CreateCommand();
-                command.CommandText = "CREATE TABLE ConfigTable (Name TEXT NOT NULL, Value TEXT); " +
-                    "INSERT INTO ConfigTable (Name, Value) VALUES ('PPA_SETTING_DOWNLOAD_LOCATION', '/tmp')";
-                command.ExecuteNonQuery();
-            }
+            database.CreateConfigTable("/tmp");
             Assert.True(((SQLiteConfigTable)DBManager.Instance.ConfigTable).Initialize());
         }
 
         public void Dispose()
         {
-            SQLiteConnection.ClearAllPools();
-            Directory.Delete(folder, true);
+            database.Dispose();
         }
 
         // WPFWindow opens on LAUNCH_MODE: "" or "0" the welcome screen, "1" the mail sign-in, "2" the room list.

@@ -1,6 +1,4 @@
 using System;
-using System.Data.SQLite;
-using System.IO;
 using System.Linq;
 using RealPresenceContent.Model;
 using RealPresenceContent.Model.DataCollection;
@@ -15,23 +13,11 @@ namespace FenraNex.Tests
     [Collection("Database")]
     public class ModuleDataTests : IDisposable
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "FenraNexModuleDataTests_" + Guid.NewGuid().ToString("N"));
-
-        public ModuleDataTests()
-        {
-            Directory.CreateDirectory(folder);
-            string dbFilePath = Path.Combine(folder, "PPA.s3db");
-            // What SQLiteDBProvider.EnsureFilePath does; it finds the folder through WPF's Application.Current, which can't load on Linux.
-            Type provider = typeof(SQLiteDBProvider);
-            provider.GetProperty("DBFilePath").SetValue(null, dbFilePath);
-            provider.GetProperty("DBBackupFilePath").SetValue(null, dbFilePath + ".bak");
-            provider.GetProperty("Lock").SetValue(null, new SqliteLock(dbFilePath));
-        }
+        private readonly TestDatabase database = new TestDatabase();
 
         public void Dispose()
         {
-            SQLiteConnection.ClearAllPools();
-            Directory.Delete(folder, true);
+            database.Dispose();
         }
 
         [Fact]

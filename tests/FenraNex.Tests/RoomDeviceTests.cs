@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Concurrent;
-using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -13,7 +11,6 @@ using RealPresenceContent.Model.Hendrix;
 using RealPresenceContent.Model.SmartPairing;
 using RealPresenceContent.ServiceEngine;
 using RealPresenceContent.Utilities;
-using RealPresenceDesktop.XMLAPI.schema;
 using Stubs.RoomDevice;
 using Xunit;
 
@@ -238,77 +235,6 @@ namespace FenraNex.Tests
         }
     }
 
-    // PPCIP pairing to a Hendrix room through the media engine stand-in (stubs/MediaEngine), which links to the room
-    // device stand-in on port 5001 of its address. ServiceEngine is one engine process for the test run: this class
-    // joins ServiceEngineTests' collection, the classes that write the test host's app settings, so they never run at once.
-    [Collection("App settings")]
-    public class RoomDevicePairingTests : IDisposable
-    {
-        private const int WAIT = 10000;
-
-        private readonly RoomDeviceServer room = TestRoom.Start(true);
-        private readonly IPPCIPEngine ppcip = ServiceEngineFactory.Instance().GetPPCIPEngine();
-        private readonly BlockingCollection<PPCIPStatusChangedEventArgs> statuses = new BlockingCollection<PPCIPStatusChangedEventArgs>();
-
-        public RoomDevicePairingTests()
-        {
-            // ServiceEngine launches the program the app setting MEDIA_ENGINE_PATH names, relative to the tests' folder.
-            Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            config.AppSettings.Settings.Remove("MEDIA_ENGINE_PATH");
-            config.AppSettings.Settings.Add("MEDIA_ENGINE_PATH", "MediaEngine");
-            config.Save(ConfigurationSaveMode.Modified);
-            ConfigurationManager.RefreshSection("appSettings");
-            ppcip.PPCIPStatusChanged += OnPPCIPStatusChanged;
-        }
-
-        public void Dispose()
-        {
-            ppcip.PPCIPStatusChanged -= OnPPCIPStatusChanged;
-            ServiceEngine.Instance.Stop();
-            room.Stop();
-        }
-
-        [Fact]
-        public void HendrixPairing_WithTheShownPin_IsAccepted_WithAnotherIsRefused()
-        {
-            Assert.True(ServiceEngine.Instance.Start());
-            room.Password = "legacy-password";
-            string pin = TestRoom.TriggerPin(room);
-            string address = room.Address.ToString();
-
-            ppcip.ConnectHendrixEngpoint(Environment.UserName, TestRoom.OtherPin(pin), address);
-            AssertNextStatus(PPCIPStatus.PPCIP_STATUS_CONNECTING, PPCIPError.PPCIP_ERROR_NONE);
-            AssertNextStatus(PPCIPStatus.PPCIP_STATUS_DISCONNECTED, PPCIPError.PPCIP_ERROR_AUTHENTICATION_NEEDED);
-
-            ppcip.ConnectHendrixEngpoint(Environment.UserName, pin, address);
-            AssertNextStatus(PPCIPStatus.PPCIP_STATUS_CONNECTING, PPCIPError.PPCIP_ERROR_NONE);
-            AssertNextStatus(PPCIPStatus.PPCIP_STATUS_CONNECTED, PPCIPError.PPCIP_ERROR_NONE);
-
-            // The room now tells it is in a session (the device list shows it so).
-            string ip = TestRoom.HttpsAddress(room);
-            string json;
-            HttpStatusCode code;
-            Assert.True(HendrixEngine.Instance().GetHendrixInfoEx(ip, string.Format("https://{0}/rest/current/system/room", ip), string.Empty, out json, out code));
-            Assert.True(((HendrixRestData)JsonHelper.ParseDetailResponse(json, typeof(HendrixRestData))).inSession);
-
-            ppcip.DisconnectPPCIPEndpoint();
-            AssertNextStatus(PPCIPStatus.PPCIP_STATUS_DISCONNECTED, PPCIPError.PPCIP_ERROR_NONE);
-        }
-
-        private void OnPPCIPStatusChanged(object sender, PPCIPStatusChangedEventArgs e)
-        {
-            statuses.Add(e);
-        }
-
-        private void AssertNextStatus(PPCIPStatus status, PPCIPError error)
-        {
-            PPCIPStatusChangedEventArgs e;
-            Assert.True(statuses.TryTake(out e, WAIT), "no status");
-            Assert.Equal(status, e.Status);
-            Assert.Equal(error, e.Error);
-        }
-    }
-
     internal static class TestRoom
     {
         private const int WAIT = 10000;
@@ -317,18 +243,9 @@ namespace FenraNex.Tests
         // port; its PPCIP link on a free port too, or on 5001 where the media engine links to it.
         public static RoomDeviceServer Start(bool ppcipOn5001 = false)
         {
-            RoomDeviceServer room = new RoomDeviceServer(IPAddress.Loopback, FreePort(), ppcipOn5001 ? 5001 : FreePort());
+            RoomDeviceServer room = new RoomDeviceServer(IPAddress.Loopback, TestSetup.FreePort(), ppcipOn5001 ? 5001 : TestSetup.FreePort());
             room.Start();
             return room;
-        }
-
-        private static int FreePort()
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
         }
 
         public static string HttpsAddress(RoomDeviceServer room)

@@ -1,15 +1,17 @@
 using System;
 using System.Collections.Concurrent;
-using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
+using RealPresenceContent.Model.Hendrix;
 using RealPresenceContent.ServiceEngine;
+using RealPresenceContent.Utilities;
 using RealPresenceDesktop.XMLAPI.request;
 using RealPresenceDesktop.XMLAPI.response;
 using RealPresenceDesktop.XMLAPI.schema;
+using Stubs.RoomDevice;
 using Xunit;
 
 namespace FenraNex.Tests
@@ -30,7 +32,8 @@ namespace FenraNex.Tests
 
         public ServiceEngineTests()
         {
-            SetEnginePath("MediaEngine");
+            // ServiceEngine launches the program the app setting MEDIA_ENGINE_PATH names, relative to the app folder (the tests' folder).
+            TestSetup.SetAppSetting("MEDIA_ENGINE_PATH", "MediaEngine");
             ServiceEngine.Instance.NotificationReceived += OnNotificationReceived;
             ServiceEngine.Instance.StatusChanged += OnStatusChanged;
             ppcip.PPCIPStatusChanged += OnPPCIPStatusChanged;
@@ -100,10 +103,46 @@ namespace FenraNex.Tests
             AssertNextStatus(PPCIPStatus.PPCIP_STATUS_DISCONNECTED, PPCIPError.APP_ERR_CONNECTION_FAILED);
         }
 
+        // A Hendrix room pairs with the PIN it shows: the room device stand-in (stubs/RoomDevice), its PPCIP link on 5001.
+        [Fact]
+        public void HendrixPairing_WithTheShownPin_IsAccepted_WithAnotherIsRefused()
+        {
+            Assert.True(ServiceEngine.Instance.Start());
+            RoomDeviceServer room = TestRoom.Start(true);
+            try
+            {
+                room.Password = "legacy-password";
+                string pin = TestRoom.TriggerPin(room);
+                string address = room.Address.ToString();
+
+                ppcip.ConnectHendrixEngpoint(Environment.UserName, TestRoom.OtherPin(pin), address);
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_CONNECTING, PPCIPError.PPCIP_ERROR_NONE);
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_DISCONNECTED, PPCIPError.PPCIP_ERROR_AUTHENTICATION_NEEDED);
+
+                ppcip.ConnectHendrixEngpoint(Environment.UserName, pin, address);
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_CONNECTING, PPCIPError.PPCIP_ERROR_NONE);
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_CONNECTED, PPCIPError.PPCIP_ERROR_NONE);
+
+                // The room now tells it is in a session (the device list shows it so).
+                string ip = TestRoom.HttpsAddress(room);
+                string json;
+                HttpStatusCode code;
+                Assert.True(HendrixEngine.Instance().GetHendrixInfoEx(ip, string.Format("https://{0}/rest/current/system/room", ip), string.Empty, out json, out code));
+                Assert.True(((HendrixRestData)JsonHelper.ParseDetailResponse(json, typeof(HendrixRestData))).inSession);
+
+                ppcip.DisconnectPPCIPEndpoint();
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_DISCONNECTED, PPCIPError.PPCIP_ERROR_NONE);
+            }
+            finally
+            {
+                room.Stop();
+            }
+        }
+
         [Fact]
         public void Start_WhenNoEngineComesUp_ReturnsFalseAndReportsTheError()
         {
-            SetEnginePath("NoMediaEngineHere");
+            TestSetup.SetAppSetting("MEDIA_ENGINE_PATH", "NoMediaEngineHere");
 
             Assert.False(ServiceEngine.Instance.Start());
             Assert.Contains(ServiceEngineStatus.Error, engineStatuses);
@@ -155,16 +194,6 @@ namespace FenraNex.Tests
             T item;
             Assert.True(collection.TryTake(out item, WAIT), "nothing came");
             return item;
-        }
-
-        // ServiceEngine reads the app setting MEDIA_ENGINE_PATH (relative to the app folder, here the tests' folder).
-        private static void SetEnginePath(string path)
-        {
-            Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            config.AppSettings.Settings.Remove("MEDIA_ENGINE_PATH");
-            config.AppSettings.Settings.Add("MEDIA_ENGINE_PATH", path);
-            config.Save(ConfigurationSaveMode.Modified);
-            ConfigurationManager.RefreshSection("appSettings");
         }
 
         // The room device's end of the PPCIP link (/work/notes/ppcip-link.md): port 5001 on a loopback address of its own,

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
-using System.Data.SQLite;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using RealPresenceContent.Model;
@@ -114,24 +111,16 @@ namespace FenraNex.Tests
     [Collection("Database")]
     public class RecentDeviceListTests : IDisposable
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "FenraNexViewModelTests_" + Guid.NewGuid().ToString("N"));
+        private readonly TestDatabase database = new TestDatabase();
 
         public RecentDeviceListTests()
         {
-            Directory.CreateDirectory(folder);
-            string dbFilePath = Path.Combine(folder, "PPA.s3db");
-            // As DatabaseTests: SQLiteDBProvider finds its folder through WPF's Application.Current, which can't load here.
-            Type provider = typeof(SQLiteDBProvider);
-            provider.GetProperty("DBFilePath").SetValue(null, dbFilePath);
-            provider.GetProperty("DBBackupFilePath").SetValue(null, dbFilePath + ".bak");
-            provider.GetProperty("Lock").SetValue(null, new SqliteLock(dbFilePath));
             ((SQLitePairHistoryTable)DBManager.Instance.PairHistoryTable).Initialize();
         }
 
         public void Dispose()
         {
-            SQLiteConnection.ClearAllPools();
-            Directory.Delete(folder, true);
+            database.Dispose();
         }
 
         [Fact]

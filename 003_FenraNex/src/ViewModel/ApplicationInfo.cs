@@ -1,19 +1,11 @@
-using RealPresenceContent.Model.Hendrix;
-
 namespace RealPresenceContent.ViewModel
 {
     /// <summary>
-    /// An application window that can be shared to the room: its handle and title, whether it is being sent,
-    /// and the layout of its panel on the room display.
+    /// An application window that can be shared to the room: its handle and title.
     /// </summary>
-    public class ApplicationInfo : ViewModelBase
+    public class ApplicationInfo : LocalContentInfo
     {
         private string m_appName;
-        private bool m_isSend;
-        private bool m_bSupportLayoutControl;
-        private bool m_secondSwitchBtnVisiblility;
-        private PanelViewState m_state = PanelViewState.allState;
-        private bool m_restorable;
 
         public ApplicationInfo(int hwnd, string appName)
         {
@@ -30,56 +22,6 @@ namespace RealPresenceContent.ViewModel
             {
                 m_appName = value;
                 OnPropertyChanged("AppName");
-            }
-        }
-
-        public bool IsSend
-        {
-            get { return m_isSend; }
-            set
-            {
-                m_isSend = value;
-                OnPropertyChanged("IsSend");
-            }
-        }
-
-        public bool BSupportLayoutControl
-        {
-            get { return m_bSupportLayoutControl; }
-            set
-            {
-                m_bSupportLayoutControl = value;
-                OnPropertyChanged("BSupportLayoutControl");
-            }
-        }
-
-        public bool SecondSwitchBtnVisiblility
-        {
-            get { return m_secondSwitchBtnVisiblility; }
-            set
-            {
-                m_secondSwitchBtnVisiblility = value;
-                OnPropertyChanged("SecondSwitchBtnVisiblility");
-            }
-        }
-
-        public PanelViewState State
-        {
-            get { return m_state; }
-            set
-            {
-                m_state = value;
-                OnPropertyChanged("State");
-            }
-        }
-
-        public bool Restorable
-        {
-            get { return m_restorable; }
-            set
-            {
-                m_restorable = value;
-                OnPropertyChanged("Restorable");
             }
         }
     }

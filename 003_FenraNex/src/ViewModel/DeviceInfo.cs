@@ -14,7 +14,6 @@ namespace RealPresenceContent.ViewModel
         public DeviceInfo(HendrixInfo info)
             : this(info.Name, info.IpAddress, DEVICE_TYPE.HENDRIX)
         {
-            PinCode = info.PinCode;
             IsPinRequired = info.pinRequired;
             if (info.Data != null)
             {
@@ -28,20 +27,13 @@ namespace RealPresenceContent.ViewModel
         /// </summary>
         public DeviceInfo(string name, string ipAddress, DEVICE_TYPE deviceType)
         {
-            Name = name;
             RoomName = name;
             IpAddress = ipAddress;
         }
 
         public string IpAddress { get; set; }
 
-        public string Name { get; set; }
-
         public string RoomName { get; set; }
-
-        public string Password { get; set; }
-
-        public string PinCode { get; set; }
 
         public bool IsInSession { get; set; }
 

@@ -108,7 +108,7 @@ namespace RealPresenceContent.ViewModel
             {
                 return;
             }
-            ModuleContext.Instance.HistoryPairManager.DeletePairInfo(new PairHistoryInfo(device.RoomName, device.Name, device.IpAddress, DateTime.Now));
+            ModuleContext.Instance.HistoryPairManager.DeletePairInfo(new PairHistoryInfo(device.RoomName, device.RoomName, device.IpAddress, DateTime.Now));
             RecentDevices.Remove(device);
         }
 

@@ -12,13 +12,8 @@ namespace RealPresenceContent.ViewModel
     public class ShareContentToolbarViewModel : ViewModelBase
     {
         private ISmartPairingUIManager m_smartPairingUIMgr = SmartPairingUIManager.SharedInstance();
-        private string m_h323DisplayName = string.Empty;
-        private bool m_isWhiteBoardVisible;
-        private bool m_bSupportLayoutControl;
         private bool m_secondSwitchBtnVisiblility;
         private bool m_secondSwitchBtnIsEnable;
-        private PanelViewState m_state = PanelViewState.allState;
-        private bool m_restorable;
 
         public ShareContentToolbarViewModel()
         {
@@ -27,37 +22,13 @@ namespace RealPresenceContent.ViewModel
         }
 
         /// <summary>The name the room device goes by, as it reports it.</summary>
-        public string H323DisplayName
-        {
-            get { return m_h323DisplayName; }
-            set
-            {
-                m_h323DisplayName = value;
-                OnPropertyChanged("H323DisplayName");
-            }
-        }
+        public string H323DisplayName { get; set; }
 
         public ObservableCollection<string> ResolutionList { get; private set; }
 
-        public bool IsWhiteBoardVisible
-        {
-            get { return m_isWhiteBoardVisible; }
-            set
-            {
-                m_isWhiteBoardVisible = value;
-                OnPropertyChanged("IsWhiteBoardVisible");
-            }
-        }
+        public bool IsWhiteBoardVisible { get; set; }
 
-        public bool BSupportLayoutControl
-        {
-            get { return m_bSupportLayoutControl; }
-            set
-            {
-                m_bSupportLayoutControl = value;
-                OnPropertyChanged("BSupportLayoutControl");
-            }
-        }
+        public bool BSupportLayoutControl { get; set; }
 
         public bool SecondSwitchBtnVisiblility
         {
@@ -79,25 +50,9 @@ namespace RealPresenceContent.ViewModel
             }
         }
 
-        public PanelViewState State
-        {
-            get { return m_state; }
-            set
-            {
-                m_state = value;
-                OnPropertyChanged("State");
-            }
-        }
+        public PanelViewState State { get; set; }
 
-        public bool Restorable
-        {
-            get { return m_restorable; }
-            set
-            {
-                m_restorable = value;
-                OnPropertyChanged("Restorable");
-            }
-        }
+        public bool Restorable { get; set; }
 
         /// <summary>The toolbar closes: it stops listening to the room device.</summary>
         public void UnRegisterEvents()

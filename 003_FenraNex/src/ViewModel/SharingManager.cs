@@ -7,7 +7,7 @@ using System.Linq;
 namespace RealPresenceContent.ViewModel
 {
     /// <summary>
-    /// What is being shared to the paired room: the local content (a MonitorInfo or an ApplicationInfo)
+    /// What is being shared to the paired room: the local content (a LocalContentInfo: a monitor or an application)
     /// and the cloud files (CloudFileItem), shown by LocalShareListControl and CloudShareListControl.
     /// </summary>
     public class SharingManager
@@ -45,7 +45,7 @@ namespace RealPresenceContent.ViewModel
 
         public object GetLocalContentSharing()
         {
-            return sharingItems.FirstOrDefault(o => o is MonitorInfo || o is ApplicationInfo);
+            return sharingItems.FirstOrDefault(o => o is LocalContentInfo);
         }
 
         /// <summary>Takes the local content out of the sharing list; returns it, or null when none was shared.</summary>

@@ -12,29 +12,11 @@ namespace RealPresenceContent.ViewModel
     public class StandAlonePairedViewModel : ViewModelBase
     {
         private readonly SynchronizationContext m_uiContext = SynchronizationContext.Current;
-        private bool m_isDownloadSuccess;
-        private string m_desFolderPath;
 
-        public bool IsDownloadSuccess
-        {
-            get { return m_isDownloadSuccess; }
-            set
-            {
-                m_isDownloadSuccess = value;
-                OnPropertyChanged("IsDownloadSuccess");
-            }
-        }
+        public bool IsDownloadSuccess { get; set; }
 
         /// <summary>The folder the last snapshot was saved in.</summary>
-        public string DesFolderPath
-        {
-            get { return m_desFolderPath; }
-            set
-            {
-                m_desFolderPath = value;
-                OnPropertyChanged("DesFolderPath");
-            }
-        }
+        public string DesFolderPath { get; set; }
 
         public void DoWork()
         {

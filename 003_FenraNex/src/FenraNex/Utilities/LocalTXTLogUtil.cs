@@ -15,13 +15,12 @@ namespace RealPresenceContent.Utilities
 
         private static readonly object _lock = new object();
         private static StreamWriter _writer;
-        private static int _openCount;
 
         public static void OpenLogFile()
         {
             lock (_lock)
             {
-                if (_openCount++ > 0)
+                if (_writer != null)
                 {
                     return;
                 }
@@ -51,12 +50,11 @@ namespace RealPresenceContent.Utilities
         {
             lock (_lock)
             {
-                if (_openCount == 0 || --_openCount > 0)
+                if (_writer != null)
                 {
-                    return;
+                    _writer.Dispose();
+                    _writer = null;
                 }
-                _writer.Dispose();
-                _writer = null;
             }
         }
     }

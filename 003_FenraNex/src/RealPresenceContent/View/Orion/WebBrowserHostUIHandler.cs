@@ -14,6 +14,7 @@ namespace RealPresenceContent.View.Orion
         private const int S_OK = 0;
         private const int S_FALSE = 1;
         private const int E_NOTIMPL = unchecked((int)0x80004001);
+        private const HostUIFlags Flags = HostUIFlags.DPI_AWARE | HostUIFlags.NO3DBORDER;
 
         private readonly WebBrowser m_browser;
 
@@ -21,11 +22,8 @@ namespace RealPresenceContent.View.Orion
         {
             m_browser = browser;
             IsWebBrowserContextMenuEnabled = true;
-            Flags = HostUIFlags.DPI_AWARE | HostUIFlags.NO3DBORDER;
             m_browser.LoadCompleted += OnLoadCompleted;
         }
-
-        public HostUIFlags Flags { get; set; }
 
         public bool IsWebBrowserContextMenuEnabled { get; set; }
 
