@@ -55,7 +55,8 @@ namespace RealPresenceContent
 
         /// <summary>
         /// Where start-up goes on after the splash: the main window (WPFWindow) is made MainWindow (ViewUtils finds it there)
-        /// and shown, its USB detection registered, the splash closed, and then the post start-up stages run.
+        /// and shown, the splash closed, and then the post start-up stages run. USB drives need no registration: the system
+        /// tells every top-level window of a drive's arrival and removal, and WPFWindow's WinProc hands that on once.
         /// </summary>
         private void ShowMainWindow()
         {
@@ -63,7 +64,6 @@ namespace RealPresenceContent
             mainWindow.SplashWindow = _splashWindow;
             MainWindow = mainWindow;
             mainWindow.Show();
-            mainWindow.WPFWindow_RegisterUSBDeviceDetect();
             _splashWindow.Close();
             StartupManager.Instance().PostStartup();
         }

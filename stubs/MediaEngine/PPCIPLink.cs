@@ -4,7 +4,11 @@
 //   -> "PLAY <id>" / "STOP"            <- "OK"
 //   -> "BYE" or closing the socket ends the link.
 // Each change is reported to the app as a PPCIPStatusChangedReq notification. The work runs in request order on
-// the link's own thread, so the requests are answered at once.
+// the link's own thread, so the requests are answered at once. The room's lines are read as they come, so the room
+// closing the link (its session ended) is reported when it happens: DISCONNECTED with APP_ERR_CONNECTION_FAILED.
+// A USB drive is a device these machines lack: a connect whose address is a drive's "data0" file is accepted
+// (CONNECTING, CONNECTED) when that file exists, refused with the connection error when not; play and stop then move
+// the status on as over IP, without a room link; disconnect ends it.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -26,8 +30,9 @@ namespace Stubs.MediaEngine
         private readonly BlockingCollection<Action> _work = new BlockingCollection<Action>();
         private PPCIPStatus _status = PPCIPStatus.PPCIP_STATUS_DISCONNECTED;
         private TcpClient _device;
-        private StreamReader _reader;
+        private BlockingCollection<string> _answers;
         private StreamWriter _writer;
+        private bool _usb;
 
         public PPCIPLink(int port, NotificationLink notifier)
         {
@@ -77,15 +82,25 @@ namespace Stubs.MediaEngine
         {
             CloseDevice();
             Report(PPCIPStatus.PPCIP_STATUS_CONNECTING, PPCIPError.PPCIP_ERROR_NONE);
+            if (Path.GetFileName(ip) == "data0")
+            {
+                _usb = File.Exists(ip);
+                Report(_usb ? PPCIPStatus.PPCIP_STATUS_CONNECTED : PPCIPStatus.PPCIP_STATUS_DISCONNECTED,
+                    _usb ? PPCIPError.PPCIP_ERROR_NONE : PPCIPError.APP_ERR_CONNECTION_FAILED);
+                return;
+            }
             string answer = null;
             try
             {
                 _device = new TcpClient();
                 if (_device.ConnectAsync(ip, _port).Wait(CONNECT_TIMEOUT))
                 {
-                    _device.ReceiveTimeout = ANSWER_TIMEOUT;
                     NetworkStream stream = _device.GetStream();
-                    _reader = new StreamReader(stream, new UTF8Encoding(false));
+                    _answers = new BlockingCollection<string>();
+                    StreamReader reader = new StreamReader(stream, new UTF8Encoding(false));
+                    TcpClient device = _device;
+                    BlockingCollection<string> answers = _answers;
+                    new Thread(() => ReadDevice(device, reader, answers)) { IsBackground = true }.Start();
                     _writer = new StreamWriter(stream, new UTF8Encoding(false));
                     answer = Command("PAIR " + username + "\t" + password);
                 }
@@ -107,11 +122,11 @@ namespace Stubs.MediaEngine
 
         private void Play(string id)
         {
-            if (_device != null)
+            if (_device != null || _usb)
             {
                 Report(PPCIPStatus.PPCIP_STATUS_START, PPCIPError.PPCIP_ERROR_NONE);
             }
-            if (Command("PLAY " + id) == "OK")
+            if (_usb || Command("PLAY " + id) == "OK")
             {
                 Report(PPCIPStatus.PPCIP_STATUS_PLAYING, PPCIPError.PPCIP_ERROR_NONE);
             }
@@ -123,7 +138,7 @@ namespace Stubs.MediaEngine
 
         private void Stop()
         {
-            if (Command("STOP") == "OK")
+            if (_usb || Command("STOP") == "OK")
             {
                 Report(PPCIPStatus.PPCIP_STATUS_CONNECTED, PPCIPError.PPCIP_ERROR_NONE);
             }
@@ -152,17 +167,44 @@ namespace Stubs.MediaEngine
         // The room device's one-line answer; null when there is no link or it is lost.
         private string Command(string line)
         {
-            if (_writer == null || !Send(line))
+            string answer;
+            if (_writer == null || !Send(line) || !_answers.TryTake(out answer, ANSWER_TIMEOUT))
             {
                 return null;
             }
+            return answer;
+        }
+
+        // On its own thread: the room's lines, as answers, until it closes the link. If that link is still the one in
+        // use (the app did not close it), its loss is reported.
+        private void ReadDevice(TcpClient device, StreamReader reader, BlockingCollection<string> answers)
+        {
             try
             {
-                return _reader.ReadLine();
+                string line;
+                while ((line = reader.ReadLine()) != null)
+                {
+                    answers.Add(line);
+                }
             }
-            catch (IOException)
+            catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException)
             {
-                return null;
+            }
+            answers.CompleteAdding();
+            try
+            {
+                _work.Add(() =>
+                {
+                    if (_device == device)
+                    {
+                        CloseDevice();
+                        Report(PPCIPStatus.PPCIP_STATUS_DISCONNECTED, PPCIPError.APP_ERR_CONNECTION_FAILED);
+                    }
+                });
+            }
+            catch (InvalidOperationException)
+            {
+                // The app has closed its link: nothing to report to.
             }
         }
 
@@ -187,8 +229,9 @@ namespace Stubs.MediaEngine
                 _device.Close();
             }
             _device = null;
-            _reader = null;
+            _answers = null;
             _writer = null;
+            _usb = false;
         }
 
         private void Report(PPCIPStatus status, PPCIPError error)

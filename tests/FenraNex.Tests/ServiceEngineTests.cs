@@ -77,6 +77,9 @@ namespace FenraNex.Tests
                 AssertNextStatus(PPCIPStatus.PPCIP_STATUS_CONNECTING, PPCIPError.PPCIP_ERROR_NONE);
                 AssertNextStatus(PPCIPStatus.PPCIP_STATUS_CONNECTED, PPCIPError.PPCIP_ERROR_NONE);
                 Assert.Equal("PAIR user\t1234", Take(room.Lines));
+                short width = 0, height = 0;
+                int frameRate = 0;
+                Assert.False(ppcip.UpdateMediaStatistics(ref width, ref height, ref frameRate));
 
                 ppcip.ShareContentToEndpoint("1", ContentType.CONTENT_TYPE_MONITOR, 30, true, 0);
                 AssertNextStatus(PPCIPStatus.PPCIP_STATUS_START, PPCIPError.PPCIP_ERROR_NONE);
@@ -86,6 +89,7 @@ namespace FenraNex.Tests
                 ppcip.StopShareContent();
                 AssertNextStatus(PPCIPStatus.PPCIP_STATUS_CONNECTED, PPCIPError.PPCIP_ERROR_NONE);
                 Assert.Equal("STOP", Take(room.Lines));
+                Assert.False(ppcip.UpdateMediaStatistics(ref width, ref height, ref frameRate));
 
                 ppcip.DisconnectPPCIPEndpoint();
                 AssertNextStatus(PPCIPStatus.PPCIP_STATUS_DISCONNECTED, PPCIPError.PPCIP_ERROR_NONE);
@@ -136,6 +140,68 @@ namespace FenraNex.Tests
             finally
             {
                 room.Stop();
+            }
+        }
+
+        // J20: the room's session is ended (DELETE .../collaboration/session); the engine reports its lost link as the
+        // disconnection that takes the paired screen back to the room list.
+        [Fact]
+        public void RoomEndingTheSession_ReachesTheAppAsADisconnection()
+        {
+            Assert.True(ServiceEngine.Instance.Start());
+            RoomDeviceServer room = TestRoom.Start(true);
+            try
+            {
+                string pin = TestRoom.TriggerPin(room);
+                ppcip.ConnectHendrixEngpoint(Environment.UserName, pin, room.Address.ToString());
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_CONNECTING, PPCIPError.PPCIP_ERROR_NONE);
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_CONNECTED, PPCIPError.PPCIP_ERROR_NONE);
+
+                string ip = TestRoom.HttpsAddress(room);
+                string response;
+                Assert.Equal(HttpStatusCode.NoContent, HendrixEngine.Instance().EndSession(ip, string.Format("https://{0}/rest/current/collaboration/session?pin={1}", ip, pin), out response));
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_DISCONNECTED, PPCIPError.APP_ERR_CONNECTION_FAILED);
+            }
+            finally
+            {
+                room.Stop();
+            }
+        }
+
+        // J18: the media engine reaches the room through a USB drive that holds its data0 file (a folder here).
+        [Fact]
+        public void PPCIPEngine_ConnectUSB_ConnectsWhereData0Is_AndGetCommModeNamesItMeanwhile()
+        {
+            Assert.True(ServiceEngine.Instance.Start());
+            string drive = Path.Combine(Path.GetTempPath(), "FenraNexUsb_" + Guid.NewGuid().ToString("N"));
+            string data0 = Path.Combine(drive, "data0");
+            Directory.CreateDirectory(drive);
+            try
+            {
+                string driver;
+                ppcip.ConnectUSB(data0);
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_CONNECTING, PPCIPError.PPCIP_ERROR_NONE);
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_DISCONNECTED, PPCIPError.APP_ERR_CONNECTION_FAILED);
+                Assert.Equal(0, ppcip.GetCommMode(out driver));
+
+                File.WriteAllText(data0, string.Empty);
+                ppcip.ConnectUSB(data0);
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_CONNECTING, PPCIPError.PPCIP_ERROR_NONE);
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_CONNECTED, PPCIPError.PPCIP_ERROR_NONE);
+                Assert.True(ppcip.GetCommMode(out driver) > 0);
+                Assert.Equal(data0, driver);
+
+                ppcip.ShareContentToEndpoint("0", ContentType.CONTENT_TYPE_MONITOR, 30, false, 0);
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_START, PPCIPError.PPCIP_ERROR_NONE);
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_PLAYING, PPCIPError.PPCIP_ERROR_NONE);
+
+                ppcip.DisconnectPPCIPEndpoint();
+                AssertNextStatus(PPCIPStatus.PPCIP_STATUS_DISCONNECTED, PPCIPError.PPCIP_ERROR_NONE);
+                Assert.Equal(0, ppcip.GetCommMode(out driver));
+            }
+            finally
+            {
+                Directory.Delete(drive, true);
             }
         }
 

@@ -41,6 +41,7 @@ namespace RealPresenceContent.Model
                 _uiDispatcher = value;
                 ServiceEngineEventDispatcher.Instance.UIDispatcher = value;
                 ServiceEngineEventDispatcher.Instance.Start();
+                ((PPCIPEngine)ServiceEngineFactory.Instance().GetPPCIPEngine()).UIContext = new DispatcherSynchronizationContext(value);
             }
         }
 

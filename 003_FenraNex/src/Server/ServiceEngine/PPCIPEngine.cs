@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Threading;
 using RealPresenceContent.Utilities;
 using RealPresenceDesktop.XMLAPI;
 using RealPresenceDesktop.XMLAPI.request;
@@ -9,11 +11,25 @@ namespace RealPresenceContent.ServiceEngine
     /// <summary>
     /// Local content sharing to the room device (PPCIP), done by the media engine: each call is a PPCIP request
     /// over the engine link, and the engine reports the progress with PPCIPStatusChangedReq notifications, which
-    /// are raised here as PPCIPStatusChanged (on the notification link's thread).
+    /// are raised here as PPCIPStatusChanged, on the UI thread once ModuleContext has handed over its dispatcher.
     /// </summary>
     internal class PPCIPEngine : IPPCIPEngine
     {
         public event EventHandler<PPCIPStatusChangedEventArgs> PPCIPStatusChanged;
+
+        // The drive's data0 file of the USB connection asked for last (null for an IP one), and whether it is up.
+        private string _usbDevicePath;
+        private bool _usbConnected;
+        // What is shared (monitor index or window handle), how, and whether the engine plays it.
+        private string _sharedContent;
+        private ContentType _sharedType;
+        private int _sharedFrameRate;
+        private bool _playing;
+
+        /// <summary>
+        /// The UI dispatcher's context, which ModuleContext hands over with the dispatcher.
+        /// </summary>
+        public SynchronizationContext UIContext { get; set; }
 
         public PPCIPEngine()
         {
@@ -26,6 +42,7 @@ namespace RealPresenceContent.ServiceEngine
             request.ip = endpointIp;
             request.username = userName;
             request.password = password;
+            _usbDevicePath = null;
             SendRequest(request);
         }
 
@@ -44,6 +61,9 @@ namespace RealPresenceContent.ServiceEngine
 
         public void ShareContentToEndpoint(string contentHwnd, ContentType type, int framerate, bool isPano, int isRemotePlay)
         {
+            _sharedContent = contentHwnd;
+            _sharedType = type;
+            _sharedFrameRate = framerate;
             PPCIPPlayReq request = new PPCIPPlayReq();
             request.id = contentHwnd;
             request.sharingtype = type == ContentType.CONTENT_TYPE_MONITOR ? ShareType.SHARING_MONITOR : ShareType.SHARING_APP;
@@ -70,29 +90,51 @@ namespace RealPresenceContent.ServiceEngine
         }
 
         /// <summary>
-        /// The engine's messages carry no statistics of the shared content: nothing to update.
+        /// While the engine plays: the size of what is shared (the monitor's bounds or the window's rectangle) and the
+        /// frame rate it was shared with. False when nothing plays.
         /// </summary>
         public bool UpdateMediaStatistics(ref short nWidth, ref short nHeight, ref int nFrameRate)
         {
-            return false;
+            if (!_playing)
+            {
+                return false;
+            }
+            Rectangle bounds;
+            if (_sharedType == ContentType.CONTENT_TYPE_MONITOR)
+            {
+                bounds = DeviceUtils.GetScreenBounds(int.Parse(_sharedContent));
+            }
+            else
+            {
+                CaptureRect rect = new CaptureRect();
+                PlatformInvokeUSER32.GetWindowRect(new IntPtr(long.Parse(_sharedContent)), ref rect);
+                bounds = Rectangle.FromLTRB(rect.Left, rect.Top, rect.Right, rect.Bottom);
+            }
+            nWidth = (short)bounds.Width;
+            nHeight = (short)bounds.Height;
+            nFrameRate = _sharedFrameRate;
+            return true;
         }
 
         /// <summary>
-        /// The engine's messages have no USB link: the connection fails at once.
+        /// The room device is reached through the USB drive by the engine: the connect names the drive's data0 file as its address.
         /// </summary>
         public void ConnectUSB(string devicePath)
         {
-            LogManager.Warn("The media engine has no USB link to {0}", devicePath);
-            OnPPCIPStatusChanged(new PPCIPStatusChangedEventArgs(PPCIPStatus.PPCIP_STATUS_DISCONNECTED, PPCIPError.APP_ERR_CONNECTION_FAILED));
+            PPCIPConnectReq request = new PPCIPConnectReq();
+            request.ip = devicePath;
+            _usbDevicePath = devicePath;
+            SendRequest(request);
         }
 
         /// <summary>
-        /// 0: the room device is reached over IP, not through a USB drive.
+        /// 1 with the drive's data0 path (its first letter the drive's) while a USB connection is up, else 0.
         /// </summary>
         public int GetCommMode(out string currentDriver)
         {
-            currentDriver = string.Empty;
-            return 0;
+            string path = _usbConnected ? _usbDevicePath : null;
+            currentDriver = path ?? string.Empty;
+            return path != null ? 1 : 0;
         }
 
         // A request whose ...Resp 001 lacks (PPCIPPlayReq, PPCIPStopReq) has its answer read as a plain object.
@@ -108,9 +150,26 @@ namespace RealPresenceContent.ServiceEngine
         private void OnNotificationReceived(object sender, ServiceEngineNotificationEventArgs e)
         {
             PPCIPStatusChangedReq req = e.xmlEvent as PPCIPStatusChangedReq;
-            if (req != null)
+            if (req == null)
             {
-                OnPPCIPStatusChanged(new PPCIPStatusChangedEventArgs(req.newStatus, req.errInfo));
+                return;
+            }
+            if (req.newStatus == PPCIPStatus.PPCIP_STATUS_CONNECTED || req.newStatus == PPCIPStatus.PPCIP_STATUS_DISCONNECTED)
+            {
+                _usbConnected = req.newStatus == PPCIPStatus.PPCIP_STATUS_CONNECTED && _usbDevicePath != null;
+            }
+            _playing = req.newStatus == PPCIPStatus.PPCIP_STATUS_PLAYING;
+            PPCIPStatusChangedEventArgs args = new PPCIPStatusChangedEventArgs(req.newStatus, req.errInfo);
+            // The screens' handlers touch WPF: they get the status on the UI thread, in the engine's order, as
+            // ServiceEngineEventDispatcher hands on the other notifications. Without a UI context (the tests) here.
+            SynchronizationContext uiContext = UIContext;
+            if (uiContext != null)
+            {
+                uiContext.Post(state => OnPPCIPStatusChanged(args), null);
+            }
+            else
+            {
+                OnPPCIPStatusChanged(args);
             }
         }
 
