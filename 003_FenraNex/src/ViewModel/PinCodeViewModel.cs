@@ -183,6 +183,7 @@ namespace RealPresenceContent.ViewModel
         {
             IsPairing = false;
             UnregisterEvents();
+            SharingManager.Instance.SetLayoutControlVisibleState();
             string name = SelectedDeviceInfo.RoomName;
             SmartPairingManager.SharedInstance().CurrentConnectItem.DeviceName = string.IsNullOrEmpty(name) ? SelectedDeviceInfo.IpAddress : name;
             ModuleContext.Instance.HistoryPairManager.UpdatePairInfo(new PairHistoryInfo(name, name, SelectedDeviceInfo.IpAddress, DateTime.Now));

@@ -9,6 +9,7 @@ using RealPresenceContent.View;
 using System.Data;
 using System.Windows.Controls;
 using RealPresenceContent.Utilities;
+using RealPresenceContent.Model.Configuration;
 using System.Windows.Markup;
 
 
@@ -306,18 +307,7 @@ namespace RealPresenceContent.ViewModel.SignInMode
 
             if (result == MessageBoxResult.Yes)
             {
-                ViewUtils.IsUserUnpair = true;
-
-                SmartPairingManager.SharedInstance().Disconnect();
-
-                ModuleContext.Instance.PholioManager.Unpair();
-
-                this.IsCloudPaired = false;
-                this.IsLocalPaired = false;
-                this.IsLocalSharing = false;
-                this.IsCloudSharing = false;
-
-                ViewUtils.ResetView(CentralViewType.DeviceListView);
+                Unpair();
             }
             else
                 if (result == MessageBoxResult.No)
@@ -329,6 +319,42 @@ namespace RealPresenceContent.ViewModel.SignInMode
                     LogManager.Debug("SignInModePairedViewModel::m_disconnectConfirmTimer_Tick result!=MessageBoxResult.No && result!=MessageBoxResult.Yes");
                 }
 
+        }
+
+        private void Unpair()
+        {
+            ViewUtils.IsUserUnpair = true;
+
+            SmartPairingManager.SharedInstance().Disconnect();
+
+            ModuleContext.Instance.PholioManager.Unpair();
+
+            this.IsCloudPaired = false;
+            this.IsLocalPaired = false;
+            this.IsLocalSharing = false;
+            this.IsCloudSharing = false;
+
+            ViewUtils.ResetView(CentralViewType.DeviceListView);
+        }
+
+        /// <summary>
+        /// The user stopped sharing: with the setting CLOUD_AUTO_DISCONNECT_WHEN_STOPCONTENT on (1), UnpairConfirmMessageBox
+        /// counts down 60 s and then, or on Yes, unpairs. Shown once the stop's other handlers have run.
+        /// </summary>
+        private void ConfirmUnpairWhenContentStopped()
+        {
+            if (ConfigManager.Instance.GetConfig(ConfigType.CLOUD_AUTO_DISCONNECT_WHEN_STOPCONTENT) != "1")
+            {
+                return;
+            }
+            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                if ((this.IsLocalPaired || this.IsCloudPaired)
+                    && UnpairConfirmMessageBox.Show(StringUtils.GetString("PPA_UNPAIR_CONFIRMATION")) == MessageBoxResult.Yes)
+                {
+                    Unpair();
+                }
+            }));
         }
 
         public void UpdatePairError()
@@ -374,9 +400,14 @@ namespace RealPresenceContent.ViewModel.SignInMode
 
         private void PholioManager_GetCloudResourceErrored(object sender, EventArgs e)
         {
-            this.CloudResourceError = ModuleContext.Instance.PholioManager.LatestError;
+            // Raised on PholioManager's task: the view shows the error from the UI thread.
+            PholioError error = ModuleContext.Instance.PholioManager.LatestError;
+            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                this.CloudResourceError = error;
 
-            SetCloudPairErrorMessage(this.CloudResourceError);
+                SetCloudPairErrorMessage(this.CloudResourceError);
+            }));
         }
 
         private void PholioManager_IsSynchingCloudFilesChanged(object sender, EventArgs e)
@@ -412,6 +443,10 @@ namespace RealPresenceContent.ViewModel.SignInMode
                 if (!this.IsCloudSharing)
                 {
                     this.m_disconnectConfirmTimer.Start();
+                    if (ViewUtils.IsLocalContentStoppedByUser && !SmartPairingManager.SharedInstance().PPCIP.ConnectionWillStop)
+                    {
+                        ConfirmUnpairWhenContentStopped();
+                    }
                 }
             }
 
@@ -456,6 +491,10 @@ namespace RealPresenceContent.ViewModel.SignInMode
             if (e.NewPairStatus == CLOUD_PAIR_STATUS.STOPSHARE)
             {
                 this.m_disconnectConfirmTimer.Start();
+                if (e.OldPairStatus == CLOUD_PAIR_STATUS.SHARING && !this.IsLocalSharing)
+                {
+                    ConfirmUnpairWhenContentStopped();
+                }
             }
         }
 

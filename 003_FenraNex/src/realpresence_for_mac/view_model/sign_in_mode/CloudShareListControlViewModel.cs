@@ -642,8 +642,10 @@ namespace RealPresenceContent.ViewModel.SignInMode
                 ModuleContext.Instance.PholioManager.StopShare(file.FileObject.id);
                 try
                 {
-                    CloudWebBrowserViewDic[file.FileObject.id].Close();
+                    // Out of the dictionary first: the viewer may be closing already, and then Close throws.
+                    CloudWebBrowserView webView = CloudWebBrowserViewDic[file.FileObject.id];
                     CloudWebBrowserViewDic.Remove(file.FileObject.id);
+                    webView.Close();
                 }
                 catch
                 { }
