@@ -76,8 +76,8 @@ namespace FenraNex.Tests
             Assert.Matches("^[0-9]{4}$", pin);
 
             string response;
-            Assert.Equal(HttpStatusCode.Unauthorized, engine.EndSession(ip, EndSessionUrl(TestRoom.OtherPin(pin)), out response));
-            Assert.Equal(HttpStatusCode.NoContent, engine.EndSession(ip, EndSessionUrl(pin), out response));
+            Assert.Equal(HttpStatusCode.Unauthorized, engine.EndSession(ip, TestRoom.EndSessionUrl(ip, TestRoom.OtherPin(pin)), out response));
+            Assert.Equal(HttpStatusCode.NoContent, engine.EndSession(ip, TestRoom.EndSessionUrl(ip, pin), out response));
         }
 
         [Fact]
@@ -168,11 +168,6 @@ namespace FenraNex.Tests
             }
         }
 
-        private string EndSessionUrl(string pin)
-        {
-            return string.Format("https://{0}/rest/current/collaboration/session?pin={1}", ip, pin);
-        }
-
         // As HendrixManager.SetContentLayoutState sends it.
         private void SetLayout(string pin, PanelActions action, params string[] ids)
         {
@@ -260,6 +255,12 @@ namespace FenraNex.Tests
             HendrixEngine.Instance().TriggerPin(string.Format("https://{0}/rest/current/clustercontrol/pin", HttpsAddress(room)), "{\"pinState\": \"true\"}");
             SpinWait.SpinUntil(() => room.CurrentPin != shown, WAIT);
             return room.CurrentPin;
+        }
+
+        // As HendrixManager.EndSession asks the room to end its session.
+        public static string EndSessionUrl(string ip, string pin)
+        {
+            return string.Format("https://{0}/rest/current/collaboration/session?pin={1}", ip, pin);
         }
 
         public static string OtherPin(string pin)

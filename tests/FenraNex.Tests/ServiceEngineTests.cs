@@ -159,7 +159,7 @@ namespace FenraNex.Tests
 
                 string ip = TestRoom.HttpsAddress(room);
                 string response;
-                Assert.Equal(HttpStatusCode.NoContent, HendrixEngine.Instance().EndSession(ip, string.Format("https://{0}/rest/current/collaboration/session?pin={1}", ip, pin), out response));
+                Assert.Equal(HttpStatusCode.NoContent, HendrixEngine.Instance().EndSession(ip, TestRoom.EndSessionUrl(ip, pin), out response));
                 AssertNextStatus(PPCIPStatus.PPCIP_STATUS_DISCONNECTED, PPCIPError.APP_ERR_CONNECTION_FAILED);
             }
             finally
