@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using RealPresenceContent.Model.Configuration;
 using RealPresenceContent.Model.DataCollection;
 using RealPresenceContent.Model.PairHistory;
@@ -13,6 +15,8 @@ namespace FenraNex.Tests
     [Collection("Database")]
     public class DatabaseTests : IDisposable
     {
+        private const int WAIT = 10000;
+
         private readonly TestDatabase database = new TestDatabase();
 
         public void Dispose()
@@ -36,6 +40,50 @@ namespace FenraNex.Tests
             Assert.Equal("Room A2", list[0].RoomName);
             Assert.Equal("Pano A2", list[0].DeviceName);
             Assert.Equal(t0.AddHours(2), list[0].LastPairTime);
+
+            // A first pairing while another thread writes the database waits for that write, then is stored.
+            SQLiteDBProvider.Lock.AcquireWriteLock();
+            Task firstPairing = Task.Run(() => table.UpdatePairInfo(new PairHistoryInfo("Room C", "Pano C", "127.0.0.13", t0.AddHours(3))));
+            Assert.False(firstPairing.Wait(300));
+            SQLiteDBProvider.Lock.ReleaseWriteLock();
+            Assert.True(firstPairing.Wait(WAIT));
+            Assert.Equal("127.0.0.13", table.GetRecentPairList()[0].DeviceIp);
+        }
+
+        [Fact]
+        public void SqliteLock_ReadersShareADatabase_AWriterWaitsForTheOthers_AndTwoDatabasesNeverMeet()
+        {
+            SqliteLock db = new SqliteLock(database.FilePath + ".one");
+            SqliteLock other = new SqliteLock(database.FilePath + ".two");
+            db.AcquireReadLock();
+            // Another thread reads the same database, then writes the other one.
+            Assert.True(Task.Run(() =>
+            {
+                db.AcquireReadLock();
+                db.ReleaseReadLock();
+                other.AcquireWriteLock();
+                other.ReleaseWriteLock();
+            }).Wait(WAIT));
+            other.AcquireReadLock();
+            other.ReleaseReadLock();
+
+            ManualResetEventSlim written = new ManualResetEventSlim();
+            ManualResetEventSlim done = new ManualResetEventSlim();
+            Task writer = Task.Run(() =>
+            {
+                db.AcquireWriteLock();
+                written.Set();
+                done.Wait();
+                db.ReleaseWriteLock();
+            });
+            Assert.False(written.Wait(300));
+            db.ReleaseReadLock();
+            Assert.True(written.Wait(WAIT));
+            // While that thread writes the one database, this one reads the other.
+            other.AcquireReadLock();
+            other.ReleaseReadLock();
+            done.Set();
+            Assert.True(writer.Wait(WAIT));
         }
 
         [Fact]

@@ -217,19 +217,47 @@ namespace FenraNex.Tests
         }
 
         [Fact]
-        public void Skeleton_WhenTheEngineClosesTheLink_ReportsANetworkError()
+        public void EngineLinks_WhenTheEngineClosesOrResetsThem_ReportANetworkError()
         {
             TcpListener engine = new TcpListener(IPAddress.Loopback, 0);
             engine.Start();
-            Skeleton skeleton = Skeleton.CreateInstance("MpToUi");
-            ManualResetEventSlim networkError = new ManualResetEventSlim();
-            skeleton.NetworkErrorEventHandler += (sender, e) => networkError.Set();
+            int port = ((IPEndPoint)engine.LocalEndpoint).Port;
+            BlockingCollection<string> networkErrors = new BlockingCollection<string>();
 
-            skeleton.ConnectToServer(IPAddress.Loopback.ToString(), ((IPEndPoint)engine.LocalEndpoint).Port);
-            engine.AcceptSocket().Close();
+            // The notification link, closed, then reset by the engine.
+            foreach (bool reset in new[] { false, true })
+            {
+                Skeleton skeleton = Skeleton.CreateInstance("MpToUi");
+                skeleton.NetworkErrorEventHandler += (sender, e) => networkErrors.Add(e.Message);
+                skeleton.ConnectToServer(IPAddress.Loopback.ToString(), port);
+                Socket link = engine.AcceptSocket();
+                link.LingerState = new LingerOption(reset, 0);
+                link.Close();
+                Take(networkErrors);
+                skeleton.Stop();
+            }
 
-            Assert.True(networkError.Wait(WAIT));
-            skeleton.Stop();
+            // The request link, closed by the engine halfway through its answer.
+            Stub stub = Stub.CreateInstance("UiToMp");
+            stub.NetworkErrorEventHandler += (sender, e) => networkErrors.Add(e.Message);
+            stub.ConnectToServer(IPAddress.Loopback.ToString(), port);
+            Task<int> sent = Task.Run(() =>
+            {
+                object response = new PPCIPDisconnectResp();
+                return stub.sendReqSync(new PPCIPDisconnectReq(), ref response);
+            });
+            using (NetworkStream link = new NetworkStream(engine.AcceptSocket(), true))
+            {
+                byte[] header = new byte[8];
+                link.ReadExactly(header, 0, 8);
+                link.ReadExactly(new byte[IPAddress.NetworkToHostOrder(BitConverter.ToInt32(header, 4))]);
+                link.Write(header, 0, 4);
+                link.Write(BitConverter.GetBytes(IPAddress.HostToNetworkOrder(100)));
+                link.Write(new byte[10]);
+            }
+            Assert.True(sent.Wait(WAIT));
+            Assert.Equal(-1, sent.Result);
+            Take(networkErrors);
             engine.Stop();
         }
 

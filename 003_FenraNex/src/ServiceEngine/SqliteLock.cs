@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using RealPresenceContent.Utilities;
 
@@ -9,14 +10,14 @@ namespace RealPresenceContent.ServiceEngine
     {
         private const short WAIT_TIME = 10;
 
+        // One locker guards all the dictionaries: each wait reads the write and the read side together.
         private static readonly object writeLocker = new object();
-        private static readonly object readLocker = new object();
+        private static readonly object readLocker = writeLocker;
 
         private static Dictionary<string, int> _dbWriteThreadIdDict = new Dictionary<string, int>();
-        private static Dictionary<int, int> _writeEnterCountDict = new Dictionary<int, int>();
-
-        private static Dictionary<string, int> _dbReadThreadIdDict = new Dictionary<string, int>();
-        private static Dictionary<int, int> _readEnterCountDict = new Dictionary<int, int>();
+        // Enter counts by database and thread: several threads read one database, and one thread may lock several.
+        private static Dictionary<(string, int), int> _writeEnterCountDict = new Dictionary<(string, int), int>();
+        private static Dictionary<(string, int), int> _readEnterCountDict = new Dictionary<(string, int), int>();
 
         #region Constructors
 
@@ -35,24 +36,24 @@ namespace RealPresenceContent.ServiceEngine
         public void AcquireWriteLock()
         {
             int threadId = Thread.CurrentThread.ManagedThreadId;
-            while (_dbWriteThreadIdDict.ContainsKey(_connString) && _dbWriteThreadIdDict[_connString] != threadId ||
-                _dbReadThreadIdDict.Count > 0 && (_dbReadThreadIdDict.Count != 1 || _dbReadThreadIdDict[_connString] != threadId))  // its has write flow or read flow in different thread, release the flow
-            {
-                Thread.Sleep(WAIT_TIME);
-            }
-
             lock (writeLocker)
             {
+                while (_dbWriteThreadIdDict.ContainsKey(_connString) && _dbWriteThreadIdDict[_connString] != threadId ||
+                    _readEnterCountDict.Keys.Any(key => key.Item1 == _connString && key.Item2 != threadId))  // its has write flow or read flow in different thread, release the flow
+                {
+                    Monitor.Wait(writeLocker, WAIT_TIME);
+                }
+
                 if (!_dbWriteThreadIdDict.ContainsKey(_connString))
                 {
                     _dbWriteThreadIdDict.Add(_connString, threadId);
-                    _writeEnterCountDict.Add(threadId, 1);
+                    _writeEnterCountDict.Add((_connString, threadId), 1);
                     LogManager.Info("ThreadID: {0} get write key", Thread.CurrentThread.ManagedThreadId.ToString());
                 }
                 else
                 {
-                    _writeEnterCountDict[threadId]++;
-                    LogManager.Info("ThreadID: {0} get write key, Count : {1}", Thread.CurrentThread.ManagedThreadId.ToString(), _writeEnterCountDict[threadId]);
+                    _writeEnterCountDict[(_connString, threadId)]++;
+                    LogManager.Info("ThreadID: {0} get write key, Count : {1}", Thread.CurrentThread.ManagedThreadId.ToString(), _writeEnterCountDict[(_connString, threadId)]);
                 }
             }
 
@@ -62,24 +63,22 @@ namespace RealPresenceContent.ServiceEngine
         public void AcquireReadLock()
         {
             int threadId = Thread.CurrentThread.ManagedThreadId;
-            while (_dbWriteThreadIdDict.Count > 0 &&
-                (_dbWriteThreadIdDict.Count != 1 || _dbWriteThreadIdDict[_connString] != threadId))  // its has write flow in different thread, release the flow
-            {
-                Thread.Sleep(WAIT_TIME);
-            }
-
             lock (readLocker)
             {
-                if (!_dbReadThreadIdDict.ContainsKey(_connString))
+                while (_dbWriteThreadIdDict.ContainsKey(_connString) && _dbWriteThreadIdDict[_connString] != threadId)  // its has write flow in different thread, release the flow
                 {
-                    _readEnterCountDict.Add(threadId, 1);
-                    _dbReadThreadIdDict.Add(_connString, threadId);
+                    Monitor.Wait(readLocker, WAIT_TIME);
+                }
+
+                if (!_readEnterCountDict.ContainsKey((_connString, threadId)))
+                {
+                    _readEnterCountDict.Add((_connString, threadId), 1);
                     LogManager.Info("ThreadID: {0} get read key", Thread.CurrentThread.ManagedThreadId.ToString());
                 }
                 else
                 {
-                    _readEnterCountDict[threadId]++;
-                    LogManager.Info("ThreadID: {0} get read key, Count : {1}", Thread.CurrentThread.ManagedThreadId.ToString(), _readEnterCountDict[threadId]);
+                    _readEnterCountDict[(_connString, threadId)]++;
+                    LogManager.Info("ThreadID: {0} get read key, Count : {1}", Thread.CurrentThread.ManagedThreadId.ToString(), _readEnterCountDict[(_connString, threadId)]);
                 }
             }
 
@@ -91,16 +90,16 @@ namespace RealPresenceContent.ServiceEngine
             int threadId = Thread.CurrentThread.ManagedThreadId;
             lock (writeLocker)
             {
-                if (_dbWriteThreadIdDict.ContainsKey(_connString) && _writeEnterCountDict[threadId] == 1)
+                if (_writeEnterCountDict.ContainsKey((_connString, threadId)) && _writeEnterCountDict[(_connString, threadId)] == 1)
                 {
                     _dbWriteThreadIdDict.Remove(_connString);
-                    _writeEnterCountDict.Remove(threadId);
+                    _writeEnterCountDict.Remove((_connString, threadId));
                     LogManager.Info("ThreadID: {0} release write key", threadId);
                 }
-                else if (_dbWriteThreadIdDict.ContainsKey(_connString))
+                else if (_writeEnterCountDict.ContainsKey((_connString, threadId)))
                 {
-                    _writeEnterCountDict[threadId]--;
-                    LogManager.Info("ThreadID: {0} decrease write enter count to: {1}", threadId, _writeEnterCountDict[threadId]);
+                    _writeEnterCountDict[(_connString, threadId)]--;
+                    LogManager.Info("ThreadID: {0} decrease write enter count to: {1}", threadId, _writeEnterCountDict[(_connString, threadId)]);
                 }
             }
         }
@@ -110,16 +109,15 @@ namespace RealPresenceContent.ServiceEngine
             int threadId = Thread.CurrentThread.ManagedThreadId;
             lock (readLocker)
             {
-                if (_dbReadThreadIdDict.ContainsKey(_connString) && _readEnterCountDict[threadId] == 1)
+                if (_readEnterCountDict.ContainsKey((_connString, threadId)) && _readEnterCountDict[(_connString, threadId)] == 1)
                 {
-                    _dbReadThreadIdDict.Remove(_connString);
-                    _readEnterCountDict.Remove(threadId);
+                    _readEnterCountDict.Remove((_connString, threadId));
                     LogManager.Info("ThreadID: {0} release read key", threadId);
                 }
-                else if (_dbReadThreadIdDict.ContainsKey(_connString))
+                else if (_readEnterCountDict.ContainsKey((_connString, threadId)))
                 {
-                    _readEnterCountDict[threadId]--;
-                    LogManager.Info("ThreadID: {0} decrease read enter count to: {1}", threadId, _readEnterCountDict[threadId]);
+                    _readEnterCountDict[(_connString, threadId)]--;
+                    LogManager.Info("ThreadID: {0} decrease read enter count to: {1}", threadId, _readEnterCountDict[(_connString, threadId)]);
                 }
             }
         }

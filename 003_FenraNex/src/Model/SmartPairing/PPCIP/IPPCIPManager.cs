@@ -311,6 +311,7 @@ namespace RealPresenceContent.Model.SmartPairing.PPCIP
 
 			pairTimeoutTimer.Start();
 			IsSwitchingPPCIPStatus = true;
+			CurrentConnectItem = new ConnectItem(deviceName, null, null, GsHdxDevice.DEVICE_TYPE.USB);
 			_engine.ConnectUSB(deviceName);
 			LogManager.DebugMethodExit();
 		}

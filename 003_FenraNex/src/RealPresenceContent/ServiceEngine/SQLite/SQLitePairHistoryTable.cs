@@ -144,6 +144,7 @@ namespace RealPresenceContent.ServiceEngine
         {
             try
             {
+                SQLiteDBProvider.Lock.AcquireWriteLock();
                 int pairID = GetPairIDWithPairInfo(info);
                 if (pairID == -1) //not exist
                 {
@@ -152,8 +153,6 @@ namespace RealPresenceContent.ServiceEngine
                 }
                 else  //update
                 {
-                    SQLiteDBProvider.Lock.AcquireWriteLock();
-
                     using (SQLiteConnection m_dbConnection = SQLiteDBProvider.CreateConnection())
                     {
                         m_dbConnection.Open();
@@ -194,11 +193,10 @@ namespace RealPresenceContent.ServiceEngine
         {
             try
             {
+                SQLiteDBProvider.Lock.AcquireWriteLock();
                 int pairID = GetPairIDWithPairInfo(info);
                 if (pairID != -1)
                 {
-                    SQLiteDBProvider.Lock.AcquireWriteLock();
-
                     using (SQLiteConnection m_dbConnection = SQLiteDBProvider.CreateConnection())
                     {
                         m_dbConnection.Open();

@@ -108,7 +108,9 @@ namespace RealPresenceContent.ServiceEngine
                     leftLen = messageLength;
                     while (leftLen > 0)
                     {
-                        leftLen -= this._socket.Receive(buffer, (messageLength - leftLen), leftLen, SocketFlags.None);
+                        int received = this._socket.Receive(buffer, (messageLength - leftLen), leftLen, SocketFlags.None);
+                        if (received == 0) throw new SocketException((int)SocketError.ConnectionReset); // the engine closed the link
+                        leftLen -= received;
                     }
                     int elapseTime = System.Environment.TickCount - tick;
                     LogManager.Debug("Send {0} returned in {1}ms", request.GetType().ToString(), elapseTime);

@@ -279,10 +279,10 @@ namespace RealPresenceContent.ViewModel.PPCIP
                 LogManager.Debug("Stop cancel pair timer, cancel flag is {0}", m_cancelFlag.ToString());
 
                 // check type
-                if (m_cancelFlag)
+                if (!m_cancelFlag)
                 {
                     UpdateErrorMessage(e.Error);
-                    LogManager.Debug("PPCIP_RoomDeviceConnectErrored:: User canceled");
+                    LogManager.Debug("PPCIP_RoomDeviceConnectErrored:: Not canceled by the user");
                 }
                 string messageToNotify = ErrorMessage;
                 LogManager.Debug("Set up error message, pair from manual : {0}", IsPairFromManualInput);
@@ -313,12 +313,12 @@ namespace RealPresenceContent.ViewModel.PPCIP
             }
             catch
             {
+                ViewUtils.NavigateToTargetView(CentralViewType.DeviceListView);
+                ViewUtils.NotifyErrorToDeviceListView(StringUtils.GetString("PPA_PPCIP_ERROR_CONNECTION_FAILED"));
             }
             finally
             {
                 m_cancelFlag = false;
-                ViewUtils.NavigateToTargetView(CentralViewType.DeviceListView);
-                ViewUtils.NotifyErrorToDeviceListView(StringUtils.GetString("PPA_PPCIP_ERROR_CONNECTION_FAILED"));
             }
            
             LogManager.DebugMethodExit();
@@ -647,6 +647,7 @@ namespace RealPresenceContent.ViewModel.PPCIP
                     if (info != null)
                     {
                         // hendrix
+                        SelectedInfo = new DeviceInfo(info);
                         if (info.Data.pinRequired)
                         {
                             ViewUtils.NavigateToTargetView(CentralViewType.PinCodeView);
@@ -662,6 +663,7 @@ namespace RealPresenceContent.ViewModel.PPCIP
                     else
                     {
                         // legacy device
+                        SelectedInfo = new DeviceInfo(deviceIp, deviceIp, GsHdxDevice.DEVICE_TYPE.LEGACY);
                         // pair without password
                         smartPairingUIMgr.SmartPairingManager.Connect("RPD-WIN", "", deviceIp, GsHdxDevice.DEVICE_TYPE.LEGACY);
 
