@@ -1,6 +1,7 @@
 // Stand-in for Windows' Radio WinRT API (Windows.Devices.Radios), for the Bluetooth radio these machines lack.
 // Holds only what 002's BluetoothWatcher touches. The machine has one Bluetooth radio, switched on;
-// a test switches it with Radio.SwitchBluetooth. Its async calls complete at once (plain Tasks, no WinRT awaiter).
+// a test switches it with Radio.SwitchBluetooth. Its async calls are plain Tasks (no WinRT awaiter); the access
+// request answers a moment later, as Windows' does.
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Windows.Devices.Bluetooth.Advertisement;
@@ -39,9 +40,10 @@ namespace Windows.Devices.Radios
         public event TypedEventHandler<Radio, object> StateChanged;
 
         // No privacy settings here that could deny the access.
-        public static Task<RadioAccessStatus> RequestAccessAsync()
+        public static async Task<RadioAccessStatus> RequestAccessAsync()
         {
-            return Task.FromResult(RadioAccessStatus.Allowed);
+            await Task.Delay(10);
+            return RadioAccessStatus.Allowed;
         }
 
         public static Task<IReadOnlyList<Radio>> GetRadiosAsync()

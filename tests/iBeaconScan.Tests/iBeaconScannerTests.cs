@@ -108,7 +108,7 @@ namespace iBeaconScan.Tests
             var watcher = new BluetoothWatcher();
             var changes = new List<bool>();
             watcher.BluetoothStateChanged += (s, e) => changes.Add(e.IsBluetoothOn);
-            watcher.Initialize(); // async void: the stand-in's radio calls complete at once
+            watcher.Initialize(); // the radio is found once it returns, though the access request answers later
             Assert.True(watcher.IsBluetoothOn());
             try
             {

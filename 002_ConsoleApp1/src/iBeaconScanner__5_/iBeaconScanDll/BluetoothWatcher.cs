@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using Windows.Devices.Radios;
 
 namespace iBeaconScanDll
@@ -17,10 +18,11 @@ namespace iBeaconScanDll
     {
         public void Initialize()
         {
-            InitializeBluetoothRadio();
+            // Waits for the radio, on a pool thread so that a UI caller's context is not needed to finish it.
+            Task.Run(InitializeBluetoothRadio).Wait();
         }
 
-        private async void InitializeBluetoothRadio()
+        private async Task InitializeBluetoothRadio()
         {
             var access = await Radio.RequestAccessAsync();
             if (access == RadioAccessStatus.Allowed)
