@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using RealPresenceContent.Model;
 using RealPresenceContent.Model.Configuration;
 using RealPresenceContent.Model.Update;
 using RealPresenceContent.ServiceEngine;
+using RealPresenceContent.USBDevice;
 using RealPresenceContent.Utilities;
 using RealPresenceContent.ViewModel.Update;
 using Xunit;
@@ -42,6 +44,41 @@ namespace FenraNex.Tests
             Assert.Equal("1", ConfigManager.Instance.GetConfig(ConfigType.LAUNCH_MODE));
             ViewUtils.SetLaunchMode(LaunchMode.FirstLaunch);
             Assert.Equal("0", ConfigManager.Instance.GetConfig(ConfigType.LAUNCH_MODE));
+        }
+    }
+
+    // WPFWindow hands each WM_DEVICECHANGE to UsbNotification, which names the drive of a volume that arrives (USB pairing).
+    public class UsbNotificationTests
+    {
+        [Fact]
+        public void DeviceArrival_NamesTheDriveOfAVolume_AndNoneForADeviceInterface()
+        {
+            UsbNotification usb = new UsbNotification();
+            List<int> drives = new List<int>();
+            usb.StateChanged += (arrival, drive) => drives.Add(drive);
+
+            // DEV_BROADCAST_VOLUME: size, device type 2, reserved, unit mask (E:), flags.
+            Arrive(usb, 2, BitConverter.GetBytes(1 << 4));
+            // DEV_BROADCAST_DEVICEINTERFACE: device type 5, the USB device class GUID where a volume has its unit mask.
+            Arrive(usb, 5, new Guid("A5DCBF10-6530-11D2-901F-00C04FB951ED").ToByteArray());
+            Assert.Equal(new[] { 4 }, drives);
+        }
+
+        private static void Arrive(UsbNotification usb, int deviceType, byte[] body)
+        {
+            IntPtr message = Marshal.AllocHGlobal(12 + 20);
+            try
+            {
+                Marshal.Copy(new byte[32], 0, message, 32);
+                Marshal.WriteInt32(message, 0, 12 + body.Length);
+                Marshal.WriteInt32(message, 4, deviceType);
+                Marshal.Copy(body, 0, message + 12, body.Length);
+                usb.ProcessWinMessage(UsbNotification.WmDevicechange, (IntPtr)UsbNotification.DbtDevicearrival, message);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(message);
+            }
         }
     }
 

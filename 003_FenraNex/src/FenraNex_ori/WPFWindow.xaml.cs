@@ -875,6 +875,10 @@ namespace RealPresenceContent
             if (msg == WM_SYSCOMMAND)
             {
                 int _wParam = wParam.ToInt32();
+                if (_wParam >= SC_SIZE)
+                {
+                    _wParam &= 0xFFF0; // the four low-order bits of a system command are the system's own
+                }
 
                 switch (_wParam)
                 {

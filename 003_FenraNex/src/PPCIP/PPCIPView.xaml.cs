@@ -117,7 +117,6 @@ namespace RealPresenceContent.View.PPCIP
         private void ipGrid_Loaded(object sender, RoutedEventArgs e)
         {
             string isShow = ConfigManager.Instance.GetConfig(ConfigType.PPA_SHOW_FIRSTUSING_TIP_PPCIP);
-            isShow = "False";
             if (string.IsNullOrEmpty(isShow) || bool.Parse(isShow))
             {
                 this.firstUsingTip.Visibility = System.Windows.Visibility.Visible;

@@ -30,7 +30,9 @@ namespace RealPresenceContent.Utilities
                     PlatformInvokeGDI32.SelectObject(hMemoryDC, hOld);
                     PlatformInvokeGDI32.DeleteDC(hMemoryDC);
                     PlatformInvokeUSER32.ReleaseDC(handle, hDesktopDC);
-                    return Image.FromHbitmap(m_HBitmap);
+                    Bitmap bitmap = Image.FromHbitmap(m_HBitmap); // a copy: the GDI bitmap is deleted
+                    PlatformInvokeGDI32.DeleteObject(m_HBitmap);
+                    return bitmap;
                 }
 
                 return null;
@@ -56,7 +58,9 @@ namespace RealPresenceContent.Utilities
                 PlatformInvokeGDI32.SelectObject(memDC, hOld);
                 PlatformInvokeGDI32.DeleteDC(memDC);
                 PlatformInvokeUSER32.ReleaseDC(handle, deskDC);
-                return Image.FromHbitmap(m_HBitmap);
+                Bitmap bitmap = Image.FromHbitmap(m_HBitmap); // a copy: the GDI bitmap is deleted
+                PlatformInvokeGDI32.DeleteObject(m_HBitmap);
+                return bitmap;
             }
 
             return null;

@@ -649,6 +649,7 @@ namespace RealPresenceContent.View
                 {
                     Utilities.LogManager.Debug("MonitorList_ListView_SelectionChanged:: duplicate selection");
                     lstBox.UnselectAll();
+                    sendMonitorContentIndex = -1; // recorver index
                     return;
                 }
                 IsShareInSecondScreen = !DeviceUtils.GetScreen(ViewUtils.MainWindowHandlePtr).Equals(DeviceUtils.GetScreens()[sendMonitorContentIndex]);
@@ -741,6 +742,10 @@ namespace RealPresenceContent.View
                     };
                     thread.Start();
                 }
+                else
+                {
+                    sendMonitorContentIndex = -1; // recorver index: nothing is shared
+                }
                 this.pendingSendAppContentInfo = null;
             }
             Utilities.LogManager.DebugMethodExit();
@@ -788,6 +793,7 @@ namespace RealPresenceContent.View
                         {
                             LogManager.Debug(">>>>>>LocalShareListControl-click sharing application, bring the app window to front.");                            
                             LocalShareListControlViewModel.BringApplicationToFront(((ApplicationInfo)sharingItem).HWND);
+                            pendingSendAppContentInfo = null;
                             lstBox.SelectedIndex = -1;
                             return;
                         }
@@ -866,6 +872,10 @@ namespace RealPresenceContent.View
                         IsBackground = true
                     };
                     thread.Start();
+                }
+                else
+                {
+                    pendingSendAppContentInfo = null; // nothing is shared
                 }
 
                 sendMonitorContentIndex = -1; //clear the monitor index

@@ -18,6 +18,7 @@ namespace RealPresenceContent.USBDevice
         public const int DbtDeviceremovecomplete = 0x8004; // device is gone
         public const int WmDevicechange = 0x0219; //win message: device change event
 
+        private const int DbtDevtypVolume = 2;
         private const int DbtDevtypDeviceinterface = 5;
         private static readonly Guid GuidDevinterfaceUSBDevice = new Guid("A5DCBF10-6530-11D2-901F-00C04FB951ED");
         private static IntPtr notificationHandle;
@@ -138,6 +139,10 @@ namespace RealPresenceContent.USBDevice
                         //DEV_BROADCAST_VOLUME struct
                         var devBCVolume = (DEV_BROADCAST_VOLUME)Marshal.PtrToStructure(LParam,
                             typeof(DEV_BROADCAST_VOLUME));
+                        if (devBCVolume.dbcv_devicetype != DbtDevtypVolume)
+                        {
+                            return; // another kind of device (interface, port): it names no drives
+                        }
 
                         // Matches 26 bits( English alphabet from A to Z ).  
                         for (var i = 0; i < 26; i++)
@@ -162,6 +167,10 @@ namespace RealPresenceContent.USBDevice
                     {
                         var devBCVolume = (DEV_BROADCAST_VOLUME)Marshal.PtrToStructure(LParam,
                             typeof(DEV_BROADCAST_VOLUME));
+                        if (devBCVolume.dbcv_devicetype != DbtDevtypVolume)
+                        {
+                            return; // another kind of device (interface, port): it names no drives
+                        }
 
                         // Matches 26 bits( English alphabet from A to Z ).  
                         for (var i = 0; i < 26; i++)

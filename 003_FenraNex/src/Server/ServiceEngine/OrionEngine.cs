@@ -470,6 +470,7 @@ namespace RealPresenceContent.ServiceEngine
                 {
                     statusCode = tempResponse.StatusCode;
                     LogManager.Error("[Orion] WebError, status_code: [{0}], url: [{1}]", (int)tempResponse.StatusCode, url);
+                    tempResponse.Close();
                 }
 
                 LogManager.Exception(webEx);

@@ -831,6 +831,7 @@ namespace RealPresenceContent.ServiceEngine
                 }
                 LogManager.Debug(string.Format("[Pholio] WSS Connect: {0}", wssUrl));
 
+                WssClose(); // the socket of an earlier pairing that timed out or was canceled
                 m_webSocket = new WebSocket(wssUrl);
                 m_webSocket.SslConfiguration.EnabledSslProtocols = System.Security.Authentication.SslProtocols.Tls12;
 

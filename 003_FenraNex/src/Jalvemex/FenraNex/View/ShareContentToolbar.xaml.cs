@@ -467,6 +467,7 @@ namespace RealPresenceContent.View
                 this.ViewModel.UnRegisterEvents();
                 this.Close();
                 smartPairingUIMgr.SmartPairingManager.PPCIP.PlayContentStatusChanged -= PPCIP_PlayContentStatusChanged;
+                SystemEvents.DisplaySettingsChanged -= SystemEvents_DisplaySettingsChanged;
                 ViewUtils.WPFWindow().ToolBar = null;
             }
             try

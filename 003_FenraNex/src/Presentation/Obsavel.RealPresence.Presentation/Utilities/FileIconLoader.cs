@@ -25,6 +25,9 @@ namespace RealPresenceContent.Utilities
         [DllImport("gdi32.dll")]
         private static extern bool DeleteObject(IntPtr hObject);
 
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
         [DllImport("Shell32.dll")]
         private static extern IntPtr SHGetFileInfo(string pszPath
             , uint dwFileAttributes
@@ -47,7 +50,10 @@ namespace RealPresenceContent.Utilities
                          (uint)Marshal.SizeOf(shellFileInfo), flag);
             try
             {
-                return System.Drawing.Icon.FromHandle(shellFileInfo.hIcon);
+                // A copy that owns its handle: the shell's own handle is destroyed here.
+                System.Drawing.Icon icon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(shellFileInfo.hIcon).Clone();
+                DestroyIcon(shellFileInfo.hIcon);
+                return icon;
             }
             catch (Exception)
             {
@@ -87,7 +93,9 @@ namespace RealPresenceContent.Utilities
             try
             {
 
-                System.Drawing.Icon icon = System.Drawing.Icon.FromHandle(shellFileInfo.hIcon);
+                // A copy that owns its handle: the shell's own handle is destroyed here.
+                System.Drawing.Icon icon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(shellFileInfo.hIcon).Clone();
+                DestroyIcon(shellFileInfo.hIcon);
                 return icon;
             }
             catch (Exception)

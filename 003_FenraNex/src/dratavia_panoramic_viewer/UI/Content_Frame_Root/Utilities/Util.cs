@@ -107,7 +107,7 @@ namespace RealPresenceContent.Utilities
         public static bool IsBase64String(string s)
         {
             s = s.Trim();
-            return (s.Length % 4 == 0) && Regex.IsMatch(s, @"^[a-zA-Z0-9\+/]*={1,4}$", RegexOptions.None);
+            return (s.Length % 4 == 0) && Regex.IsMatch(s, @"^[a-zA-Z0-9\+/]*={0,4}$", RegexOptions.None);
         }
 
 #pragma warning disable SYSLIB0011 // BinaryFormatter is obsolete on .NET and throws there: these two (uncalled) then return false

@@ -226,6 +226,10 @@ namespace RealPresenceContent.ViewModel.SignInMode
                 LogManager.Debug("Pair canceled successfully, move back");
                 ViewUtils.MoveBackLastView(string.Empty);
                 m_CancelPairFlag = false;
+                if (e.Error != XMLAPI.schema.PPCIPError.APP_ERR_OK)
+                {
+                    return;
+                }
             }
 
             if (e.Error == XMLAPI.schema.PPCIPError.APP_ERR_OK)
