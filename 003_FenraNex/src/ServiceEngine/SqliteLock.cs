@@ -36,10 +36,11 @@ namespace RealPresenceContent.ServiceEngine
         public void AcquireWriteLock()
         {
             int threadId = Thread.CurrentThread.ManagedThreadId;
+            var key = (_connString, threadId);
             lock (writeLocker)
             {
                 while (_dbWriteThreadIdDict.ContainsKey(_connString) && _dbWriteThreadIdDict[_connString] != threadId ||
-                    _readEnterCountDict.Keys.Any(key => key.Item1 == _connString && key.Item2 != threadId))  // its has write flow or read flow in different thread, release the flow
+                    _readEnterCountDict.Keys.Any(reader => reader.Item1 == _connString && reader.Item2 != threadId))  // its has write flow or read flow in different thread, release the flow
                 {
                     Monitor.Wait(writeLocker, WAIT_TIME);
                 }
@@ -47,13 +48,13 @@ namespace RealPresenceContent.ServiceEngine
                 if (!_dbWriteThreadIdDict.ContainsKey(_connString))
                 {
                     _dbWriteThreadIdDict.Add(_connString, threadId);
-                    _writeEnterCountDict.Add((_connString, threadId), 1);
+                    _writeEnterCountDict.Add(key, 1);
                     LogManager.Info("ThreadID: {0} get write key", Thread.CurrentThread.ManagedThreadId.ToString());
                 }
                 else
                 {
-                    _writeEnterCountDict[(_connString, threadId)]++;
-                    LogManager.Info("ThreadID: {0} get write key, Count : {1}", Thread.CurrentThread.ManagedThreadId.ToString(), _writeEnterCountDict[(_connString, threadId)]);
+                    _writeEnterCountDict[key]++;
+                    LogManager.Info("ThreadID: {0} get write key, Count : {1}", Thread.CurrentThread.ManagedThreadId.ToString(), _writeEnterCountDict[key]);
                 }
             }
 
@@ -63,6 +64,7 @@ namespace RealPresenceContent.ServiceEngine
         public void AcquireReadLock()
         {
             int threadId = Thread.CurrentThread.ManagedThreadId;
+            var key = (_connString, threadId);
             lock (readLocker)
             {
                 while (_dbWriteThreadIdDict.ContainsKey(_connString) && _dbWriteThreadIdDict[_connString] != threadId)  // its has write flow in different thread, release the flow
@@ -70,15 +72,15 @@ namespace RealPresenceContent.ServiceEngine
                     Monitor.Wait(readLocker, WAIT_TIME);
                 }
 
-                if (!_readEnterCountDict.ContainsKey((_connString, threadId)))
+                if (!_readEnterCountDict.ContainsKey(key))
                 {
-                    _readEnterCountDict.Add((_connString, threadId), 1);
+                    _readEnterCountDict.Add(key, 1);
                     LogManager.Info("ThreadID: {0} get read key", Thread.CurrentThread.ManagedThreadId.ToString());
                 }
                 else
                 {
-                    _readEnterCountDict[(_connString, threadId)]++;
-                    LogManager.Info("ThreadID: {0} get read key, Count : {1}", Thread.CurrentThread.ManagedThreadId.ToString(), _readEnterCountDict[(_connString, threadId)]);
+                    _readEnterCountDict[key]++;
+                    LogManager.Info("ThreadID: {0} get read key, Count : {1}", Thread.CurrentThread.ManagedThreadId.ToString(), _readEnterCountDict[key]);
                 }
             }
 
@@ -88,18 +90,19 @@ namespace RealPresenceContent.ServiceEngine
         public void ReleaseWriteLock()
         {
             int threadId = Thread.CurrentThread.ManagedThreadId;
+            var key = (_connString, threadId);
             lock (writeLocker)
             {
-                if (_writeEnterCountDict.ContainsKey((_connString, threadId)) && _writeEnterCountDict[(_connString, threadId)] == 1)
+                if (_writeEnterCountDict.ContainsKey(key) && _writeEnterCountDict[key] == 1)
                 {
                     _dbWriteThreadIdDict.Remove(_connString);
-                    _writeEnterCountDict.Remove((_connString, threadId));
+                    _writeEnterCountDict.Remove(key);
                     LogManager.Info("ThreadID: {0} release write key", threadId);
                 }
-                else if (_writeEnterCountDict.ContainsKey((_connString, threadId)))
+                else if (_writeEnterCountDict.ContainsKey(key))
                 {
-                    _writeEnterCountDict[(_connString, threadId)]--;
-                    LogManager.Info("ThreadID: {0} decrease write enter count to: {1}", threadId, _writeEnterCountDict[(_connString, threadId)]);
+                    _writeEnterCountDict[key]--;
+                    LogManager.Info("ThreadID: {0} decrease write enter count to: {1}", threadId, _writeEnterCountDict[key]);
                 }
             }
         }
@@ -107,17 +110,18 @@ namespace RealPresenceContent.ServiceEngine
         public void ReleaseReadLock()
         {
             int threadId = Thread.CurrentThread.ManagedThreadId;
+            var key = (_connString, threadId);
             lock (readLocker)
             {
-                if (_readEnterCountDict.ContainsKey((_connString, threadId)) && _readEnterCountDict[(_connString, threadId)] == 1)
+                if (_readEnterCountDict.ContainsKey(key) && _readEnterCountDict[key] == 1)
                 {
-                    _readEnterCountDict.Remove((_connString, threadId));
+                    _readEnterCountDict.Remove(key);
                     LogManager.Info("ThreadID: {0} release read key", threadId);
                 }
-                else if (_readEnterCountDict.ContainsKey((_connString, threadId)))
+                else if (_readEnterCountDict.ContainsKey(key))
                 {
-                    _readEnterCountDict[(_connString, threadId)]--;
-                    LogManager.Info("ThreadID: {0} decrease read enter count to: {1}", threadId, _readEnterCountDict[(_connString, threadId)]);
+                    _readEnterCountDict[key]--;
+                    LogManager.Info("ThreadID: {0} decrease read enter count to: {1}", threadId, _readEnterCountDict[key]);
                 }
             }
         }
