@@ -101,8 +101,7 @@ namespace RPCLogCollector
 
         void _backWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            bool result = this._logCollector.Collect();
-            e.Result = result;
+            e.Result = this._logCollector.Collect();
         }
 
         private void btnSave_Click(object sender, RoutedEventArgs e)
@@ -144,8 +143,7 @@ namespace RPCLogCollector
         {
             get
             {
-                WindowInteropHelper helper = new WindowInteropHelper(this);
-                return helper.Handle;
+                return new WindowInteropHelper(this).Handle;
             }
         }
 
