@@ -146,16 +146,16 @@ namespace RealPresenceContent.Model.Hendrix
             try
             {
                 string resultString;
-                string phoneUrl = null;
+                string roomUrl = null;
                 if (SmartPairingManager.SharedInstance().CurrentConnectItem.DeviceVersion != null)
                 {
-                    phoneUrl = string.Format(HENDRIX_SYSTEM_ROOM_URL_FORMAT, ipAddress, "current/");
+                    roomUrl = string.Format(HENDRIX_SYSTEM_ROOM_URL_FORMAT, ipAddress, "current/");
                 }
                 else
                 {
-                    phoneUrl = string.Format(HENDRIX_SYSTEM_ROOM_URL_FORMAT, ipAddress, "");
+                    roomUrl = string.Format(HENDRIX_SYSTEM_ROOM_URL_FORMAT, ipAddress, "");
                 }
-                if (m_hendrixEngine.GetHendrixInfoEx(ipAddress, phoneUrl, string.Empty, out resultString, out HttpStatusCode statusCode))
+                if (m_hendrixEngine.GetHendrixInfoEx(ipAddress, roomUrl, string.Empty, out resultString, out HttpStatusCode statusCode))
                 {
                     HendrixRestData restData = (HendrixRestData)JsonHelper.ParseDetailResponse(resultString, typeof(HendrixRestData));
                     hendrixInfo = new HendrixInfo(ipAddress, restData);
@@ -180,17 +180,17 @@ namespace RealPresenceContent.Model.Hendrix
             HendrixInfo hendrixInfo = null;
             try
             {
-                string phoneUrl = null;
+                string roomUrl = null;
                 if (SmartPairingManager.SharedInstance().CurrentConnectItem.DeviceVersion != null)
                 {
-                    phoneUrl = string.Format(HENDRIX_SYSTEM_ROOM_URL_FORMAT, ipAddress, "current/");
+                    roomUrl = string.Format(HENDRIX_SYSTEM_ROOM_URL_FORMAT, ipAddress, "current/");
                 }
                 else
                 {
-                    phoneUrl = string.Format(HENDRIX_SYSTEM_ROOM_URL_FORMAT, ipAddress, "");
+                    roomUrl = string.Format(HENDRIX_SYSTEM_ROOM_URL_FORMAT, ipAddress, "");
                 }
 
-                m_hendrixEngine.AsyncGetHendrixInfoEx(ipAddress, phoneUrl, string.Empty, (string resultString) =>
+                m_hendrixEngine.AsyncGetHendrixInfoEx(ipAddress, roomUrl, string.Empty, (string resultString) =>
                 {
                     HendrixRestData restData = (HendrixRestData)JsonHelper.ParseDetailResponse(resultString, typeof(HendrixRestData));
                     hendrixInfo = new HendrixInfo(ipAddress, restData);
