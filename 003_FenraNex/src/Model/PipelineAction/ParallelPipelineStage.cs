@@ -20,8 +20,7 @@ namespace RealPresenceContent.Model.PipelineAction
             List<Task<bool>> tasks = new List<Task<bool>>();
             foreach (IPipelineStage stage in _subStages)
             {
-                IPipelineStage subStage = stage;
-                tasks.Add(Task.Run(() => subStage.Do()));
+                tasks.Add(Task.Run(() => stage.Do()));
             }
             Task.WaitAll(tasks.ToArray());
 
