@@ -38,11 +38,11 @@ namespace RealPresenceContent.ServiceEngine
         {
             try
             {
-                string backupFullPath = Path.Combine(SpecialFolderExtention.GetUserAppDataPath(Application.Current), "PPA.s3db");
-                string tempFullPath = string.Format("{0}.bak", backupFullPath);
+                string dbFullPath = Path.Combine(SpecialFolderExtention.GetUserAppDataPath(Application.Current), "PPA.s3db");
+                string backupFullPath = string.Format("{0}.bak", dbFullPath);
 
                 // check database file is exist or not before create table
-                bool dbFileExistBeforeCreateTable = File.Exists(backupFullPath) && File.Exists(tempFullPath);
+                bool dbFileExistBeforeCreateTable = File.Exists(dbFullPath) && File.Exists(backupFullPath);
 
                 // init database file path
                 SQLiteDBProvider.EnsureFilePath("PPA.s3db");

@@ -30,10 +30,8 @@ namespace RealPresenceContent.ServiceEngine
         /// <param name="dbFileName"></param>
         public static void EnsureFilePath(string dbFileName)
         {
-            string dbFilePath = Path.Combine(Application.Current.GetUserAppDataPath(), dbFileName);
-            string dbBackupFilePath = string.Format("{0}.bak", dbFilePath);
-            DBFilePath = dbFilePath;
-            DBBackupFilePath =  dbBackupFilePath;
+            DBFilePath = Path.Combine(Application.Current.GetUserAppDataPath(), dbFileName);
+            DBBackupFilePath = string.Format("{0}.bak", DBFilePath);
             Lock = new SqliteLock(DBFilePath);
         }
 
@@ -96,8 +94,8 @@ namespace RealPresenceContent.ServiceEngine
                     // Check the table is exist or not
                     SQLiteCommand cmd = new SQLiteCommand("SELECT * FROM sqlite_master WHERE name = @name and type='table'", connect);
                     cmd.Parameters.Add(new SQLiteParameter("@name", tableName));
-                    var isTableExist = cmd.ExecuteReader();
-                    if (isTableExist.HasRows)
+                    var reader = cmd.ExecuteReader();
+                    if (reader.HasRows)
                     {
                         checkRet = true;
                     }
