@@ -9,7 +9,7 @@ namespace RealPresenceContent.ServiceEngine
 {
     public class SQLiteConfigTable : IConfigTable
     {
-        class PairHistoryTableColumnName
+        class ConfigTableColumnName
         {
             public const string TABLE_NAME = "ConfigTable";
             public const string NAME = "Name";
@@ -23,37 +23,37 @@ namespace RealPresenceContent.ServiceEngine
                 @"CREATE TABLE IF NOT EXISTS {0} (
                 {1} TEXT NOT NULL, 
                 {2} TEXT) ",
-                PairHistoryTableColumnName.TABLE_NAME,
-                PairHistoryTableColumnName.NAME,
-                PairHistoryTableColumnName.VALUE
+                ConfigTableColumnName.TABLE_NAME,
+                ConfigTableColumnName.NAME,
+                ConfigTableColumnName.VALUE
             );
 
         // query all config items
-        private string m_strQueryConfigInfoCommand = string.Format(@"SELECT * FROM {0}", PairHistoryTableColumnName.TABLE_NAME);
+        private string m_strQueryConfigInfoCommand = string.Format(@"SELECT * FROM {0}", ConfigTableColumnName.TABLE_NAME);
 
         // insert config item
         private string m_strInsertConfigInfoCommand = string.Format(@"INSERT INTO {0} (
                 {1}, {2}
                 ) VALUES (
                 @{1}, @{2})",
-                PairHistoryTableColumnName.TABLE_NAME,
-                PairHistoryTableColumnName.NAME,
-                PairHistoryTableColumnName.VALUE
+                ConfigTableColumnName.TABLE_NAME,
+                ConfigTableColumnName.NAME,
+                ConfigTableColumnName.VALUE
             );
 
         // query specific config item
-        private string m_strQuerySpecificConfigCommand = string.Format(@"SELECT * FROM {0} WHERE {1} = @{1}", PairHistoryTableColumnName.TABLE_NAME, PairHistoryTableColumnName.NAME);
+        private string m_strQuerySpecificConfigCommand = string.Format(@"SELECT * FROM {0} WHERE {1} = @{1}", ConfigTableColumnName.TABLE_NAME, ConfigTableColumnName.NAME);
 
         // update config item
         private string m_strUpdateConfigInfoCommand = string.Format(@"UPDATE {0} SET 
                                             {1}=@{1}
                                             WHERE {2}=@{2}",
-                                            PairHistoryTableColumnName.TABLE_NAME,
-                                            PairHistoryTableColumnName.VALUE,
-                                            PairHistoryTableColumnName.NAME);
+                                            ConfigTableColumnName.TABLE_NAME,
+                                            ConfigTableColumnName.VALUE,
+                                            ConfigTableColumnName.NAME);
 
         // delete specific config item
-        private string m_strDeleteConfigInfoCommand = string.Format(@"DELETE FROM {0} WHERE {1} = @{1}", PairHistoryTableColumnName.TABLE_NAME, PairHistoryTableColumnName.NAME);
+        private string m_strDeleteConfigInfoCommand = string.Format(@"DELETE FROM {0} WHERE {1} = @{1}", ConfigTableColumnName.TABLE_NAME, ConfigTableColumnName.NAME);
         #endregion
         #region "Interface"
 
@@ -109,8 +109,8 @@ namespace RealPresenceContent.ServiceEngine
                     // query config items
                     while (reader.Read())
                     {
-                        string keyName = reader.GetString(reader.GetOrdinal(PairHistoryTableColumnName.NAME));
-                        string strValue = reader.GetString(reader.GetOrdinal(PairHistoryTableColumnName.VALUE));
+                        string keyName = reader.GetString(reader.GetOrdinal(ConfigTableColumnName.NAME));
+                        string strValue = reader.GetString(reader.GetOrdinal(ConfigTableColumnName.VALUE));
                         if (strValue == null)
                         {
                             strValue = string.Empty;
@@ -146,8 +146,8 @@ namespace RealPresenceContent.ServiceEngine
                     SQLiteCommand command = connection.CreateCommand();
                     command.CommandText = m_strUpdateConfigInfoCommand;
 
-                    command.Parameters.Add(new SQLiteParameter(string.Format("@{0}",PairHistoryTableColumnName.VALUE), value));
-                    command.Parameters.Add(new SQLiteParameter(string.Format("@{0}",PairHistoryTableColumnName.NAME ), keyName));
+                    command.Parameters.Add(new SQLiteParameter(string.Format("@{0}",ConfigTableColumnName.VALUE), value));
+                    command.Parameters.Add(new SQLiteParameter(string.Format("@{0}",ConfigTableColumnName.NAME ), keyName));
                     int updatedRows = command.ExecuteNonQuery();
                     connection.Close();
                     LogManager.Debug("ConfigTable update {0} rows", updatedRows);
@@ -177,8 +177,8 @@ namespace RealPresenceContent.ServiceEngine
                     connection.Open();
                     SQLiteCommand command = connection.CreateCommand();
                     command.CommandText = m_strInsertConfigInfoCommand;
-                    command.Parameters.Add(new SQLiteParameter(string.Format("@{0}",PairHistoryTableColumnName.NAME), keyName));
-                    command.Parameters.Add(new SQLiteParameter(string.Format("@{0}", PairHistoryTableColumnName.VALUE), value));
+                    command.Parameters.Add(new SQLiteParameter(string.Format("@{0}",ConfigTableColumnName.NAME), keyName));
+                    command.Parameters.Add(new SQLiteParameter(string.Format("@{0}", ConfigTableColumnName.VALUE), value));
                     int insertedRows = command.ExecuteNonQuery();
                     connection.Close();
                     LogManager.Debug("ConfigTable update {0} rows", insertedRows);
@@ -227,7 +227,7 @@ namespace RealPresenceContent.ServiceEngine
                 connection.Open();
                 SQLiteCommand command = connection.CreateCommand();
                 command.CommandText = m_strQuerySpecificConfigCommand;
-                command.Parameters.Add(new SQLiteParameter(string.Format("@{0}", PairHistoryTableColumnName.NAME), configName));
+                command.Parameters.Add(new SQLiteParameter(string.Format("@{0}", ConfigTableColumnName.NAME), configName));
                 SQLiteDataReader reader = command.ExecuteReader();
                 while (reader.Read())
                 {
