@@ -77,10 +77,10 @@ namespace RealPresenceContent.ServiceEngine
             try
             {
                 SQLiteDBProvider.Lock.AcquireWriteLock();
-                using (SQLiteConnection m_dbConnection = SQLiteDBProvider.CreateConnection())
+                using (SQLiteConnection connection = SQLiteDBProvider.CreateConnection())
                 {
-                    m_dbConnection.Open();
-                    SQLiteCommand command = m_dbConnection.CreateCommand();
+                    connection.Open();
+                    SQLiteCommand command = connection.CreateCommand();
                     command.CommandText = m_strCreatePairHistoryTableCommand;
                     command.ExecuteNonQuery();
                     command.Dispose();
@@ -107,10 +107,10 @@ namespace RealPresenceContent.ServiceEngine
             {
                 SQLiteDBProvider.Lock.AcquireReadLock();
 
-                using (SQLiteConnection m_dbConnection = SQLiteDBProvider.CreateConnection())
+                using (SQLiteConnection connection = SQLiteDBProvider.CreateConnection())
                 {
-                    m_dbConnection.Open();
-                    SQLiteCommand command = m_dbConnection.CreateCommand();
+                    connection.Open();
+                    SQLiteCommand command = connection.CreateCommand();
                     command.CommandText = m_strQueryPairInfoCommand;
                     SQLiteDataReader reader = command.ExecuteReader();
                     while (reader.Read())
@@ -124,7 +124,7 @@ namespace RealPresenceContent.ServiceEngine
                         list.Add(info);
                     }
                     reader.Close();
-                    m_dbConnection.Close();
+                    connection.Close();
                 }
             }
             finally
@@ -153,26 +153,26 @@ namespace RealPresenceContent.ServiceEngine
                 }
                 else  //update
                 {
-                    using (SQLiteConnection m_dbConnection = SQLiteDBProvider.CreateConnection())
+                    using (SQLiteConnection connection = SQLiteDBProvider.CreateConnection())
                     {
-                        m_dbConnection.Open();
-                        SQLiteCommand command = m_dbConnection.CreateCommand();
+                        connection.Open();
+                        SQLiteCommand command = connection.CreateCommand();
                         command.CommandText = m_strUpdatePairInfoCommand;
                         command.Parameters.Add(new SQLiteParameter(String.Format("@{0}", PairHistoryTableColumnName.ROOM_NAME), info.RoomName));
                         command.Parameters.Add(new SQLiteParameter(String.Format("@{0}", PairHistoryTableColumnName.DEVICE_NAME), info.DeviceName));
                         command.Parameters.Add(new SQLiteParameter(String.Format("@{0}", PairHistoryTableColumnName.DEVICE_IP), info.DeviceIp));
 
-                        SQLiteParameter param = new SQLiteParameter(String.Format("@{0}", PairHistoryTableColumnName.LAST_PAIR_TIME), DbType.Int64);
-                        param.Value = info.LastPairTime.Ticks;
-                        command.Parameters.Add(param);
+                        SQLiteParameter timeParam = new SQLiteParameter(String.Format("@{0}", PairHistoryTableColumnName.LAST_PAIR_TIME), DbType.Int64);
+                        timeParam.Value = info.LastPairTime.Ticks;
+                        command.Parameters.Add(timeParam);
 
-                        SQLiteParameter param1 = new SQLiteParameter(String.Format("@{0}", PairHistoryTableColumnName.ID), DbType.UInt32);                        
-                        param1.Value = pairID;
-                        command.Parameters.Add(param1);
+                        SQLiteParameter idParam = new SQLiteParameter(String.Format("@{0}", PairHistoryTableColumnName.ID), DbType.UInt32);                        
+                        idParam.Value = pairID;
+                        command.Parameters.Add(idParam);
 
                         int nUpdateRows = command.ExecuteNonQuery();
 
-                        m_dbConnection.Close();
+                        connection.Close();
                         LogManager.Debug("PairHistoryTable update {0} rows", nUpdateRows);
                         return 0;
                     }
@@ -197,14 +197,14 @@ namespace RealPresenceContent.ServiceEngine
                 int pairID = GetPairIDWithPairInfo(info);
                 if (pairID != -1)
                 {
-                    using (SQLiteConnection m_dbConnection = SQLiteDBProvider.CreateConnection())
+                    using (SQLiteConnection connection = SQLiteDBProvider.CreateConnection())
                     {
-                        m_dbConnection.Open();
-                        SQLiteCommand command = m_dbConnection.CreateCommand();
+                        connection.Open();
+                        SQLiteCommand command = connection.CreateCommand();
                         command.CommandText = m_strDeletePairInfoCommand;
                         command.Parameters.Add(new SQLiteParameter(String.Format("@{0}", PairHistoryTableColumnName.ID), pairID));
                         command.ExecuteNonQuery();
-                        m_dbConnection.Close();                       
+                        connection.Close();                       
                     }
                 }
                 else
@@ -221,21 +221,21 @@ namespace RealPresenceContent.ServiceEngine
 
         private int AddPairInfo(PairHistoryInfo info)
         {
-            using (SQLiteConnection m_dbConnection = SQLiteDBProvider.CreateConnection())
+            using (SQLiteConnection connection = SQLiteDBProvider.CreateConnection())
             {
-                m_dbConnection.Open();
-                SQLiteCommand command = m_dbConnection.CreateCommand();
+                connection.Open();
+                SQLiteCommand command = connection.CreateCommand();
                 command.CommandText = m_strInsertPairInfoCommand;
                 command.Parameters.Add(new SQLiteParameter(String.Format("@{0}", PairHistoryTableColumnName.ROOM_NAME), info.RoomName));
                 command.Parameters.Add(new SQLiteParameter(String.Format("@{0}", PairHistoryTableColumnName.DEVICE_NAME), info.DeviceName));
                 command.Parameters.Add(new SQLiteParameter(String.Format("@{0}", PairHistoryTableColumnName.DEVICE_IP), info.DeviceIp));
 
-                SQLiteParameter param = new SQLiteParameter(String.Format("@{0}", PairHistoryTableColumnName.LAST_PAIR_TIME), DbType.Int64);
-                param.Value = info.LastPairTime.Ticks;
-                command.Parameters.Add(param);
+                SQLiteParameter timeParam = new SQLiteParameter(String.Format("@{0}", PairHistoryTableColumnName.LAST_PAIR_TIME), DbType.Int64);
+                timeParam.Value = info.LastPairTime.Ticks;
+                command.Parameters.Add(timeParam);
 
                 int nInsertRows = command.ExecuteNonQuery();
-                m_dbConnection.Close();
+                connection.Close();
                 LogManager.Debug("PairHistoryTable inserted {0} rows", nInsertRows);
             }
 
@@ -246,10 +246,10 @@ namespace RealPresenceContent.ServiceEngine
         {
             int id = -1;
 
-            using (SQLiteConnection m_dbConnection = SQLiteDBProvider.CreateConnection())
+            using (SQLiteConnection connection = SQLiteDBProvider.CreateConnection())
             {
-                m_dbConnection.Open();
-                SQLiteCommand command = m_dbConnection.CreateCommand();
+                connection.Open();
+                SQLiteCommand command = connection.CreateCommand();
                 command.CommandText = m_strQuerySpecificPairCommand;
                 command.Parameters.Add(new SQLiteParameter(String.Format("@{0}", PairHistoryTableColumnName.DEVICE_IP), info.DeviceIp));
                 SQLiteDataReader reader = command.ExecuteReader();
@@ -258,7 +258,7 @@ namespace RealPresenceContent.ServiceEngine
                     id = reader.GetInt32(reader.GetOrdinal(PairHistoryTableColumnName.ID));
                 }
                 reader.Close();
-                m_dbConnection.Close();
+                connection.Close();
             }
             return id;
         }
