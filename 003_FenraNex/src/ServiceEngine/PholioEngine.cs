@@ -584,14 +584,12 @@ namespace RealPresenceContent.ServiceEngine
         {
             LogManager.Debug("[Pholio][Performance] StartShare begin!");
 
-            int result = 0;
-
             m_shareTimeOut.Start();
             m_pendingShareDocumentId = documentId;
             CloudPairStatusManager.Instance.PairStatus = CLOUD_PAIR_STATUS.STARTSHARE;
             WssCreateSessionRequestForShare(provider, documentId);
 
-            return result;
+            return 0;
         }
 
         /// <summary>
@@ -814,8 +812,6 @@ namespace RealPresenceContent.ServiceEngine
         /// <param name="tid">tid</param>
         private bool WssConnect(string sessionUrl, string sessionName, string tid)
         {
-            bool result = false;
-
             m_latestWssCommand = WSS_COMMAND_TYPE.CONNECT;
             string sessionManagerServiceUrl = m_orionEngine.GetUrl("session-manager");
             if (!string.IsNullOrEmpty(sessionManagerServiceUrl) || !string.IsNullOrEmpty(sessionUrl))
@@ -846,7 +842,7 @@ namespace RealPresenceContent.ServiceEngine
                 m_webSocket.Connect();
             }
 
-            return result;
+            return false;
         }
 
         void m_webSocket_OnClose(object sender, CloseEventArgs e)
@@ -1016,23 +1012,23 @@ namespace RealPresenceContent.ServiceEngine
             responseMessage = string.Empty;
             try
             {
-                HttpWebRequest loginRequest = HttpWebRequestUtil.Create(url);
-                loginRequest.Method = "GET";
-                loginRequest.ContentType = "application/json";
-                loginRequest.Headers["Origin"] = PHOLIO_ORIGIN_HEADER;
+                HttpWebRequest request = HttpWebRequestUtil.Create(url);
+                request.Method = "GET";
+                request.ContentType = "application/json";
+                request.Headers["Origin"] = PHOLIO_ORIGIN_HEADER;
 
                 if (null != cookie)
                 {
-                    loginRequest.CookieContainer = new CookieContainer();
-                    loginRequest.CookieContainer.Add(cookie);
+                    request.CookieContainer = new CookieContainer();
+                    request.CookieContainer.Add(cookie);
                 }
-                using (HttpWebResponse loginResponse = loginRequest.GetResponse() as HttpWebResponse)
+                using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
                 {
-                    statusCode = loginResponse.StatusCode;
-                    StreamReader reader = new StreamReader(loginResponse.GetResponseStream());
+                    statusCode = response.StatusCode;
+                    StreamReader reader = new StreamReader(response.GetResponseStream());
                     responseMessage = reader.ReadToEnd();
                     reader.Close();
-                    string setCookie = loginResponse.Headers["Set-Cookie"];
+                    string setCookie = response.Headers["Set-Cookie"];
                     if (!string.IsNullOrEmpty(setCookie))
                     {
                         CookieContainer tempContainer = new CookieContainer();
@@ -1084,14 +1080,14 @@ namespace RealPresenceContent.ServiceEngine
 
             try
             {
-                HttpWebRequest loginRequest = HttpWebRequestUtil.Create(url);
-                loginRequest.Method = "POST";
-                loginRequest.ContentType = "application/json";
-                loginRequest.Headers["Origin"] = PHOLIO_ORIGIN_HEADER;
+                HttpWebRequest request = HttpWebRequestUtil.Create(url);
+                request.Method = "POST";
+                request.ContentType = "application/json";
+                request.Headers["Origin"] = PHOLIO_ORIGIN_HEADER;
                 if (null != cookie)
                 {
-                    loginRequest.CookieContainer = new CookieContainer();
-                    loginRequest.CookieContainer.Add(cookie);
+                    request.CookieContainer = new CookieContainer();
+                    request.CookieContainer.Add(cookie);
                 }
 
                 if (!string.IsNullOrEmpty(requestData))
@@ -1104,16 +1100,16 @@ namespace RealPresenceContent.ServiceEngine
                     }
                     LogManager.Debug(string.Format("[Pholio] HttpsPost request body is {0}", loggingRequestConetent));
 
-                    loginRequest.ContentLength = requestData.Length;
-                    StreamWriter writer = new StreamWriter(loginRequest.GetRequestStream(), Encoding.ASCII);
+                    request.ContentLength = requestData.Length;
+                    StreamWriter writer = new StreamWriter(request.GetRequestStream(), Encoding.ASCII);
                     writer.Write(requestData);
                     writer.Close();                
                 }
 
-                using (HttpWebResponse loginResponse = loginRequest.GetResponse() as HttpWebResponse)
+                using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
                 {
-                    statusCode = loginResponse.StatusCode;
-                    StreamReader reader = new StreamReader(loginResponse.GetResponseStream());
+                    statusCode = response.StatusCode;
+                    StreamReader reader = new StreamReader(response.GetResponseStream());
                     responseMessage = reader.ReadToEnd();
                     reader.Close();
                     LogManager.Debug("[Pholio] HttpsPost response {0}", responseMessage);
