@@ -349,7 +349,7 @@ namespace RealPresenceContent.ServiceEngine
             }
         }
 
-        private void Timers_Timer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
+        private void m_keepLiveTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             if (m_layoutWebSocket != null)
             {
@@ -366,24 +366,23 @@ namespace RealPresenceContent.ServiceEngine
             var pw = SmartPairingManager.SharedInstance().CurrentConnectItem.PPCIPPassword;
             JObject loginData = new JObject();
             loginData["pin"] = pw;
-            var loginDataStr = loginData.ToString();
 
-            JObject result = new JObject();
-            result["login"] = loginData;
-            var loginRequestJson = result.ToString();
+            JObject loginRequest = new JObject();
+            loginRequest["login"] = loginData;
+            var loginRequestJson = loginRequest.ToString();
 
             m_layoutWebSocket.Send(loginRequestJson);          
 
             m_layoutWebSocket.Ping();//ping the server to make sure connection is still active
             m_keepLiveTimer.Start();
-            m_keepLiveTimer.Elapsed += new System.Timers.ElapsedEventHandler(Timers_Timer_Elapsed);
+            m_keepLiveTimer.Elapsed += new System.Timers.ElapsedEventHandler(m_keepLiveTimer_Elapsed);
         }
 
         void layoutWebSocket_OnClose(object sender, CloseEventArgs e)
         {
             LogManager.Debug("layoutControl WebSocket WSS closed");
             m_keepLiveTimer.Stop();
-            m_keepLiveTimer.Elapsed -= Timers_Timer_Elapsed;
+            m_keepLiveTimer.Elapsed -= m_keepLiveTimer_Elapsed;
 
             if (m_layoutWebSocket != null)
             {
@@ -399,7 +398,7 @@ namespace RealPresenceContent.ServiceEngine
         void layoutWebSocket_OnError(object sender, WebSocketSharp.ErrorEventArgs e)
         {
             m_keepLiveTimer.Stop();
-            m_keepLiveTimer.Elapsed -= Timers_Timer_Elapsed;
+            m_keepLiveTimer.Elapsed -= m_keepLiveTimer_Elapsed;
 
             if (m_layoutWebSocket != null)
             {
@@ -435,7 +434,7 @@ namespace RealPresenceContent.ServiceEngine
         public void CloseWebSocket()
         {
             m_keepLiveTimer.Stop();
-            m_keepLiveTimer.Elapsed -= Timers_Timer_Elapsed;
+            m_keepLiveTimer.Elapsed -= m_keepLiveTimer_Elapsed;
 
             if (m_layoutWebSocket != null)
             {
