@@ -146,10 +146,8 @@ namespace RealPresenceContent.ServiceEngine
             }
         }
 
-        private  void NotificatonProcessor(Object sender, ServiceEngineNotificationEventArgs args)
+        private  void NotificatonProcessor(Object sender, ServiceEngineNotificationEventArgs eventArgs)
         {
-            var eventArgs = args;
-
             if (eventArgs.xmlEvent.GetType() == typeof(ResolutionChangedReq))
             {
                 var req = eventArgs.xmlEvent as ResolutionChangedReq;
@@ -280,9 +278,8 @@ namespace RealPresenceContent.ServiceEngine
 
         }
 
-        private  void ServiceEngineStatusProcessor(Object sender, ServiceEngineStatusEventArgs args)
+        private  void ServiceEngineStatusProcessor(Object sender, ServiceEngineStatusEventArgs eventArgs)
         {
-            var eventArgs = args;
             LogManager.Debug("Service Engine status is {0}", eventArgs.Status);
            
         }
