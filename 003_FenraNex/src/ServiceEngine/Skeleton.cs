@@ -94,11 +94,11 @@ namespace RealPresenceContent.ServiceEngine
         private void SkeletonThreadMain(object data)
         {
             Socket mySocket = (Socket)data;
-            Int32 headerSize, leftBytes;            
+            Int32 partSize, leftBytes;            
             int msgId = 0, msgLen =0;
             string xmlMsg;
             byte[] buffer = new byte[1024];
-            headerSize = 4;             
+            partSize = 4;             
             leftBytes = 4;
 
             ReceiveStage receiveStage = ReceiveStage.ReceiveMsgId;
@@ -113,7 +113,7 @@ namespace RealPresenceContent.ServiceEngine
                         Thread.Sleep(10);
                         if (mySocket.Poll(200, SelectMode.SelectRead))
                         {
-                            int received = mySocket.Receive(buffer, (headerSize - leftBytes), leftBytes, SocketFlags.None);
+                            int received = mySocket.Receive(buffer, (partSize - leftBytes), leftBytes, SocketFlags.None);
                             if (received == 0) throw new SocketException((int)SocketError.ConnectionReset); // the engine closed the link
                             leftBytes -= received;
                         }
@@ -130,7 +130,7 @@ namespace RealPresenceContent.ServiceEngine
                         case ReceiveStage.ReceiveMsgId:
                             msgId = BitConverter.ToInt32(buffer, 0);
                             msgId = IPAddress.NetworkToHostOrder(msgId);                            
-                            leftBytes = headerSize = 4;
+                            leftBytes = partSize = 4;
                             receiveStage = ReceiveStage.ReceiveMsgLen;
                             break;
                         case ReceiveStage.ReceiveMsgLen:
@@ -140,12 +140,12 @@ namespace RealPresenceContent.ServiceEngine
                             {
                                 throw new SocketException((int)SocketError.InvalidArgument);
                             }
-                            leftBytes = headerSize = msgLen;
-                            if (headerSize > buffer.Length)
+                            leftBytes = partSize = msgLen;
+                            if (partSize > buffer.Length)
                             {
                                 int size;
-                                for (size = buffer.Length; headerSize > size && size <= Int32.MaxValue / 2; size <<= 1) ;
-                                buffer = new byte[Math.Max(size, headerSize)];
+                                for (size = buffer.Length; partSize > size && size <= Int32.MaxValue / 2; size <<= 1) ;
+                                buffer = new byte[Math.Max(size, partSize)];
                             }
                             receiveStage = ReceiveStage.ReceiveMsgBody;
                             break;
@@ -194,7 +194,7 @@ namespace RealPresenceContent.ServiceEngine
                                 else
                                     LogManager.Debug("--++++++--> Send Notification Ack: {0} : xmlMsg = {1}", ackMsg.GetType().Name, xmlMsg);
                             }
-                            leftBytes = headerSize = 4;
+                            leftBytes = partSize = 4;
                             receiveStage = ReceiveStage.ReceiveMsgId;
                             break;
                         default:

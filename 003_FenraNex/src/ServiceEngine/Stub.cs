@@ -75,23 +75,23 @@ namespace RealPresenceContent.ServiceEngine
                     nMsgId = IPAddress.HostToNetworkOrder(MsgId);
                     this._socket.Send(BitConverter.GetBytes(nMsgId));
 
-                    nMsgId = IPAddress.HostToNetworkOrder(reqXML.Length);
-                    this._socket.Send(BitConverter.GetBytes(nMsgId));
+                    int nMsgLen = IPAddress.HostToNetworkOrder(reqXML.Length);
+                    this._socket.Send(BitConverter.GetBytes(nMsgLen));
 
                     int leftLen = reqXML.Length;
                     while (leftLen > 0)
                     {
                         leftLen -= this._socket.Send(reqXML, (reqXML.Length - leftLen), leftLen, SocketFlags.None);
                     }
-                    String s = System.Text.Encoding.UTF8.GetString(reqXML);
+                    String reqXmlString = System.Text.Encoding.UTF8.GetString(reqXML);
                     if (request.GetType().Name == "GetSVCMediaStatisticsReq")
                     {
-                        LogManager.Debug("--++++--> Send request: {0} : reqXml = {1}", request.GetType().Name, s);
+                        LogManager.Debug("--++++--> Send request: {0} : reqXml = {1}", request.GetType().Name, reqXmlString);
                     }
                     else if (CheckIncludePasswordField(request))
                         LogManager.Debug("--++++++--> Send request: {0} : reqXml = ******", request.GetType().Name);
                     else
-                        LogManager.Debug("--++++++--> Send request: {0} : reqXml = {1}", request.GetType().Name, s);
+                        LogManager.Debug("--++++++--> Send request: {0} : reqXml = {1}", request.GetType().Name, reqXmlString);
                     byte[] buf = new byte[4];
                     this._socket.Receive(buf);
                     nMsgId = IPAddress.NetworkToHostOrder(BitConverter.ToInt32(buf, 0));
