@@ -25,7 +25,7 @@ namespace RealPresenceContent.ServiceEngine
 
         PholioError SearchByLocatorId(string locatorId, out string jsonStr);
 
-        PholioError GetIpAddress(string masterDeviceId, out string jsonIpStr);
+        PholioError GetIpAddress(string masterDeviceId, out string ipv4Address);
 
         string StoreTidByMail(string mail);
 

@@ -327,10 +327,10 @@ namespace RealPresenceContent.ServiceEngine
         /// <summary>
         /// GET {device-registry}/(deviceId)?tid= answers a DeviceObject.
         /// </summary>
-        /// <param name="jsonIpStr">the device's IPv4 address</param>
-        public PholioError GetIpAddress(string masterDeviceId, out string jsonIpStr)
+        /// <param name="ipv4Address">the device's IPv4 address</param>
+        public PholioError GetIpAddress(string masterDeviceId, out string ipv4Address)
         {
-            jsonIpStr = string.Empty;
+            ipv4Address = string.Empty;
             string deviceJson;
             PholioError error = HttpsGetService(SERVICE_NAME_DEVICE_REGISTRY, string.Format("/{0}?tid={1}", masterDeviceId, m_tid), out deviceJson);
             if (error == PholioError.OK)
@@ -340,7 +340,7 @@ namespace RealPresenceContent.ServiceEngine
                     DeviceObject device = JsonHelper.ParseDetailResponse(deviceJson, typeof(DeviceObject)) as DeviceObject;
                     if (device != null)
                     {
-                        jsonIpStr = device.GetIpv4Address();
+                        ipv4Address = device.GetIpv4Address();
                     }
                 }
                 catch (Exception ex)
