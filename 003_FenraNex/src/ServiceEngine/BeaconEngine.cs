@@ -54,8 +54,8 @@ namespace RealPresenceContent.ServiceEngine
                 parameters[0] = typeof(object);
                 parameters[1] = typeof(EventArgs);
                 MethodInfo iBeaconDetectedMethod = (GetType()).GetMethod("Scanner_iBeaconDetected", parameters);
-                Delegate d = Delegate.CreateDelegate(_iBeaconDetected.EventHandlerType, null, iBeaconDetectedMethod);
-                _iBeaconDetected.AddEventHandler(_iBeaconScannerClassObj, d);
+                Delegate dIBeaconDetected = Delegate.CreateDelegate(_iBeaconDetected.EventHandlerType, null, iBeaconDetectedMethod);
+                _iBeaconDetected.AddEventHandler(_iBeaconScannerClassObj, dIBeaconDetected);
 
                 _bluetoothTurnedOff = iBeaconScannerClass.GetEvent("BluetoothTurnedOff");
                 MethodInfo bluetoothTurnedOffMethod = (GetType()).GetMethod("Bluetooth_TurnedOff", parameters);
