@@ -811,14 +811,14 @@ namespace RealPresenceContent
             IntPtr result = IntPtr.Zero;
 
             //Detact USB Device detect
-            if (msg == 537) //WM_DEVICECHANGE
+            if (msg == UsbNotification.WmDevicechange) //WM_DEVICECHANGE
             {
                 switch (wParam.ToInt32())
                 {
-                    case 0x8000: //  Device has been added 
+                    case UsbNotification.DbtDevicearrival: //  Device has been added 
                         usbNotification.ProcessWinMessage(msg, wParam, lParam);
                         break;
-                    case 0x8004: //Device has been removed
+                    case UsbNotification.DbtDeviceremovecomplete: //Device has been removed
                         usbNotification.ProcessWinMessage(msg, wParam, lParam);
                         break;
                 }
