@@ -752,9 +752,9 @@ namespace RealPresenceContent
         private void showVersionInfo()
         {
             string title = StringUtils.GetString("PPA_PRODUCT_NAME");
-            string divceCodeString = StringUtils.GetString("PPA_VERSION_DETAIL_2") + " " + App.AppVersion + "\n";
-            string DevicePolicyVersion = StringUtils.GetString("PPA_VERSION_DETAIL_3");
-            string content = divceCodeString + DevicePolicyVersion;
+            string versionLine = StringUtils.GetString("PPA_VERSION_DETAIL_2") + " " + App.AppVersion + "\n";
+            string detailLine = StringUtils.GetString("PPA_VERSION_DETAIL_3");
+            string content = versionLine + detailLine;
             AboutBox.Show(title, content, MessageBoxButton.OK);
         }
 
@@ -853,8 +853,8 @@ namespace RealPresenceContent
                     }
                     break;
                 case WM_WTSSESSION_CHANGE:
-                    int ioParam = wParam.ToInt32();
-                    if (WTS_SESSION_UNLOCK == ioParam)
+                    int sessionEvent = wParam.ToInt32();
+                    if (WTS_SESSION_UNLOCK == sessionEvent)
                     {
                         LogManager.Debug("WinProc -- WM_WTSSESSION_CHANGE wParam value: {0}", WTS_SESSION_UNLOCK);
                         if (this.CurrentDisplayViewType == CentralViewType.DeviceListView)
@@ -862,7 +862,7 @@ namespace RealPresenceContent
                             ModuleContext.Instance.HendrixManager.StartBeaconDetect();
                         }
                     }
-                    else if (WTS_SESSION_LOCK == ioParam)
+                    else if (WTS_SESSION_LOCK == sessionEvent)
                     {
                         if (this.CurrentDisplayViewType == CentralViewType.DeviceListView)
                         {
@@ -984,15 +984,15 @@ namespace RealPresenceContent
 
             ViewUtils.NavigateToTargetView(CentralViewType.PPCIPView);
             this.PPCIPView.ViewModel.AutoPairForCommandLine(targetIpAddress, password);
-            m_standAlonePairedView.IsVisibleChanged -= m_shareApplicationView_IsVisibleChanged;
-            m_standAlonePairedView.IsVisibleChanged += m_shareApplicationView_IsVisibleChanged;
+            m_standAlonePairedView.IsVisibleChanged -= m_standAlonePairedView_IsVisibleChanged;
+            m_standAlonePairedView.IsVisibleChanged += m_standAlonePairedView_IsVisibleChanged;
         }
 
-        private void m_shareApplicationView_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        private void m_standAlonePairedView_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             if ((false == (bool)e.OldValue) && (true == (bool)e.NewValue))
             {
-                m_standAlonePairedView.IsVisibleChanged -= m_shareApplicationView_IsVisibleChanged;
+                m_standAlonePairedView.IsVisibleChanged -= m_standAlonePairedView_IsVisibleChanged;
                 Thread.Sleep(500);
                 m_standAlonePairedView.shareListControl.AutoStartShareDesktop(this.m_autoShareTimeoutSecond);
             }
