@@ -181,7 +181,7 @@ namespace RealPresenceContent.View
             viewModel.DeleteRecentDevice(device);
         }
 		 
-        private void Grid_MouseLeftButtonDown(object sender, MouseButtonEventArgs e) 
+        private void Grid_MouseLeftButtonUp(object sender, MouseButtonEventArgs e) 
 		{
             DeviceListViewModel viewModel = this.DataContext as DeviceListViewModel;
             DeviceInfo model = (sender as Grid).Tag as DeviceInfo;

@@ -56,7 +56,7 @@ namespace RealPresenceContent.View
         private void RegisterEvents()
         {
             IsVisibleChanged += PinCodeView_IsVisibleChanged;
-            PincodeInputGrid.IsVisibleChanged += PinCodeGrid_IsVisibleChanged;
+            PincodeInputGrid.IsVisibleChanged += PincodeInputGrid_IsVisibleChanged;
             PincodeInputGrid.Loaded += PincodeInputGrid_Loaded;
             GotFocus += PinCodeView_GotFocus;
         }
@@ -107,7 +107,7 @@ namespace RealPresenceContent.View
             }
         }
 
-        void PinCodeGrid_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        void PincodeInputGrid_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             if ((bool)e.OldValue == false && (bool)e.NewValue == true)
             {

@@ -31,7 +31,7 @@ namespace RealPresenceContent.View.PPCIP
             InitializeComponent();
             this.DataContext = new RealPresenceContent.ViewModel.PPCIP.PPCIPViewModel();
 
-            this.IsVisibleChanged += new DependencyPropertyChangedEventHandler(PPCPPView_IsVisibleChanged);
+            this.IsVisibleChanged += new DependencyPropertyChangedEventHandler(PPCIPView_IsVisibleChanged);
             this.ipGrid.Loaded += new RoutedEventHandler(ipGrid_Loaded);
 
             this.ipGrid.IsVisibleChanged += IpGrid_IsVisibleChanged;
@@ -66,7 +66,7 @@ namespace RealPresenceContent.View.PPCIP
 
         #region "事件"
 
-        void PPCPPView_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        void PPCIPView_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             if (!(bool)e.OldValue && (bool)e.NewValue)//页面从不可见到可见
             {

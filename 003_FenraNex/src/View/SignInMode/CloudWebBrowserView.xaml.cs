@@ -57,10 +57,10 @@ namespace RealPresenceContent.View.SignInMode
         {
             ModuleContext.Instance.DataCollectionInfoManager.InsertDataCollectionDurationInfo(DataCollectionType.PERFORMANCE, DataCollectionAction.shareDuration, ModuleContext.Instance.DataCollectionInfoManager.shareStartTime);
             closeRemoteWebView();
-            ClearWebBroswer();
+            ClearWebBrowser();
         }
 
-        private void ClearWebBroswer()
+        private void ClearWebBrowser()
         {
             webBrowser.ObjectForScripting = null;
             BindingOperations.ClearAllBindings(webBrowser);

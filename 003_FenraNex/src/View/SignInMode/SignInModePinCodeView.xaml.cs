@@ -44,7 +44,7 @@ namespace RealPresenceContent.View.SignInMode
 
         private void RegisterEvents()
         {
-            IsVisibleChanged += PinCodeView_IsVisibleChanged;
+            IsVisibleChanged += SignInModePinCodeView_IsVisibleChanged;
             Loaded += SignInModePinCodeView_Loaded;
             GotFocus += SignInModePinCodeView_GotFocus;
         }
@@ -92,7 +92,7 @@ namespace RealPresenceContent.View.SignInMode
         private void ShowDigitOnPinButton(Key key)
         {
         }
-        private void PinCodeView_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        private void SignInModePinCodeView_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             if (!(bool)e.OldValue && (bool)e.NewValue)
             {
