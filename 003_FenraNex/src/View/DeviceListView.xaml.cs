@@ -280,15 +280,15 @@ namespace RealPresenceContent.View
 
         private void endButton_Click(object sender, RoutedEventArgs e)
         {
-            object onwer = (sender as Button).Tag;
-            if (onwer == null)
+            object owner = (sender as Button).Tag;
+            if (owner == null)
             {
                 return;
             }
 
-            if (onwer is HendrixInfo)
+            if (owner is HendrixInfo)
             {
-                HendrixInfo device = onwer as HendrixInfo;
+                HendrixInfo device = owner as HendrixInfo;
                 if (device != null)
                 {
                     if (device.pinRequired)
@@ -307,9 +307,9 @@ namespace RealPresenceContent.View
                     }
                 }
             }
-            else if (onwer is DeviceInfo)
+            else if (owner is DeviceInfo)
             {
-                DeviceInfo device = onwer as DeviceInfo;
+                DeviceInfo device = owner as DeviceInfo;
                 if (device.IsPinRequired)
                 {
                     ViewUtils.NavigateToTargetView(CentralViewType.PinCodeView, null);

@@ -418,9 +418,9 @@ namespace RealPresenceContent.View
         {
             // unpair button clicked
             int deviceVersionNumber = 0;
-            bool success = int.TryParse(SmartPairingManager.SharedInstance().CurrentConnectItem.DeviceVersion, out deviceVersionNumber);
-            if (success) success = (deviceVersionNumber > 1);
-            if (PPCIPManager.SharedInstance().CurrentConnectItem.DeviceType != GsHdxDevice.DEVICE_TYPE.HENDRIX || success == false)
+            bool isVersion2OrLater = int.TryParse(SmartPairingManager.SharedInstance().CurrentConnectItem.DeviceVersion, out deviceVersionNumber);
+            if (isVersion2OrLater) isVersion2OrLater = (deviceVersionNumber > 1);
+            if (PPCIPManager.SharedInstance().CurrentConnectItem.DeviceType != GsHdxDevice.DEVICE_TYPE.HENDRIX || isVersion2OrLater == false)
             {
                 endSessionButton.Visibility = System.Windows.Visibility.Collapsed;
                 if (unpairButton.Margin.Bottom != 5)

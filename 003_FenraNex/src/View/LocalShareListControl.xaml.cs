@@ -289,20 +289,20 @@ namespace RealPresenceContent.View
             {                
                 ModuleContext.Instance.DataCollectionInfoManager.InsertDataCollectionDurationInfo(DataCollectionType.PERFORMANCE, DataCollectionAction.shareSuccessDuration, ModuleContext.Instance.DataCollectionInfoManager.shareStartTime);
                 ModuleContext.Instance.DataCollectionInfoManager.UpdateDataCollectionCountInfo(DataCollectionType.COUNT, DataCollectionAction.shareLocalMonitor);
-                MonitorInfo surMonitor = this.ViewModel.MonitorList.FirstOrDefault(m => (m.Index - 1).ToString() == smartPairingUIMgr.SmartPairingManager.PPCIP.CurrentContentHWND);
-                if (surMonitor != null)
+                MonitorInfo sharedMonitor = this.ViewModel.MonitorList.FirstOrDefault(m => (m.Index - 1).ToString() == smartPairingUIMgr.SmartPairingManager.PPCIP.CurrentContentHWND);
+                if (sharedMonitor != null)
                 {
-                    surMonitor.IsSend = true;
-                    ViewUtils.ShareMonitorIndex = surMonitor.Index - 1;
+                    sharedMonitor.IsSend = true;
+                    ViewUtils.ShareMonitorIndex = sharedMonitor.Index - 1;
                 }
             }
             else
             {
                 LocalShareListControlViewModel.BringApplicationToFront(pendingSendAppContentInfo.HWND);
-                ApplicationInfo surApplication = this.ViewModel.AppInfos.FirstOrDefault(app => app.HWND == pendingSendAppContentInfo.HWND);
-                if (surApplication != null)
+                ApplicationInfo sharedApplication = this.ViewModel.AppInfos.FirstOrDefault(app => app.HWND == pendingSendAppContentInfo.HWND);
+                if (sharedApplication != null)
                 {
-                    surApplication.IsSend = true;
+                    sharedApplication.IsSend = true;
                 }
                 ViewUtils.ShareAppHwnd = pendingSendAppContentInfo.HWND;
 
@@ -360,18 +360,18 @@ namespace RealPresenceContent.View
                     {
                         if (sharing is ApplicationInfo)
                         {
-                            ApplicationInfo surApplication = this.ViewModel.AppInfos.FirstOrDefault(app => app.HWND == ((ApplicationInfo)sharing).HWND);
-                            if (surApplication != null)
+                            ApplicationInfo sharedApplication = this.ViewModel.AppInfos.FirstOrDefault(app => app.HWND == ((ApplicationInfo)sharing).HWND);
+                            if (sharedApplication != null)
                             {
-                                surApplication.IsSend = false;
+                                sharedApplication.IsSend = false;
                             }
                         }
                         else
                         {
-                            MonitorInfo surMonitor = this.ViewModel.MonitorList.FirstOrDefault(m => m.Index == ((MonitorInfo)sharing).Index);
-                            if (surMonitor != null)
+                            MonitorInfo sharedMonitor = this.ViewModel.MonitorList.FirstOrDefault(m => m.Index == ((MonitorInfo)sharing).Index);
+                            if (sharedMonitor != null)
                             {
-                                surMonitor.IsSend = false;
+                                sharedMonitor.IsSend = false;
                             }
                         }
                     }
@@ -511,14 +511,14 @@ namespace RealPresenceContent.View
             string contentid = null;
             string contentSessionId = null;
 
-            string[] deviceList = new string[1];
+            string[] contentIds = new string[1];
 
             if (context is CloudFileItem)
             {
                 contentid = ((CloudFileItem)context).FileObject.id;
                 contentSessionId = ModuleContext.Instance.PholioManager.GetContentSessionID(contentid);
 
-                deviceList[0] = contentSessionId;
+                contentIds[0] = contentSessionId;
 
                 state = ((CloudFileItem)context).State;
                 restorable = ((CloudFileItem)context).Restorable;
@@ -537,21 +537,21 @@ namespace RealPresenceContent.View
                     restorable = ((MonitorInfo)context).Restorable;
                 }
 
-                deviceList[0] = contentid;
+                contentIds[0] = contentid;
             }                     
 
             if (state == PanelViewState.onstage && restorable)
             {                
-                ModuleContext.Instance.HendrixManager.SetContentLayoutState(ip, deviceList, PanelActions.RESTORE_FROM_FULL_SCREEN, ppcipPwd);
+                ModuleContext.Instance.HendrixManager.SetContentLayoutState(ip, contentIds, PanelActions.RESTORE_FROM_FULL_SCREEN, ppcipPwd);
             }
             else if(state == PanelViewState.onstage && !restorable)
             {                         
-                ModuleContext.Instance.HendrixManager.SetContentLayoutState(ip, deviceList, PanelActions.MAXIMIZE_TO_FULL_SCREEN, ppcipPwd);
+                ModuleContext.Instance.HendrixManager.SetContentLayoutState(ip, contentIds, PanelActions.MAXIMIZE_TO_FULL_SCREEN, ppcipPwd);
             }
             else
             {                
-                ModuleContext.Instance.HendrixManager.SetContentLayoutState(ip, deviceList, PanelActions.ADD_TO_STAGE, ppcipPwd);
-                ModuleContext.Instance.HendrixManager.SetContentLayoutState(ip, deviceList, PanelActions.MAXIMIZE_TO_FULL_SCREEN, ppcipPwd);
+                ModuleContext.Instance.HendrixManager.SetContentLayoutState(ip, contentIds, PanelActions.ADD_TO_STAGE, ppcipPwd);
+                ModuleContext.Instance.HendrixManager.SetContentLayoutState(ip, contentIds, PanelActions.MAXIMIZE_TO_FULL_SCREEN, ppcipPwd);
             }           
         }
 

@@ -518,8 +518,8 @@ namespace RealPresenceContent.View
             object info = SharingManager.Instance.GetLocalContentSharing();
             string ip = SmartPairingManager.SharedInstance().CurrentConnectItem.IP;
             string password = SmartPairingManager.SharedInstance().CurrentConnectItem.PPCIPPassword;
-            string cpi = SharingManager.Instance.LocalContentSharingId;
-            string[] panelIds = { cpi };
+            string contentId = SharingManager.Instance.LocalContentSharingId;
+            string[] panelIds = { contentId };
             if (smartPairingUIMgr.SmartPairingManager.PPCIP.CurrentContentType == RealPresenceContent.ServiceEngine.ContentType.CONTENT_TYPE_APPLICATION)
             {
                 state = ((ApplicationInfo)info).State;

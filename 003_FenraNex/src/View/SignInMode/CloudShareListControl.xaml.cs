@@ -210,7 +210,7 @@ namespace RealPresenceContent.View.SignInMode
         private void SecondSwitchBtn_Click(object sender, RoutedEventArgs e)
         {
             PanelViewState state = PanelViewState.allState;
-            bool isResotrable = false;
+            bool isRestorable = false;
             object data = ((ToggleButton)sender).DataContext;
             string ip = SmartPairingManager.SharedInstance().CurrentConnectItem.IP;
             string pwd = SmartPairingManager.SharedInstance().CurrentConnectItem.PPCIPPassword;
@@ -223,7 +223,7 @@ namespace RealPresenceContent.View.SignInMode
                 contentSessionId = ModuleContext.Instance.PholioManager.GetContentSessionID(contentId);
                 contents[0] = contentSessionId;
                 state = ((CloudFileItem)data).State;
-                isResotrable = ((CloudFileItem)data).Restorable;
+                isRestorable = ((CloudFileItem)data).Restorable;
             }
             else
             {
@@ -231,21 +231,21 @@ namespace RealPresenceContent.View.SignInMode
                 if (data is ApplicationInfo)
                 {
                     state = ((ApplicationInfo)data).State;
-                    isResotrable = ((ApplicationInfo)data).Restorable;
+                    isRestorable = ((ApplicationInfo)data).Restorable;
                 }
                 else
                 {
                     state = ((MonitorInfo)data).State;
-                    isResotrable = ((MonitorInfo)data).Restorable;
+                    isRestorable = ((MonitorInfo)data).Restorable;
                 }
                 contents[0] = contentId;
             }
         
-            if (state == PanelViewState.onstage && isResotrable)
+            if (state == PanelViewState.onstage && isRestorable)
             {
         	    ModuleContext.Instance.HendrixManager.SetContentLayoutState(ip, contents, PanelActions.RESTORE_FROM_FULL_SCREEN, pwd);
             }
-            else if (state == PanelViewState.onstage && !isResotrable)
+            else if (state == PanelViewState.onstage && !isRestorable)
             {
         	    ModuleContext.Instance.HendrixManager.SetContentLayoutState(ip, contents, PanelActions.MAXIMIZE_TO_FULL_SCREEN, pwd);
             }

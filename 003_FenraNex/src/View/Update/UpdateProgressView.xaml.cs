@@ -47,11 +47,11 @@ namespace RealPresenceContent.View.Update
                 
                 System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
-                    bool flag = ModuleContext.Instance.UpdateManager.Download();
+                    bool downloaded = ModuleContext.Instance.UpdateManager.Download();
 
                     if (m_result != DownloadResult.CANCEL)
                     {
-                        if (flag == true)
+                        if (downloaded == true)
                         {
                             m_result = DownloadResult.OK;
                         }
