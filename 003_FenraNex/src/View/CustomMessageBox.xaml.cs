@@ -60,7 +60,7 @@ namespace RealPresenceContent.View
                 dialog = new CustomMessageBox();
                 dialog.Buttons = button;
                 dialog.MessageText.Text = message;
-                dialog.Owner = (Window)ViewUtils.WPFWindow();
+                dialog.Owner = ViewUtils.WPFWindow();
                 dialog.ShowDialog();
                 ViewUtils.DarkOutBackgroud(1);
                 if (null != dialog)

@@ -147,7 +147,7 @@ namespace RealPresenceContent.View
 
                     App.Current.Dispatcher.Invoke(delegate
                     {
-                        ViewUtils.WPFWindow().usbNotification.DriveIndex = (int)drive[0] - 65;
+                        ViewUtils.WPFWindow().usbNotification.DriveIndex = drive[0] - 65;
                     });
                     LogManager.Debug("DeviceListVeiw::checkPPCIPDriveFromLogicalDrives. find the USB drive:{0}.", usbFile);
                     ViewUtils.NavigateToTargetView(CentralViewType.SignInModePairingView, null);

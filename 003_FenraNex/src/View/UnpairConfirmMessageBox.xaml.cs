@@ -48,7 +48,7 @@ namespace RealPresenceContent.View
             dialog.remainTime.Text = "60";
             dialog.suffix.Text = StringUtils.GetString("PPA_STOP_CONTENT_UNPAIR_CONFIRM_SUFIX");
 
-            dialog.Owner = (Window)ViewUtils.WPFWindow();
+            dialog.Owner = ViewUtils.WPFWindow();
             ViewUtils.DarkOutBackgroud(0.5);
             dialog.ShowDialog();
             ViewUtils.DarkOutBackgroud(1);
