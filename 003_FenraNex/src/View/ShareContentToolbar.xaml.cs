@@ -41,12 +41,9 @@ namespace RealPresenceContent.View
 
             doBinding();
             registerEvents();
-            Image imageSource = new Image();
-            imageSource.Source = new BitmapImage(new Uri("pack://application:,,,/Resources/Icons/AppTopbar/normal-info-bar_724x30.png"));
-            myGreenBrush.ImageSource = imageSource.Source;
+            myGreenBrush.ImageSource = new BitmapImage(new Uri("pack://application:,,,/Resources/Icons/AppTopbar/normal-info-bar_724x30.png"));
           
-            imageSource.Source = new BitmapImage(new Uri("pack://application:,,,/Resources/Icons/AppTopbar/covered-info-bar_724x30.png"));
-            myRedBrush.ImageSource = imageSource.Source;
+            myRedBrush.ImageSource = new BitmapImage(new Uri("pack://application:,,,/Resources/Icons/AppTopbar/covered-info-bar_724x30.png"));
 
             if (ViewUtils.WPFWindow().SignInModePairedView != null && ViewUtils.WPFWindow().SignInModePairedView.Visibility == System.Windows.Visibility.Visible)
             {
@@ -136,7 +133,6 @@ namespace RealPresenceContent.View
                 this.FirstSwitchBtn.Visibility = Visibility.Collapsed;
                 try
                 {
-                    var toolBarContentType = smartPairingUIMgr.SmartPairingManager.PPCIP.CurrentContentType;
                     if (smartPairingUIMgr.SmartPairingManager.PPCIP.CurrentConnectItem.DeviceType == GsHdxDevice.DEVICE_TYPE.HENDRIX
                         && string.Compare(SmartPairingManager.SharedInstance().CurrentConnectItem.DeviceVersion, "2", true) >= 0)
                     {
@@ -408,7 +404,6 @@ namespace RealPresenceContent.View
             ViewUtils.ShareMonitorIndex = -1;
 
             ViewUtils.WPFWindow().RestoreWindow();
-            var roomConnectionStatus = smartPairingUIMgr.SmartPairingManager.PPCIP.CurrentConnectionStatus;
 
             LogManager.Debug("AppToolBar::stopContent Exit");
         }

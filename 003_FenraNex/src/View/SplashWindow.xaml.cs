@@ -90,8 +90,6 @@ namespace RealPresenceContent.View
                 Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal,(Action) 
                     delegate()
                     {
-                        string err = StartupManager.Instance().LastError;
-                        
                         string content = StringUtils.GetString("PPA_STARTUP_FAILED");
 
                         string caption = StringUtils.GetString("PPA_STARTUP_ERRORCAPTION");

@@ -91,7 +91,6 @@ namespace RealPresenceContent.View.Orion
 
         private void InputTextBoxFocus(object sender, RoutedEventArgs e)
         {
-            var isFocused = InputTextBox.IsFocused;
         }
 
         private void NextButton_Click(object sender, RoutedEventArgs e)
