@@ -147,7 +147,7 @@ namespace RealPresenceContent.View
 
                     App.Current.Dispatcher.Invoke(delegate
                     {
-                        ViewUtils.WPFWindow().usbNotification.DriveIndex = (int)drive[0] - 65;
+                        ViewUtils.WPFWindow().usbNotification.DriveIndex = drive[0] - 65;
                     });
                     LogManager.Debug("DeviceListVeiw::checkPPCIPDriveFromLogicalDrives. find the USB drive:{0}.", usbFile);
                     ViewUtils.NavigateToTargetView(CentralViewType.SignInModePairingView, null);
@@ -181,7 +181,7 @@ namespace RealPresenceContent.View
             viewModel.DeleteRecentDevice(device);
         }
 		 
-        private void Grid_MouseLeftButtonDown(object sender, MouseButtonEventArgs e) 
+        private void Grid_MouseLeftButtonUp(object sender, MouseButtonEventArgs e) 
 		{
             DeviceListViewModel viewModel = this.DataContext as DeviceListViewModel;
             DeviceInfo model = (sender as Grid).Tag as DeviceInfo;
@@ -280,15 +280,15 @@ namespace RealPresenceContent.View
 
         private void endButton_Click(object sender, RoutedEventArgs e)
         {
-            object onwer = (sender as Button).Tag;
-            if (onwer == null)
+            object owner = (sender as Button).Tag;
+            if (owner == null)
             {
                 return;
             }
 
-            if (onwer is HendrixInfo)
+            if (owner is HendrixInfo)
             {
-                HendrixInfo device = onwer as HendrixInfo;
+                HendrixInfo device = owner as HendrixInfo;
                 if (device != null)
                 {
                     if (device.pinRequired)
@@ -307,9 +307,9 @@ namespace RealPresenceContent.View
                     }
                 }
             }
-            else if (onwer is DeviceInfo)
+            else if (owner is DeviceInfo)
             {
-                DeviceInfo device = onwer as DeviceInfo;
+                DeviceInfo device = owner as DeviceInfo;
                 if (device.IsPinRequired)
                 {
                     ViewUtils.NavigateToTargetView(CentralViewType.PinCodeView, null);
