@@ -10,7 +10,7 @@ namespace RealPresenceContent.Utilities
         public static extern IntPtr DeleteDC(IntPtr hDc);
 
         [DllImport("gdi32.dll")]
-        public static extern IntPtr DeleteObject(IntPtr hDc);
+        public static extern IntPtr DeleteObject(IntPtr hObject);
 
         [DllImport("gdi32.dll")]
         public static extern bool BitBlt(IntPtr hdcDest, int xDest, int yDest, int wDest, int hDest, IntPtr hdcSource, int xSrc, int ySrc, int RasterOp);

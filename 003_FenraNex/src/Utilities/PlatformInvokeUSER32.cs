@@ -18,13 +18,13 @@ namespace RealPresenceContent.Utilities
         public static extern IntPtr GetWindowRect(IntPtr hWnd, ref CaptureRect rect);
 
         [DllImport("user32.dll")]
-        public static extern IntPtr GetDC(IntPtr ptr);
+        public static extern IntPtr GetDC(IntPtr hWnd);
 
         [DllImport("user32.dll")]
-        public static extern int GetSystemMetrics(int abc);
+        public static extern int GetSystemMetrics(int nIndex);
 
         [DllImport("user32.dll")]
-        public static extern IntPtr GetWindowDC(IntPtr ptr);
+        public static extern IntPtr GetWindowDC(IntPtr hWnd);
 
         [DllImport("user32.dll")]
         public static extern IntPtr ReleaseDC(IntPtr hWnd, IntPtr hDc);
