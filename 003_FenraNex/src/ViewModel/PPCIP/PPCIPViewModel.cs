@@ -547,11 +547,11 @@ namespace RealPresenceContent.ViewModel.PPCIP
         /// </summary>
         public void EndSession()
         {
-            bool isManual = true;
+            bool isEndSession = true;
             if (endSessionPano.pinRequired)
             {
                ViewUtils.NavigateToTargetView(CentralViewType.PinCodeView);
-               ViewUtils.InitializePinCodeView(endSessionPano, true, isManual);
+               ViewUtils.InitializePinCodeView(endSessionPano, true, isEndSession);
             }
             else
             {

@@ -187,11 +187,11 @@ namespace RealPresenceContent.ViewModel.SignInMode
         /// </summary>
         public void endConnection()
         {
-            bool returnHome = true;
+            bool isEndSession = true;
             if (endSessionPano.pinRequired)
             {
                 ViewUtils.NavigateToTargetView(CentralViewType.PinCodeView, null);
-                ViewUtils.InitializePinCodeView(endSessionPano, true, returnHome);
+                ViewUtils.InitializePinCodeView(endSessionPano, true, isEndSession);
             }
             else
             {
