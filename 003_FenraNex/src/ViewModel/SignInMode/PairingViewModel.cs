@@ -648,14 +648,14 @@ namespace RealPresenceContent.ViewModel.SignInMode
                     }
                     else
                     {
-                        if (SmartPairingManager.SharedInstance().ConnectionStatus == default(RoomDeviceConnectionStatus))
+                        if (SmartPairingManager.SharedInstance().ConnectionStatus == RoomDeviceConnectionStatus.Disconnected)
                         {
                             RaisePairCompleteEvent(m_currentPairHendrix, XMLAPI.schema.PPCIPError.APP_ERR_INVALID_PASSWORD, true);
                             ResetPair();
                         }
                     }
                 }
-                else if (SmartPairingManager.SharedInstance().ConnectionStatus == default(RoomDeviceConnectionStatus))
+                else if (SmartPairingManager.SharedInstance().ConnectionStatus == RoomDeviceConnectionStatus.Disconnected)
                 {
                     RaisePairCompleteEvent(m_currentPairHendrix, XMLAPI.schema.PPCIPError.APP_ERR_CONNECTION_FAILED, true);
                     ResetPair();
