@@ -14,8 +14,7 @@ namespace RealPresenceContent.Utilities
             {
                 byte[] dataEncode = new byte[data.Length];
                 dataEncode = Encoding.UTF8.GetBytes(data);
-                string result = Convert.ToBase64String(dataEncode);
-                return result;
+                return Convert.ToBase64String(dataEncode);
             }
             catch (Exception ex)
             {

@@ -48,7 +48,7 @@ namespace RealPresenceContent.Utilities
             try
             {
                 ManagementClass mc = new ManagementClass("Win32_ComputerSystem");
-                ManagementObject moReturn = mc.GetInstances().Cast<ManagementObject>().First() as ManagementObject;
+                ManagementObject moReturn = mc.GetInstances().Cast<ManagementObject>().First();
                 result = Math.Round(Convert.ToDouble(moReturn.Properties["TotalPhysicalMemory"].Value) / 1048576.0, 0); //RAM Size in MByte
             }
             catch

@@ -194,7 +194,7 @@ namespace RealPresenceContent.Utilities
                 }
             }
 
-            return result; ;
+            return result;
         }
 
         public static bool IsTargetAlive(string ipAddress)
