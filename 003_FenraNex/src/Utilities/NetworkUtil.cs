@@ -19,7 +19,7 @@ namespace RealPresenceContent.Utilities
         // A dicionary of port name and its number
         private static Dictionary<string, int> portMap = new Dictionary<string, int>();
         private static int PORTCONT = 8;
-        private static int delta = 50100;
+        private static int lastTriedPort = 50100;
 
         /// <summary>
         /// Build connection to IP:Port
@@ -147,7 +147,7 @@ namespace RealPresenceContent.Utilities
                     //If port was occupied, change default port number.
                     if (myOutPut.IndexOf(":" + searPort.ToString()) >= 0)
                     {
-                        searPort = (delta += 1) % 65535;
+                        searPort = (lastTriedPort += 1) % 65535;
                     }
                     else
                     {
