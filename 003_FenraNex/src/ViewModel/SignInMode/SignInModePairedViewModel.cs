@@ -498,13 +498,13 @@ namespace RealPresenceContent.ViewModel.SignInMode
             }
         }
 
-        private void SetCloudPairErrorMessage(PholioError PholioError)
+        private void SetCloudPairErrorMessage(PholioError pholioError)
         {
             this.CloudPairError = string.Empty;
 
             string error = string.Empty;
 
-            switch (PholioError)
+            switch (pholioError)
             {
                 case PholioError.LOCATION_NOT_FOUND:
                 case PholioError.DEVICE_NOT_FOUND:
