@@ -283,7 +283,7 @@ namespace RealPresenceContent.ViewModel.SignInMode
                 {
                     //STEP 1: try to update two cache data
                     List<CloudFileObject> recentCloudFiles = null;
-                    List<CloudStorageType> aviableStorages = null;
+                    List<CloudStorageType> availableStorages = null;
                     if (ModuleContext.Instance.PholioManager.RecentSharedCloudFiles != null)
                     {
                         recentCloudFiles = ModuleContext.Instance.PholioManager.RecentSharedCloudFiles;
@@ -295,11 +295,11 @@ namespace RealPresenceContent.ViewModel.SignInMode
 
                     if (ModuleContext.Instance.PholioManager.AvailableCloudStorages != null)
                     {
-                        aviableStorages = ModuleContext.Instance.PholioManager.AvailableCloudStorages;
+                        availableStorages = ModuleContext.Instance.PholioManager.AvailableCloudStorages;
                     }
                     else if (!ModuleContext.Instance.PholioManager.IsSynchingCloudFiles)
                     {
-                        aviableStorages = ModuleContext.Instance.PholioManager.GetSupportedCloudStorage();
+                        availableStorages = ModuleContext.Instance.PholioManager.GetSupportedCloudStorage();
                     }
 
                     //STEP 2: if there is new data, reflush
@@ -325,12 +325,12 @@ namespace RealPresenceContent.ViewModel.SignInMode
                     //reflush cloud storage
                     Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                     {
-                        if (aviableStorages != null)
+                        if (availableStorages != null)
                         {
                             SupportedStorageList.Clear();
                             CloudStorage.Clear();
 
-                            foreach (CloudStorageType storage in aviableStorages)
+                            foreach (CloudStorageType storage in availableStorages)
                             {
                                 bool isPaired = false;
                                 //only onedrive is special

@@ -74,8 +74,8 @@ namespace RealPresenceContent.ViewModel.SignInMode
 
             try
             {
-                PairCompelteEvent -= PairingViewModel_PairCompelteEvent;
-                PairCompelteEvent += PairingViewModel_PairCompelteEvent;
+                PairCompleteEvent -= PairingViewModel_PairCompleteEvent;
+                PairCompleteEvent += PairingViewModel_PairCompleteEvent;
 
                 PairingInformation = StringUtils.GetString("PPA_PARING_CONNECTING_INFORMATION");
                 m_errorMessage = string.Empty;
@@ -158,7 +158,7 @@ namespace RealPresenceContent.ViewModel.SignInMode
             try
             {
                 m_cancelTokenSource.Cancel();
-                PairCompelteEvent -= PairingViewModel_PairCompelteEvent;
+                PairCompleteEvent -= PairingViewModel_PairCompleteEvent;
                 UnRegisterPairStatusChangedEvent();
                 SmartPairingManager.SharedInstance().CancelConnect();
                 ModuleContext.Instance.PholioManager.CalcelPairing();
@@ -182,7 +182,7 @@ namespace RealPresenceContent.ViewModel.SignInMode
                 cancelTimeoutTimer.Tick += (s, e) =>
                 {
                     (s as DispatcherTimer).Stop();
-                    PairCompelteEvent -= PairingViewModel_PairCompelteEvent;
+                    PairCompleteEvent -= PairingViewModel_PairCompleteEvent;
                     LogManager.Debug("cancelTimeoutTimer tick, move back");
                     if (moveToTheViewPrePairingView == false)
                     {
@@ -210,9 +210,9 @@ namespace RealPresenceContent.ViewModel.SignInMode
 
         #region Events
 
-        private event EventHandler<PairCompleteEventArgs> PairCompelteEvent;
+        private event EventHandler<PairCompleteEventArgs> PairCompleteEvent;
 
-        private void PairingViewModel_PairCompelteEvent(object sender, PairCompleteEventArgs e)
+        private void PairingViewModel_PairCompleteEvent(object sender, PairCompleteEventArgs e)
         {
             UnRegisterPairStatusChangedEvent();
 
@@ -222,7 +222,7 @@ namespace RealPresenceContent.ViewModel.SignInMode
                 {
                     cancelTimeoutTimer.Stop();
                 }
-                PairCompelteEvent -= PairingViewModel_PairCompelteEvent;
+                PairCompleteEvent -= PairingViewModel_PairCompleteEvent;
                 LogManager.Debug("Pair canceled successfully, move back");
                 ViewUtils.MoveBackLastView(string.Empty);
                 m_CancelPairFlag = false;
@@ -665,9 +665,9 @@ namespace RealPresenceContent.ViewModel.SignInMode
 
         private void RaisePairCompleteEvent(BaseDeviceInfo targetDevice, XMLAPI.schema.PPCIPError error, bool isInCloud)
         {
-            if (PairCompelteEvent != null)
+            if (PairCompleteEvent != null)
             {
-                PairCompelteEvent(this, new PairCompleteEventArgs(targetDevice, error, isInCloud));
+                PairCompleteEvent(this, new PairCompleteEventArgs(targetDevice, error, isInCloud));
             }
         }
 
