@@ -34,7 +34,7 @@ namespace RealPresenceContent.Model.DataCollection
         }
 
         /// <summary>
-        /// Hands over what was collected. The code names no collection service, so the rows go to the log and stay in the table.
+        /// Hands over what was collected. No collection service is set, so the rows go to the log and stay in the table.
         /// </summary>
         public void UploadDataCollection()
         {
