@@ -75,5 +75,17 @@ namespace LogCollector.Tests
             string copy = Path.Combine(target, Path.GetFileName(collector.getLogFilePath()));
             Assert.Equal(File.ReadAllBytes(collector.getLogFilePath()), File.ReadAllBytes(copy));
         }
+
+        [Fact]
+        public void SaveAsTo_WithoutAPackage_ReturnsFalse()
+        {
+            LogFileCollector collector = new LogFileCollector(root);
+            Assert.False(collector.Collect());
+            string target = Path.Combine(root, "saved");
+            Directory.CreateDirectory(target);
+
+            Assert.False(collector.SaveAsTo(target));
+            Assert.Empty(Directory.GetFiles(target));
+        }
     }
 }

@@ -72,21 +72,24 @@ namespace RPCLogCollector
             }
         }
 
-        public void SaveAsTo(string dir)
+        // Returns whether the package was copied into dir.
+        public bool SaveAsTo(string dir)
         {
             try
             {
                 File.Copy(packagePath, Path.Combine(dir, Path.GetFileName(packagePath)), true);
+                return true;
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                return false;
             }
         }
 
         // Opens a new mail to address with the package attached, through Windows' Simple MAPI.
-        // Returns when the mail client has taken the mail (MAPISendMail is synchronous).
-        public void Mailto(string address)
+        // Returns when the mail client has taken the mail (MAPISendMail is synchronous): false when the mail could not be made.
+        public bool Mailto(string address)
         {
             MapiRecipDesc recipient = new MapiRecipDesc();
             recipient.recipClass = (int)HowTo.MAPI_TO;
@@ -109,7 +112,8 @@ namespace RPCLogCollector
             Marshal.StructureToPtr(file, message.files, false);
             try
             {
-                MAPISendMail(IntPtr.Zero, IntPtr.Zero, message, MAPI_LOGON_UI | MAPI_DIALOG, 0);
+                int error = MAPISendMail(IntPtr.Zero, IntPtr.Zero, message, MAPI_LOGON_UI | MAPI_DIALOG, 0);
+                return error == SUCCESS_SUCCESS || error == MAPI_USER_ABORT;
             }
             finally
             {
@@ -122,6 +126,8 @@ namespace RPCLogCollector
 
         private const int MAPI_LOGON_UI = 0x00000001;
         private const int MAPI_DIALOG = 0x00000008;
+        private const int SUCCESS_SUCCESS = 0;
+        private const int MAPI_USER_ABORT = 1;
 
         [DllImport("MAPI32.DLL")]
         private static extern int MAPISendMail(IntPtr session, IntPtr hwnd, MapiMessage message, int flags, int reserved);

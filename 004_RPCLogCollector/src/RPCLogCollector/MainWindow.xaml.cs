@@ -114,7 +114,10 @@ namespace RPCLogCollector
             if (dialog.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
             {
                 string dir = dialog.SelectedPath;
-                _logCollector.SaveAsTo(dir);
+                if (!_logCollector.SaveAsTo(dir))
+                {
+                    MessageBox.Show(this, App.Lang["PPA_LOGCOLLECT_FAILED"] as string, MainWindow.title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                }
             }
         }
 
@@ -130,7 +133,11 @@ namespace RPCLogCollector
             CheckEmailFormat();
             if (labelError.Visibility != Visibility.Visible)
             {
-                _logCollector.Mailto(txtEmail.Text);
+                if (!_logCollector.Mailto(txtEmail.Text))
+                {
+                    MessageBox.Show(this, App.Lang["PPA_LOGCOLLECT_ERR_NO_PROFILE"] as string, MainWindow.title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                    return;
+                }
                 this.Close();
             }
         }
