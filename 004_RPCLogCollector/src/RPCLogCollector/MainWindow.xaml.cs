@@ -170,10 +170,12 @@ namespace RPCLogCollector
         {
             try
             {
-                System.Diagnostics.Process pro = new System.Diagnostics.Process();
-                pro.StartInfo.FileName = folderPath;
-                pro.StartInfo.UseShellExecute = true;
-                pro.Start();
+                using (System.Diagnostics.Process pro = new System.Diagnostics.Process())
+                {
+                    pro.StartInfo.FileName = folderPath;
+                    pro.StartInfo.UseShellExecute = true;
+                    pro.Start();
+                }
             }
             catch (Exception)
             {
@@ -192,13 +194,15 @@ namespace RPCLogCollector
             string regpath = @"Software\Microsoft\Windows NT\CurrentVersion\Windows Messaging Subsystem\Profiles\Outlook";
             try
             {
-                RegistryKey subKey = Registry.CurrentUser.OpenSubKey(regpath, true);
-                if (subKey != null)
+                using (RegistryKey subKey = Registry.CurrentUser.OpenSubKey(regpath))
                 {
-                    if (subKey.SubKeyCount > 0)
+                    if (subKey != null)
                     {
-                        result = true;                        
-                    };
+                        if (subKey.SubKeyCount > 0)
+                        {
+                            result = true;                        
+                        };
+                    }
                 }
             }
             catch ( Exception ex)
