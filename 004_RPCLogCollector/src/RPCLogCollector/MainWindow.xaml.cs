@@ -114,7 +114,10 @@ namespace RPCLogCollector
             if (dialog.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
             {
                 string dir = dialog.SelectedPath;
-                _logCollector.SaveAsTo(dir);
+                if (!_logCollector.SaveAsTo(dir))
+                {
+                    MessageBox.Show(this, App.Lang["PPA_LOGCOLLECT_FAILED"] as string, MainWindow.title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                }
             }
         }
 
@@ -130,7 +133,11 @@ namespace RPCLogCollector
             CheckEmailFormat();
             if (labelError.Visibility != Visibility.Visible)
             {
-                _logCollector.Mailto(txtEmail.Text);
+                if (!_logCollector.Mailto(txtEmail.Text))
+                {
+                    MessageBox.Show(this, App.Lang["PPA_LOGCOLLECT_ERR_NO_PROFILE"] as string, MainWindow.title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                    return;
+                }
                 this.Close();
             }
         }
@@ -163,10 +170,12 @@ namespace RPCLogCollector
         {
             try
             {
-                System.Diagnostics.Process pro = new System.Diagnostics.Process();
-                pro.StartInfo.FileName = folderPath;
-                pro.StartInfo.UseShellExecute = true;
-                pro.Start();
+                using (System.Diagnostics.Process pro = new System.Diagnostics.Process())
+                {
+                    pro.StartInfo.FileName = folderPath;
+                    pro.StartInfo.UseShellExecute = true;
+                    pro.Start();
+                }
             }
             catch (Exception)
             {
@@ -185,13 +194,15 @@ namespace RPCLogCollector
             string regpath = @"Software\Microsoft\Windows NT\CurrentVersion\Windows Messaging Subsystem\Profiles\Outlook";
             try
             {
-                RegistryKey subKey = Registry.CurrentUser.OpenSubKey(regpath, true);
-                if (subKey != null)
+                using (RegistryKey subKey = Registry.CurrentUser.OpenSubKey(regpath))
                 {
-                    if (subKey.SubKeyCount > 0)
+                    if (subKey != null)
                     {
-                        result = true;                        
-                    };
+                        if (subKey.SubKeyCount > 0)
+                        {
+                            result = true;                        
+                        };
+                    }
                 }
             }
             catch ( Exception ex)
