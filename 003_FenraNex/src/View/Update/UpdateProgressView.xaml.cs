@@ -11,6 +11,7 @@ namespace RealPresenceContent.View.Update
     public partial class UpdateProgressView : Window
     {
         private DownloadResult m_result;
+        private readonly object m_resultLock = new object();
 
         public RealPresenceContent.ViewModel.Update.UpdateProgressViewModel ViewModel
         {
@@ -49,17 +50,20 @@ namespace RealPresenceContent.View.Update
                 {
                     bool downloaded = ModuleContext.Instance.UpdateManager.Download();
 
-                    if (m_result != DownloadResult.CANCEL)
+                    lock (m_resultLock)
                     {
-                        if (downloaded == true)
+                        if (m_result != DownloadResult.CANCEL)
                         {
-                            m_result = DownloadResult.OK;
+                            if (downloaded == true)
+                            {
+                                m_result = DownloadResult.OK;
+                            }
+                            else
+                            {
+                                m_result = DownloadResult.ERROR;
+                            }
+                            Application.Current.Dispatcher.BeginInvoke(new Action(() => { this.Close(); }));
                         }
-                        else
-                        {
-                            m_result = DownloadResult.ERROR;
-                        }
-                        Application.Current.Dispatcher.Invoke(new Action(() => { this.Close(); }));
                     }
                 });
             }
@@ -74,7 +78,10 @@ namespace RealPresenceContent.View.Update
         private void cancelBtn_Click(object sender, RoutedEventArgs e)
         {
             ModuleContext.Instance.UpdateManager.Cancel();
-            this.m_result = DownloadResult.CANCEL;
+            lock (m_resultLock)
+            {
+                this.m_result = DownloadResult.CANCEL;
+            }
             Application.Current.Dispatcher.Invoke(new Action(() => { this.Close(); }));
         }
     }
