@@ -691,7 +691,7 @@ namespace RealPresenceContent.View
                             {
                                 if (smartPairingUIMgr.SmartPairingManager.PPCIP.CurrentConnectItem.DeviceType == Model.GsHdxDevice.DEVICE_TYPE.HENDRIX)
                                 {
-                                    if (string.Compare(SmartPairingManager.SharedInstance().CurrentConnectItem.DeviceVersion, "2", true) >= 0)
+                                    if (int.TryParse(SmartPairingManager.SharedInstance().CurrentConnectItem.DeviceVersion, out int deviceVersion) && deviceVersion >= 2)
                                     {
                                         sendedMonitor.BSupportLayoutControl = true;
                                     }
@@ -832,7 +832,7 @@ namespace RealPresenceContent.View
                             {
                                 if (smartPairingUIMgr.SmartPairingManager.PPCIP.CurrentConnectItem.DeviceType == Model.GsHdxDevice.DEVICE_TYPE.HENDRIX)
                                 {
-                                    if (string.Compare(SmartPairingManager.SharedInstance().CurrentConnectItem.DeviceVersion, "2", true) >= 0)
+                                    if (int.TryParse(SmartPairingManager.SharedInstance().CurrentConnectItem.DeviceVersion, out int deviceVersion) && deviceVersion >= 2)
                                     {
                                         pendingSendAppContentInfo.BSupportLayoutControl = true;
                                     }

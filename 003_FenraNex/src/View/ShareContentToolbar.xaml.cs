@@ -134,7 +134,7 @@ namespace RealPresenceContent.View
                 try
                 {
                     if (smartPairingUIMgr.SmartPairingManager.PPCIP.CurrentConnectItem.DeviceType == GsHdxDevice.DEVICE_TYPE.HENDRIX
-                        && string.Compare(SmartPairingManager.SharedInstance().CurrentConnectItem.DeviceVersion, "2", true) >= 0)
+                        && int.TryParse(SmartPairingManager.SharedInstance().CurrentConnectItem.DeviceVersion, out int deviceVersion) && deviceVersion >= 2)
                     {
                         this.ViewModel.BSupportLayoutControl = true;
                     }
