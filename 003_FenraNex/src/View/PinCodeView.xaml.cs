@@ -129,7 +129,6 @@ namespace RealPresenceContent.View
             System.Windows.Input.InputMethod.SetIsInputMethodEnabled(Pin4, false);
 
             string show_firstusing_tip_security_code = ConfigManager.Instance.GetConfig(ConfigType.PPA_SHOW_FIRSTUSING_TIP_SECURITYCODE);
-            show_firstusing_tip_security_code = "False";
             if (string.IsNullOrEmpty(show_firstusing_tip_security_code))
             {
                 firstUsingTip.Visibility = Visibility.Visible;
@@ -211,7 +210,7 @@ namespace RealPresenceContent.View
         // Code to validate that input String is a valid number.
         private static bool IsTextAllowed(string text)
         {
-            System.Text.RegularExpressions.Regex re = new System.Text.RegularExpressions.Regex("[0-9]");
+            System.Text.RegularExpressions.Regex re = new System.Text.RegularExpressions.Regex("^[0-9]+$");
             return re.IsMatch(text);
         }
 

@@ -76,7 +76,6 @@ namespace RealPresenceContent.View.SignInMode
             InputMethod.SetIsInputMethodEnabled(Pin3, false);
             InputMethod.SetIsInputMethodEnabled(Pin4, false);
             var tips = ConfigManager.Instance.GetConfig(ConfigType.PPA_SHOW_FIRSTUSING_TIP_SECURITYCODE);
-            tips = "False";
             if ( string.IsNullOrEmpty(tips) || bool.Parse(tips))
             {
                 firstUsingTip.Visibility = Visibility.Visible;
@@ -149,7 +148,7 @@ namespace RealPresenceContent.View.SignInMode
 
         private static bool IsTextAllowed(string text)
         {
-            Regex regex = new Regex("[0-9]");
+            Regex regex = new Regex("^[0-9]+$");
             return regex.IsMatch(text);
         }
 
