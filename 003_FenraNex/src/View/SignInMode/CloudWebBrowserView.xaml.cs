@@ -41,7 +41,7 @@ namespace RealPresenceContent.View.SignInMode
         {
             FirstSwitchBtn.Visibility = Visibility.Collapsed;
             this.ViewModel.SecondSwitchBtnVisiblility = SharingManager.Instance.LayoutControlVisible;
-            if (string.Compare(SmartPairingManager.SharedInstance().CurrentConnectItem.DeviceVersion, "2", true) >= 0)
+            if (int.TryParse(SmartPairingManager.SharedInstance().CurrentConnectItem.DeviceVersion, out int deviceVersion) && deviceVersion >= 2)
             {
                 this.ViewModel.BSupportLayoutControl = true;
                 this.ViewModel.SharingFileItem.BSupportLayoutControl = true;

@@ -26,7 +26,6 @@ namespace RealPresenceContent.View.SignInMode
         private void ManualInputView_Loaded(object sender, RoutedEventArgs e)
         {
             string showTip = ConfigManager.Instance.GetConfig(ConfigType.PPA_SHOW_FIRSTUSING_TIP_MANUALINPUT);
-            showTip = "False";
             if (string.IsNullOrEmpty(showTip) || bool.Parse(showTip))
             {
                 this.firstUsingTip.Visibility = Visibility.Visible;
