@@ -271,7 +271,8 @@ namespace RealPresenceContent.ViewModel.SignInMode
             }
             if (ModuleContext.Instance.PholioManager.CurrentPairStatus == CLOUD_PAIR_STATUS.PAIRED
                 || ModuleContext.Instance.PholioManager.CurrentPairStatus == CLOUD_PAIR_STATUS.STARTSHARE
-                || ModuleContext.Instance.PholioManager.CurrentPairStatus == CLOUD_PAIR_STATUS.SHARING)
+                || ModuleContext.Instance.PholioManager.CurrentPairStatus == CLOUD_PAIR_STATUS.SHARING
+                || ModuleContext.Instance.PholioManager.CurrentPairStatus == CLOUD_PAIR_STATUS.STOPSHARE)
             {
                 this.IsCloudPaired = true;
             }
