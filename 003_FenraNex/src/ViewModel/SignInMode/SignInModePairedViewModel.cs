@@ -491,7 +491,10 @@ namespace RealPresenceContent.ViewModel.SignInMode
 
             if (e.NewPairStatus == CLOUD_PAIR_STATUS.STOPSHARE)
             {
-                this.m_disconnectConfirmTimer.Start();
+                if (!this.IsLocalSharing)
+                {
+                    this.m_disconnectConfirmTimer.Start();
+                }
                 if (e.OldPairStatus == CLOUD_PAIR_STATUS.SHARING && !this.IsLocalSharing)
                 {
                     ConfirmUnpairWhenContentStopped();
