@@ -800,6 +800,10 @@ namespace RealPresenceContent.ViewModel.SignInMode
         private void HendrixManager_CloudFileStateChangeDetected(object sender, Model.Hendrix.CloudFileEventArgs e)
         {
             var stateChangedFile = SharingManager.Instance.GetSharingCloudFile(e.StateChangedFileId);
+            if (stateChangedFile == null)
+            {
+                return;
+            }
             stateChangedFile.State = e.CurrentState;
             stateChangedFile.Restorable = e.CurrentRestorable;
             ChangeLayoutControlState(stateChangedFile);
