@@ -811,7 +811,11 @@ namespace RealPresenceContent.ViewModel.SignInMode
 
         private void HendrixManager_CloudFileSwitchBtnEnableStateChangeDetected(object sender, Model.Hendrix.CloudFileSwitchBtnEnableEventArgs e)
         {
-            SharingManager.Instance.GetSharingCloudFile(e.FileId).SecondSwitchBtnIsEnable = e.EnableState;
+            var switchedFile = SharingManager.Instance.GetSharingCloudFile(e.FileId);
+            if (switchedFile != null)
+            {
+                switchedFile.SecondSwitchBtnIsEnable = e.EnableState;
+            }
             try
             {
                 var browser = CloudWebBrowserViewDic[e.FileId];
