@@ -645,6 +645,7 @@ namespace RealPresenceContent.ViewModel.SignInMode
                     // Out of the dictionary first: the viewer may be closing already, and then Close throws.
                     CloudWebBrowserView webView = CloudWebBrowserViewDic[file.FileObject.id];
                     CloudWebBrowserViewDic.Remove(file.FileObject.id);
+                    webView.Closed -= m_cloudWebBrowserView_Closed;
                     webView.Close();
                 }
                 catch
