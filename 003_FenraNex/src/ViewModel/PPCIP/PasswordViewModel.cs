@@ -227,6 +227,8 @@ namespace RealPresenceContent.ViewModel.PPCIP
                     catch (Exception e)
                     {
                         LogManager.Exception(e);
+                        IsPairing = false;
+                        ErrorMessage = StringUtils.GetString("PPA_PPCIP_ERROR_CONNECTION_FAILED");
                     }
                 }
                 else
