@@ -139,6 +139,7 @@ namespace RealPresenceContent.ViewModel
                 {
                     LogManager.Exception(e);
                     IsPairing = false;
+                    ErrorMessage = StringUtils.GetString("PPA_PPCIP_ERROR_CONNECTION_FAILED");
                 }
             });
         }
