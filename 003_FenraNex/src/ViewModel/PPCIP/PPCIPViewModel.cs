@@ -448,6 +448,8 @@ namespace RealPresenceContent.ViewModel.PPCIP
             catch (Exception e)
             {
                 LogManager.Exception(e);
+                IsPairing = false;
+                ErrorMessage = StringUtils.GetString("PPA_PPCIP_ERROR_CONNECTION_FAILED");
             }
             LogManager.DebugMethodExit();
         }
@@ -678,6 +680,8 @@ namespace RealPresenceContent.ViewModel.PPCIP
             catch (Exception e)
             {
                 LogManager.Exception(e);
+                IsPairing = false;
+                ErrorMessage = StringUtils.GetString("PPA_PPCIP_ERROR_CONNECTION_FAILED");
             }
 
         }
