@@ -18,6 +18,7 @@ namespace RealPresenceContent.ViewModel.SignInMode
         private HendrixInfo m_selectedDeviceInfo;
         private string m_pinCode;
         private string _errorMessage = "";
+        private DispatcherTimer m_connectTimer;
 
         public HendrixInfo SelectedDeviceInfo
         {
@@ -54,7 +55,11 @@ namespace RealPresenceContent.ViewModel.SignInMode
                         {
                             LogManager.DebugEx("SignInModePinCodeViewModel::PinCode Inputed, do connect after 200ms");
 
-                            DispatcherTimer timer = new DispatcherTimer(TimeSpan.FromSeconds(0.2), DispatcherPriority.Normal, (s, e) =>
+                            if (m_connectTimer != null)
+                            {
+                                m_connectTimer.Stop();
+                            }
+                            m_connectTimer = new DispatcherTimer(TimeSpan.FromSeconds(0.2), DispatcherPriority.Normal, (s, e) =>
                             {
                                 ((DispatcherTimer)s).Stop();
                                 if (m_pinCode.Length == 4)
@@ -63,7 +68,7 @@ namespace RealPresenceContent.ViewModel.SignInMode
                                 }
                             }, Application.Current.Dispatcher);
 
-                            timer.Start();
+                            m_connectTimer.Start();
                         }
                         else
                         {
