@@ -247,7 +247,7 @@ namespace RealPresenceContent.ViewModel.SignInMode
             // start -> stopshare, remove the file from the list
             else if ((e.OldPairStatus == CLOUD_PAIR_STATUS.STARTSHARE) && (e.NewPairStatus == CLOUD_PAIR_STATUS.STOPSHARE))
             {
-                var sharingItem = SharingMgr.SharingItems.Last(o => o is CloudFileItem) as CloudFileItem;
+                var sharingItem = SharingMgr.SharingItems.LastOrDefault(o => o is CloudFileItem) as CloudFileItem;
                 if (sharingItem != null)
                 {
                     RemoveSharingFileFromList(sharingItem);
