@@ -115,6 +115,18 @@ namespace FenraNex.Tests
             Assert.Equal(new[] { "Percent", "Percent" }, changed);
         }
 
+        // UpdateProgressView releases its view model when it closes: a later download no longer reaches it.
+        [Fact]
+        public void UnRegisterEvents_LetsTheClosedViewsModelGo()
+        {
+            UpdateProgressViewModel viewModel = new UpdateProgressViewModel();
+            viewModel.UnRegisterEvents();
+
+            recorder.RaiseDownloadPercentChanged(40);
+
+            Assert.Equal(0, viewModel.Percent);
+        }
+
         private static void SetUpdateManager(IUpdateManager manager)
         {
             typeof(ModuleContext).GetProperty("UpdateManager").SetValue(ModuleContext.Instance, manager);
@@ -139,6 +151,10 @@ namespace FenraNex.Tests
             if (targetMethod.Name == "add_DownloadPercentChanged")
             {
                 handlers.Add((EventHandler<DownloadPercentChangedEventArgs>)args[0]);
+            }
+            else if (targetMethod.Name == "remove_DownloadPercentChanged")
+            {
+                handlers.Remove((EventHandler<DownloadPercentChangedEventArgs>)args[0]);
             }
             return targetMethod.ReturnType.IsValueType && targetMethod.ReturnType != typeof(void) ? Activator.CreateInstance(targetMethod.ReturnType) : null;
         }

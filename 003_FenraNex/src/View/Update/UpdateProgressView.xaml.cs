@@ -24,6 +24,7 @@ namespace RealPresenceContent.View.Update
             InitializeComponent();
             this.DataContext = new RealPresenceContent.ViewModel.Update.UpdateProgressViewModel();
             this.IsVisibleChanged += new DependencyPropertyChangedEventHandler(UpdateProgressView_IsVisibleChanged);
+            this.Closed += (sender, e) => this.ViewModel.UnRegisterEvents();
             this.Owner = ViewUtils.WPFWindow();
         }
 

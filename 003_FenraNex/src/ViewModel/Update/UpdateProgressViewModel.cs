@@ -14,6 +14,12 @@ namespace RealPresenceContent.ViewModel.Update
             ModuleContext.Instance.UpdateManager.DownloadPercentChanged += UpdateManager_DownloadPercentChanged;
         }
 
+        // Called when the view closes: the update manager outlives it.
+        public void UnRegisterEvents()
+        {
+            ModuleContext.Instance.UpdateManager.DownloadPercentChanged -= UpdateManager_DownloadPercentChanged;
+        }
+
         public int Percent
         {
             get { return m_percent; }
