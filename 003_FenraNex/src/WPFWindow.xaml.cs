@@ -732,7 +732,12 @@ namespace RealPresenceContent
             progressView.ShowDialog();
             if (progressView.Result == RealPresenceContent.View.Update.DownloadResult.OK)
             {
-                ModuleContext.Instance.UpdateManager.ExecNewPackage();
+                // The installer could not be started: offered again as a failed download.
+                if (!ModuleContext.Instance.UpdateManager.ExecNewPackage()
+                    && RealPresenceContent.View.Update.DownloadFailedMessageBox.ShowFailedConfirm() == MessageBoxResult.Yes)
+                {
+                    this.RunUpdate();
+                }
             }
             else if (progressView.Result == RealPresenceContent.View.Update.DownloadResult.ERROR)
             {

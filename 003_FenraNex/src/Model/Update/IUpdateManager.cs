@@ -13,7 +13,7 @@ namespace RealPresenceContent.Model.Update
 
         void Cancel();
 
-        void ExecNewPackage();
+        bool ExecNewPackage();
 
         string NewerVersionNumber { get; }
         string NewerVersionPath { get; }

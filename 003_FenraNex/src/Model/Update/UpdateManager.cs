@@ -144,17 +144,19 @@ namespace RealPresenceContent.Model.Update
         }
 
         /// <summary>
-        /// Starts the downloaded package (the installer).
+        /// Starts the downloaded package (the installer); false when it could not be started.
         /// </summary>
-        public void ExecNewPackage()
+        public bool ExecNewPackage()
         {
             try
             {
                 Process.Start(new ProcessStartInfo(m_newerVersionPath) { UseShellExecute = true });
+                return true;
             }
             catch (Exception ex)
             {
                 LogManager.Exception(ex);
+                return false;
             }
         }
     }
