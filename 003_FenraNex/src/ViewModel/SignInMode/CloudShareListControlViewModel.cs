@@ -247,7 +247,7 @@ namespace RealPresenceContent.ViewModel.SignInMode
             // start -> stopshare, remove the file from the list
             else if ((e.OldPairStatus == CLOUD_PAIR_STATUS.STARTSHARE) && (e.NewPairStatus == CLOUD_PAIR_STATUS.STOPSHARE))
             {
-                var sharingItem = SharingMgr.SharingItems.Last(o => o is CloudFileItem) as CloudFileItem;
+                var sharingItem = SharingMgr.SharingItems.LastOrDefault(o => o is CloudFileItem) as CloudFileItem;
                 if (sharingItem != null)
                 {
                     RemoveSharingFileFromList(sharingItem);
@@ -645,6 +645,7 @@ namespace RealPresenceContent.ViewModel.SignInMode
                     // Out of the dictionary first: the viewer may be closing already, and then Close throws.
                     CloudWebBrowserView webView = CloudWebBrowserViewDic[file.FileObject.id];
                     CloudWebBrowserViewDic.Remove(file.FileObject.id);
+                    webView.Closed -= m_cloudWebBrowserView_Closed;
                     webView.Close();
                 }
                 catch
@@ -800,6 +801,10 @@ namespace RealPresenceContent.ViewModel.SignInMode
         private void HendrixManager_CloudFileStateChangeDetected(object sender, Model.Hendrix.CloudFileEventArgs e)
         {
             var stateChangedFile = SharingManager.Instance.GetSharingCloudFile(e.StateChangedFileId);
+            if (stateChangedFile == null)
+            {
+                return;
+            }
             stateChangedFile.State = e.CurrentState;
             stateChangedFile.Restorable = e.CurrentRestorable;
             ChangeLayoutControlState(stateChangedFile);
@@ -807,7 +812,11 @@ namespace RealPresenceContent.ViewModel.SignInMode
 
         private void HendrixManager_CloudFileSwitchBtnEnableStateChangeDetected(object sender, Model.Hendrix.CloudFileSwitchBtnEnableEventArgs e)
         {
-            SharingManager.Instance.GetSharingCloudFile(e.FileId).SecondSwitchBtnIsEnable = e.EnableState;
+            var switchedFile = SharingManager.Instance.GetSharingCloudFile(e.FileId);
+            if (switchedFile != null)
+            {
+                switchedFile.SecondSwitchBtnIsEnable = e.EnableState;
+            }
             try
             {
                 var browser = CloudWebBrowserViewDic[e.FileId];

@@ -271,7 +271,8 @@ namespace RealPresenceContent.ViewModel.SignInMode
             }
             if (ModuleContext.Instance.PholioManager.CurrentPairStatus == CLOUD_PAIR_STATUS.PAIRED
                 || ModuleContext.Instance.PholioManager.CurrentPairStatus == CLOUD_PAIR_STATUS.STARTSHARE
-                || ModuleContext.Instance.PholioManager.CurrentPairStatus == CLOUD_PAIR_STATUS.SHARING)
+                || ModuleContext.Instance.PholioManager.CurrentPairStatus == CLOUD_PAIR_STATUS.SHARING
+                || ModuleContext.Instance.PholioManager.CurrentPairStatus == CLOUD_PAIR_STATUS.STOPSHARE)
             {
                 this.IsCloudPaired = true;
             }
@@ -490,7 +491,10 @@ namespace RealPresenceContent.ViewModel.SignInMode
 
             if (e.NewPairStatus == CLOUD_PAIR_STATUS.STOPSHARE)
             {
-                this.m_disconnectConfirmTimer.Start();
+                if (!this.IsLocalSharing)
+                {
+                    this.m_disconnectConfirmTimer.Start();
+                }
                 if (e.OldPairStatus == CLOUD_PAIR_STATUS.SHARING && !this.IsLocalSharing)
                 {
                     ConfirmUnpairWhenContentStopped();
