@@ -204,11 +204,13 @@ namespace RealPresenceContent.Utilities
             try
             {
                 //timeout = 2 sec 
-                Ping pinger = new Ping();
-                PingReply reply = pinger.Send(ipAddress, 2000);
-                if (reply.Status == IPStatus.Success)
+                using (Ping pinger = new Ping())
                 {
-                    aliveResult = true;
+                    PingReply reply = pinger.Send(ipAddress, 2000);
+                    if (reply.Status == IPStatus.Success)
+                    {
+                        aliveResult = true;
+                    }
                 }
             }
             catch (Exception error)
