@@ -19,6 +19,9 @@ namespace RealPresenceContent.Utilities
         public const uint SHIL_EXTRALARGE = 0x00000002;  // 48*48  
         public const uint SHIL_SYSSMALL = 0x00000003;    // 16*16
         public const uint SHIL_JUMBO = 0x00000004;    // 256*256
+        private const uint SHGFI_SYSICONINDEX = 0x000004000;     // get the icon's index in the system image list
+        private const uint ILD_TRANSPARENT = 0x00000001;
+        private static Guid IID_IImageList = new Guid("46EB5926-582E-4017-9FDF-E8998DAA0950");
 
 
 
@@ -34,6 +37,12 @@ namespace RealPresenceContent.Utilities
             , ref SHFILEINFO psfi
             , uint cbSizeFileInfo
             , uint uFlags);
+
+        [DllImport("Shell32.dll")]
+        private static extern int SHGetImageList(int iImageList, ref Guid riid, out IntPtr ppv);
+
+        [DllImport("comctl32.dll")]
+        private static extern IntPtr ImageList_GetIcon(IntPtr himl, int i, uint flags);
 
         /// <summary>
         /// Gets the folder icon.
@@ -81,15 +90,25 @@ namespace RealPresenceContent.Utilities
                     flag |= SHGFI_LARGEICON;
                     break;
                 case IconSize.ExtraLarge:
-                    flag |= SHIL_EXTRALARGE;
+                    flag = SHGFI_SYSICONINDEX | SHGFI_USEFILEATTRIBUTES;
                     break;
                 case IconSize.Jumbo:
-                    flag |= SHIL_JUMBO;
+                    flag = SHGFI_SYSICONINDEX | SHGFI_USEFILEATTRIBUTES;
                     break;
             }
 
             SHGetFileInfo(fileName, FILE_ATTRIBUTE_NORMAL, ref shellFileInfo,
                          (uint)Marshal.SizeOf(shellFileInfo), flag);
+            if (size == IconSize.ExtraLarge || size == IconSize.Jumbo)
+            {
+                // 48 and 256 px icons are only in the shell's image lists (IconSize's values are their SHIL_ numbers).
+                IntPtr imageList;
+                if (SHGetImageList((int)size, ref IID_IImageList, out imageList) == 0)
+                {
+                    shellFileInfo.hIcon = ImageList_GetIcon(imageList, shellFileInfo.iIcon, ILD_TRANSPARENT);
+                    Marshal.Release(imageList);
+                }
+            }
             try
             {
 
