@@ -129,14 +129,18 @@ namespace RealPresenceContent.Utilities
             portMap.Add("MoveWindow", 50100 + 3000 * mod + ModuleContext.Instance.InstanceID); 
 
             //Check the port in Used
-            Process p = new Process();
-            p.StartInfo = new ProcessStartInfo("netstat", @"-aon");
-            p.StartInfo.CreateNoWindow = true;
-            p.StartInfo.UseShellExecute = false;
-            p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden; //if netstat pops up in empty window, setting can be changed here.
-            p.StartInfo.RedirectStandardOutput = true;
-            p.Start();
-            String myOutPut = p.StandardOutput.ReadToEnd();
+            String myOutPut;
+            using (Process p = new Process())
+            {
+                p.StartInfo = new ProcessStartInfo("netstat", @"-aon");
+                p.StartInfo.CreateNoWindow = true;
+                p.StartInfo.UseShellExecute = false;
+                p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden; //if netstat pops up in empty window, setting can be changed here.
+                p.StartInfo.RedirectStandardOutput = true;
+                p.Start();
+                myOutPut = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+            }
 
             for (int i = 0; i<PORTCONT; i++)
             {
