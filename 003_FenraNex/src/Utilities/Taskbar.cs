@@ -87,12 +87,14 @@ namespace RealPresenceContent.Utilities
         {
             int taskBarProcessID;
             GetWindowThreadProcessId(taskBarWnd, out taskBarProcessID);
-            Process p = Process.GetProcessById(taskBarProcessID);
-            if (p != null)
+            using (Process p = Process.GetProcessById(taskBarProcessID))
             {
-                foreach (ProcessThread t in p.Threads)
+                if (p != null)
                 {
-                    EnumThreadWindows(t.Id, new EnumThreadProc(MyEnumThreadWindowsProc), IntPtr.Zero);
+                    foreach (ProcessThread t in p.Threads)
+                    {
+                        EnumThreadWindows(t.Id, new EnumThreadProc(MyEnumThreadWindowsProc), IntPtr.Zero);
+                    }
                 }
             }
             return vistaStartMenuWnd;
