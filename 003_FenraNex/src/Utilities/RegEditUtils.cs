@@ -130,6 +130,10 @@ namespace RealPresenceContent.Utilities
             {
                 LogManager.Error("Unknown Exception : {0}", ex);
             }
+            finally
+            {
+                rkSubKey.Close();
+            }
 
             return flgCompareResult;
         }
@@ -166,6 +170,13 @@ namespace RealPresenceContent.Utilities
             {
                 LogManager.Debug("GenericRegWriteString -- Registry SetValue exception");
                 return false;
+            }
+            finally
+            {
+                if (retKey != null)
+                {
+                    retKey.Close();
+                }
             }
 
             return true;
@@ -204,6 +215,13 @@ namespace RealPresenceContent.Utilities
             {
                 LogManager.Debug("GenericRegWriteBinary -- Registry SetValue exception");
                 return false;
+            }
+            finally
+            {
+                if (retKey != null)
+                {
+                    retKey.Close();
+                }
             }
             return true;
         }
