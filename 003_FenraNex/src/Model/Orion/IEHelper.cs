@@ -45,19 +45,22 @@ namespace RealPresenceContent.Model.Orion
 
                     if (registryKey == null)
                     {
-                        Registry.CurrentUser.CreateSubKey(BROWSER_EMULATION_KEY);
+                        Registry.CurrentUser.CreateSubKey(BROWSER_EMULATION_KEY).Close();
                         registryKey = Registry.CurrentUser.OpenSubKey(BROWSER_EMULATION_KEY, true);
                     }
 
                     if (registryKey != null)
                     {
-                        if (browserEmulationVersion != BrowserEmulationVersion.Default)
+                        using (registryKey)
                         {
-                            registryKey.SetValue(applicationName, (int)browserEmulationVersion, RegistryValueKind.DWord);
-                        }
-                        else
-                        {
-                            registryKey.DeleteValue(applicationName, false);
+                            if (browserEmulationVersion != BrowserEmulationVersion.Default)
+                            {
+                                registryKey.SetValue(applicationName, (int)browserEmulationVersion, RegistryValueKind.DWord);
+                            }
+                            else
+                            {
+                                registryKey.DeleteValue(applicationName, false);
+                            }
                         }
                     }
                     else
@@ -84,15 +87,16 @@ namespace RealPresenceContent.Model.Orion
 			
             try
             {
-                var key = Registry.CurrentUser.OpenSubKey(BROWSER_EMULATION_KEY, false);
-
-                if (key != null)
+                using (var key = Registry.CurrentUser.OpenSubKey(BROWSER_EMULATION_KEY, false))
                 {
-                    object value = key.GetValue(applicationName, null);
-
-                    if (value != null)
+                    if (key != null)
                     {
-                        result = (BrowserEmulationVersion)Convert.ToInt32(value);
+                        object value = key.GetValue(applicationName, null);
+
+                        if (value != null)
+                        {
+                            result = (BrowserEmulationVersion)Convert.ToInt32(value);
+                        }
                     }
                 }
             }
@@ -159,14 +163,18 @@ namespace RealPresenceContent.Model.Orion
                 if (hostnameSplits.Length == 2)
                 {
                     string key = ZONE_MAP_DOMAINS_KEY + "\\" + hostname;
-                    RegistryKey domainNameRegistryKey = GetOrCreateSubKey(Registry.CurrentUser, key);
-                    SetDomainNameValue(domainNameRegistryKey, value);
+                    using (RegistryKey domainNameRegistryKey = GetOrCreateSubKey(Registry.CurrentUser, key))
+                    {
+                        SetDomainNameValue(domainNameRegistryKey, value);
+                    }
                 }
                 else if (hostnameSplits.Length == 3)
                 {
                     string key = ZONE_MAP_DOMAINS_KEY + "\\" + hostnameSplits[1] + "." + hostnameSplits[2];
-                    RegistryKey domainNameRegistryKey = GetOrCreateSubKey(Registry.CurrentUser, key);
-                    SetDomainNameValue(domainNameRegistryKey, value);
+                    using (RegistryKey domainNameRegistryKey = GetOrCreateSubKey(Registry.CurrentUser, key))
+                    {
+                        SetDomainNameValue(domainNameRegistryKey, value);
+                    }
                 }
                 else
                 {
@@ -182,9 +190,11 @@ namespace RealPresenceContent.Model.Orion
 
         private static void AddTrustedIpAddress(string ipAddress, int value)
         {
-            RegistryKey rangeKey = GetRangeKey(ipAddress);
-            rangeKey.SetValue(ALL_PROTOCOL, value, RegistryValueKind.DWord);
-            rangeKey.SetValue(RANGE_ADDRESS, ipAddress, RegistryValueKind.String);
+            using (RegistryKey rangeKey = GetRangeKey(ipAddress))
+            {
+                rangeKey.SetValue(ALL_PROTOCOL, value, RegistryValueKind.DWord);
+                rangeKey.SetValue(RANGE_ADDRESS, ipAddress, RegistryValueKind.String);
+            }
         }
 
         private static RegistryKey GetRangeKey(string ipAddress)
@@ -209,6 +219,7 @@ namespace RealPresenceContent.Model.Orion
                         return rangeKey;
                     }
                 }
+                rangeKey.Close();
             }
 
             throw new Exception("No range slot can be used.");
@@ -226,17 +237,23 @@ namespace RealPresenceContent.Model.Orion
                 if (hostnameSplits.Length == 2)
                 {
                     string key = ZONE_MAP_DOMAINS_KEY + "\\" + hostname;
-                    RegistryKey domainNameRegistryKey = GetOrCreateSubKey(Registry.CurrentUser, key);
-                    SetDomainNameValue(domainNameRegistryKey, value);
+                    using (RegistryKey domainNameRegistryKey = GetOrCreateSubKey(Registry.CurrentUser, key))
+                    {
+                        SetDomainNameValue(domainNameRegistryKey, value);
+                    }
                 }
                 else if (hostnameSplits.Length == 3)
                 {
                     string key = ZONE_MAP_DOMAINS_KEY + "\\" + hostnameSplits[1] + "." + hostnameSplits[2];
-                    RegistryKey domainNameRegistryKey = GetOrCreateSubKey(Registry.CurrentUser, key);
+                    using (RegistryKey domainNameRegistryKey = GetOrCreateSubKey(Registry.CurrentUser, key))
+                    {
+                        string subDomainName = hostnameSplits[0];
 
-                    string subDomainName = hostnameSplits[0];
-
-                    SetDomainNameValue(GetOrCreateSubKey(domainNameRegistryKey, subDomainName), value);
+                        using (RegistryKey subDomainRegistryKey = GetOrCreateSubKey(domainNameRegistryKey, subDomainName))
+                        {
+                            SetDomainNameValue(subDomainRegistryKey, value);
+                        }
+                    }
                 }
                 else
                 {
