@@ -35,6 +35,8 @@ namespace RealPresenceContent.Utilities
                     return bitmap;
                 }
 
+                PlatformInvokeGDI32.DeleteDC(hMemoryDC);
+                PlatformInvokeUSER32.ReleaseDC(handle, hDesktopDC);
                 return null;
             }
 
@@ -63,6 +65,8 @@ namespace RealPresenceContent.Utilities
                 return bitmap;
             }
 
+            PlatformInvokeGDI32.DeleteDC(memDC);
+            PlatformInvokeUSER32.ReleaseDC(handle, deskDC);
             return null;
         }
     }
