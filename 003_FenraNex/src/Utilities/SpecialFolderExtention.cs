@@ -165,7 +165,9 @@ namespace RealPresenceContent.Utilities
                 (uint)flags, new IntPtr(defaultUser ? -1 : 0), out outPath);
             if (result >= 0)
             {
-                return Marshal.PtrToStringUni(outPath);
+                string path = Marshal.PtrToStringUni(outPath);
+                Marshal.FreeCoTaskMem(outPath);
+                return path;
             }
             else
             {
