@@ -76,6 +76,10 @@ namespace RealPresenceContent.USBDevice
             {
                 LogManager.Error("UsbNotification::RegisterUsbDeviceNotification failed, error message = {0}", ex.Message);
             }
+            finally
+            {
+                Marshal.FreeHGlobal(devBroadcastDeviceInterfaceBuffer);
+            }
         }
 
         /**
