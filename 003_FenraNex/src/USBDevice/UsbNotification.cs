@@ -101,6 +101,7 @@ namespace RealPresenceContent.USBDevice
                     notificationHandle = IntPtr.Zero;
                     LogManager.Error("UsbNotification::UnregisterUsbDeviceNotification error, errorCode = {0}", errorCode);
                 }
+                notificationHandle = IntPtr.Zero;
             }
             catch (Exception ex)
             {
