@@ -64,7 +64,27 @@ namespace FenraNex.Tests
             Assert.Equal(new[] { 4 }, drives);
         }
 
+        // Once the tracked drive E: is removed no drive is tracked: a later removal of A: names none.
+        [Fact]
+        public void DeviceRemoval_OfTheTrackedDrive_LeavesNoDriveTracked()
+        {
+            UsbNotification usb = new UsbNotification();
+            List<string> changes = new List<string>();
+            usb.StateChanged += (arrival, drive) => changes.Add((arrival ? "+" : "-") + drive);
+
+            Arrive(usb, 2, BitConverter.GetBytes(1 << 4));
+            Send(usb, UsbNotification.DbtDeviceremovecomplete, 2, BitConverter.GetBytes(1 << 4));
+            Send(usb, UsbNotification.DbtDeviceremovecomplete, 2, BitConverter.GetBytes(1 << 0));
+            Assert.Equal(new[] { "+4", "-4" }, changes);
+            Assert.Equal(-1, usb.DriveIndex);
+        }
+
         private static void Arrive(UsbNotification usb, int deviceType, byte[] body)
+        {
+            Send(usb, UsbNotification.DbtDevicearrival, deviceType, body);
+        }
+
+        private static void Send(UsbNotification usb, int deviceEvent, int deviceType, byte[] body)
         {
             IntPtr message = Marshal.AllocHGlobal(12 + 20);
             try
@@ -73,7 +93,7 @@ namespace FenraNex.Tests
                 Marshal.WriteInt32(message, 0, 12 + body.Length);
                 Marshal.WriteInt32(message, 4, deviceType);
                 Marshal.Copy(body, 0, message + 12, body.Length);
-                usb.ProcessWinMessage(UsbNotification.WmDevicechange, (IntPtr)UsbNotification.DbtDevicearrival, message);
+                usb.ProcessWinMessage(UsbNotification.WmDevicechange, (IntPtr)deviceEvent, message);
             }
             finally
             {

@@ -183,7 +183,7 @@ namespace RealPresenceContent.USBDevice
                             //& bitwise operator if dbcv unitmask =1, will get into inner if
                             if ((devBCVolume.dbcv_unitmask & 1) != 0 && i == driveIndex)
                             {
-                                DriveIndex = 0;
+                                DriveIndex = -1;
                                 //Raise the StateChanged event
                                 StateChanged(false, i);
                                 return;
