@@ -27,6 +27,7 @@ namespace RealPresenceContent.Utilities
                 string folder = LogManager.GetLogFolderPath();
                 Directory.CreateDirectory(folder);
                 _writer = new StreamWriter(Path.Combine(folder, LOG_FILE_NAME), true, Encoding.UTF8);
+                _writer.AutoFlush = true;
             }
         }
 
