@@ -156,7 +156,7 @@ namespace RealPresenceContent.Utilities
 
         public static void RestartRPD()
         {
-            string PathToExe = System.Windows.Application.ResourceAssembly.Location;
+            string PathToExe = Process.GetCurrentProcess().MainModule.FileName;
             PathToExe = PathToExe.Replace("\\", "\\\\");
             Process.Start(new ProcessStartInfo()
             {
