@@ -156,7 +156,7 @@ namespace RealPresenceContent.Utilities
 
         public static void RestartRPD()
         {
-            string PathToExe = Process.GetCurrentProcess().MainModule.FileName;
+            string PathToExe = Environment.ProcessPath;
             PathToExe = PathToExe.Replace("\\", "\\\\");
             Process.Start(new ProcessStartInfo()
             {
