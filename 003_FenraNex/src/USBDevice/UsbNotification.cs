@@ -76,6 +76,10 @@ namespace RealPresenceContent.USBDevice
             {
                 LogManager.Error("UsbNotification::RegisterUsbDeviceNotification failed, error message = {0}", ex.Message);
             }
+            finally
+            {
+                Marshal.FreeHGlobal(devBroadcastDeviceInterfaceBuffer);
+            }
         }
 
         /**
@@ -97,6 +101,7 @@ namespace RealPresenceContent.USBDevice
                     notificationHandle = IntPtr.Zero;
                     LogManager.Error("UsbNotification::UnregisterUsbDeviceNotification error, errorCode = {0}", errorCode);
                 }
+                notificationHandle = IntPtr.Zero;
             }
             catch (Exception ex)
             {
@@ -178,7 +183,7 @@ namespace RealPresenceContent.USBDevice
                             //& bitwise operator if dbcv unitmask =1, will get into inner if
                             if ((devBCVolume.dbcv_unitmask & 1) != 0 && i == driveIndex)
                             {
-                                DriveIndex = 0;
+                                DriveIndex = -1;
                                 //Raise the StateChanged event
                                 StateChanged(false, i);
                                 return;

@@ -156,7 +156,7 @@ namespace RealPresenceContent.Utilities
 
         public static void RestartRPD()
         {
-            string PathToExe = System.Windows.Application.ResourceAssembly.Location;
+            string PathToExe = Environment.ProcessPath;
             PathToExe = PathToExe.Replace("\\", "\\\\");
             Process.Start(new ProcessStartInfo()
             {
@@ -204,11 +204,13 @@ namespace RealPresenceContent.Utilities
             try
             {
                 //timeout = 2 sec 
-                Ping pinger = new Ping();
-                PingReply reply = pinger.Send(ipAddress, 2000);
-                if (reply.Status == IPStatus.Success)
+                using (Ping pinger = new Ping())
                 {
-                    aliveResult = true;
+                    PingReply reply = pinger.Send(ipAddress, 2000);
+                    if (reply.Status == IPStatus.Success)
+                    {
+                        aliveResult = true;
+                    }
                 }
             }
             catch (Exception error)
