@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using System.Threading.Tasks;
 using RealPresenceContent.Model.GsHdxDevice;
 using RealPresenceContent.Model.Hendrix;
 using RealPresenceContent.Model.SmartPairing;
@@ -174,6 +176,32 @@ namespace FenraNex.Tests
             string body = JsonHelper.ConvertToJson(new SetPanelStateBody { panelIds = ids.ToList(), Action = action });
             string response;
             engine.SetContentLayoutState(ip, string.Format("https://{0}/rest/current/uicontrol/panel?pin={1}", ip, pin), body, out response);
+        }
+    }
+
+    // HendrixManager's beacon list: the beacon callback adds a room it found under lock (this) on its own thread while the
+    // expiry timer drops the rooms not heard for 30 s on the UI thread. The constructor makes WPF's timers, which can't
+    // load here: the test takes the manager uninitialized, with its list, and runs the timer's tick.
+    public class HendrixManagerTests
+    {
+        [Fact]
+        public void BeaconExpiry_KeepsARoomFoundWhileItRuns()
+        {
+            HendrixManager manager = (HendrixManager)RuntimeHelpers.GetUninitializedObject(typeof(HendrixManager));
+            HendrixInfo gone = new HendrixInfo("10.0.0.1", (HendrixRestData)null) { LastDetectedTime = DateTime.Now.AddMinutes(-1) };
+            HendrixInfo found = new HendrixInfo("10.0.0.2", (HendrixRestData)null) { LastDetectedTime = DateTime.Now };
+            typeof(HendrixManager).GetField("m_dectedHendixInfoList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager, new List<HendrixInfo> { gone });
+            MethodInfo tick = typeof(HendrixManager).GetMethod("m_iBeaconDectedTimer_Tick", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            Task expiry;
+            lock (manager)
+            {
+                expiry = Task.Run(() => tick.Invoke(manager, new object[] { null, EventArgs.Empty }));
+                Thread.Sleep(500);
+                manager.DectedHendixInfoList.Add(found);
+            }
+            Assert.True(expiry.Wait(10000));
+            Assert.Equal(new[] { found }, manager.DectedHendixInfoList);
         }
     }
 

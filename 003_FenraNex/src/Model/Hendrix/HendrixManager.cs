@@ -907,23 +907,23 @@ namespace RealPresenceContent.Model.Hendrix
         {
             try
             {
-                if (m_dectedHendixInfoList.Count > 0)
+                lock (this)
                 {
-                    List<HendrixInfo> aliveList = new List<HendrixInfo>();
-                    foreach (HendrixInfo info in m_dectedHendixInfoList)
+                    if (m_dectedHendixInfoList.Count > 0)
                     {
-                        if ((DateTime.Now - info.LastDetectedTime).TotalSeconds < 30)
+                        List<HendrixInfo> aliveList = new List<HendrixInfo>();
+                        foreach (HendrixInfo info in m_dectedHendixInfoList)
                         {
-                            aliveList.Add(info);
+                            if ((DateTime.Now - info.LastDetectedTime).TotalSeconds < 30)
+                            {
+                                aliveList.Add(info);
+                            }
+                            else
+                            {
+                                LogManager.Debug("[Hendrix] One device can't be detected in 30s, remove it. Name : {0}", info.Name);
+                            }
                         }
-                        else
-                        {
-                            LogManager.Debug("[Hendrix] One device can't be detected in 30s, remove it. Name : {0}", info.Name);
-                        }
-                    }
-                    if (aliveList.Count < m_dectedHendixInfoList.Count)
-                    {
-                        lock (this)
+                        if (aliveList.Count < m_dectedHendixInfoList.Count)
                         {
                             m_dectedHendixInfoList = aliveList;
                         }
