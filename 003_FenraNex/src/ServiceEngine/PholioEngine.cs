@@ -141,6 +141,7 @@ namespace RealPresenceContent.ServiceEngine
         }
 
         private List<ContentSession> m_sharingDocumentSessionList = new List<ContentSession>(4);
+        private readonly object m_sharingDocumentSessionListLock = new object();
         public List<ContentSession> SharingDocumentSessionList
         {
             get
@@ -449,7 +450,11 @@ namespace RealPresenceContent.ServiceEngine
             }
             else if (CloudPairStatusManager.Instance.PairStatus == CLOUD_PAIR_STATUS.SHARING)
             {
-                List<ContentSession> contentSessionTempList = new List<ContentSession>(m_sharingDocumentSessionList);
+                List<ContentSession> contentSessionTempList;
+                lock (m_sharingDocumentSessionListLock)
+                {
+                    contentSessionTempList = new List<ContentSession>(m_sharingDocumentSessionList);
+                }
                 foreach (ContentSession stopSharingContentSession in contentSessionTempList)
                 {
                     StopShare(stopSharingContentSession.SharingDocumentID);
@@ -603,11 +608,14 @@ namespace RealPresenceContent.ServiceEngine
                 (CloudPairStatusManager.Instance.PairStatus == CLOUD_PAIR_STATUS.STARTSHARE))
             {
                 CloudPairStatusManager.Instance.PairStatus = CLOUD_PAIR_STATUS.STOPSHARE;
-                ContentSession stopSharingContentSession = m_sharingDocumentSessionList.Find(c => c.SharingDocumentID == documentId);
-                if (stopSharingContentSession != null)
+                lock (m_sharingDocumentSessionListLock)
                 {
-                    WssCloseSessionRequestForShare(stopSharingContentSession.ContentSessionID);
-                    m_sharingDocumentSessionList.Remove(stopSharingContentSession);
+                    ContentSession stopSharingContentSession = m_sharingDocumentSessionList.Find(c => c.SharingDocumentID == documentId);
+                    if (stopSharingContentSession != null)
+                    {
+                        WssCloseSessionRequestForShare(stopSharingContentSession.ContentSessionID);
+                        m_sharingDocumentSessionList.Remove(stopSharingContentSession);
+                    }
                 }
 
                 if (m_sharingDocumentSessionList.Count == 0)
@@ -761,7 +769,10 @@ namespace RealPresenceContent.ServiceEngine
                             if (response != null && response.data != null && response.data.id != null 
                                 && m_pendingShareSessionId.Equals(response.data.id, StringComparison.CurrentCultureIgnoreCase))
                             {
-                                m_sharingDocumentSessionList.Add(new ContentSession { ContentSessionID = m_pendingShareSessionId, SharingDocumentID = m_pendingShareDocumentId, SharingRemoteURL = response.data.attributes.remoterUrl, SharingViewerURL = response.data.attributes.viewerUrl});
+                                lock (m_sharingDocumentSessionListLock)
+                                {
+                                    m_sharingDocumentSessionList.Add(new ContentSession { ContentSessionID = m_pendingShareSessionId, SharingDocumentID = m_pendingShareDocumentId, SharingRemoteURL = response.data.attributes.remoterUrl, SharingViewerURL = response.data.attributes.viewerUrl});
+                                }
                                 m_pendingShareDocumentId = String.Empty;
                                 m_pendingShareSessionId = String.Empty;
                                 CloudPairStatusManager.Instance.PairStatus = CLOUD_PAIR_STATUS.SHARING;
@@ -788,11 +799,14 @@ namespace RealPresenceContent.ServiceEngine
                             ContentStop response = JsonHelper.ParseDetailResponse(e.Data, typeof(ContentStop)) as ContentStop;
                             if (response != null && response.data != null)
                             {
-                                ContentSession stopSharingContentSession = m_sharingDocumentSessionList.Find(c => c.ContentSessionID == response.data.id);
-                                if (stopSharingContentSession != null)
+                                lock (m_sharingDocumentSessionListLock)
                                 {
-                                    RaiseHendrixStopShareEvent(stopSharingContentSession.SharingDocumentID);
-                                    m_sharingDocumentSessionList.Remove(stopSharingContentSession);
+                                    ContentSession stopSharingContentSession = m_sharingDocumentSessionList.Find(c => c.ContentSessionID == response.data.id);
+                                    if (stopSharingContentSession != null)
+                                    {
+                                        RaiseHendrixStopShareEvent(stopSharingContentSession.SharingDocumentID);
+                                        m_sharingDocumentSessionList.Remove(stopSharingContentSession);
+                                    }
                                 }
                             }
                         }
