@@ -4,9 +4,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
 using RealPresenceContent.Model.Orion;
+using RealPresenceContent.Model.Pholio;
 using RealPresenceContent.Model.Pholio.JsonData;
 using RealPresenceContent.Model.Update;
 using RealPresenceContent.ServiceEngine;
@@ -175,6 +178,45 @@ namespace FenraNex.Tests
             update.DownloadPercentChanged += (s, e) => update.Cancel();
             Assert.False(update.Download());
             Assert.False(File.Exists(path));
+        }
+
+        // The cloud files screen asks IsFileSupportedToShare on the UI thread while AsyncGetCloudDocs refreshes the supported
+        // storage in the background. PholioManager and PholioEngine make WPF's timers: both are taken uninitialized, with
+        // their fields as their constructors leave them (the MIME map: 30 types, PDF last).
+        [Fact]
+        public void SupportedFileTypes_StayKnownWhileTheCloudStorageIsRefreshed()
+        {
+            Dictionary<string, List<string>> mimeMap = Enumerable.Range(0, 30).ToDictionary(i => "application/x-" + i, i => new List<string> { "x" + i });
+            mimeMap["application/pdf"] = new List<string> { "pdf" };
+            cloud.Routes["GET /document/supported"] = r => Json("[{\"provider\":\"OneDrive\",\"mimeTypes\":[\""
+                + string.Join("\",\"", mimeMap.Keys) + "\"]}]");
+            PholioEngine engine = (PholioEngine)RuntimeHelpers.GetUninitializedObject(typeof(PholioEngine));
+            SetField(engine, "m_orionEngine", orion);
+            PholioManager pholio = (PholioManager)RuntimeHelpers.GetUninitializedObject(typeof(PholioManager));
+            SetField(pholio, "m_pholioEngine", engine);
+            SetField(pholio, "m_mimeTypeDictionary", mimeMap);
+            SetField(pholio, "m_supportedFileExtentionList", new List<string>());
+
+            Assert.Single(pholio.GetSupportedCloudStorage());
+            Assert.True(pholio.IsFileSupportedToShare("PDF"));
+            Task refresh = Task.Run(() =>
+            {
+                for (int i = 0; i < 100; i++)
+                {
+                    pholio.GetSupportedCloudStorage();
+                }
+            });
+            int unsupported = 0;
+            while (!refresh.IsCompleted)
+            {
+                unsupported += pholio.IsFileSupportedToShare("pdf") ? 0 : 1;
+            }
+            Assert.Equal(0, unsupported);
+        }
+
+        private static void SetField(object target, string name, object value)
+        {
+            target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
         }
 
         private static Func<HttpListenerRequest, Tuple<int, byte[]>> None = r => Answer(404, "");

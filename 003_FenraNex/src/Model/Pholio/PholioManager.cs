@@ -509,20 +509,23 @@ namespace RealPresenceContent.Model.Pholio
                 }
 
                 //update the supported extention list
-                m_supportedFileExtentionList.Clear();
-
-                foreach (CloudStorageType storageItem in result)
+                lock (m_supportedFileExtentionList)
                 {
-                    if (storageItem.provider.Equals("OneDrive", StringComparison.InvariantCultureIgnoreCase))
-                    {
-                        foreach (string mimeType in storageItem.mimeTypes)
-                        {
-                            if (m_mimeTypeDictionary.ContainsKey(mimeType.ToLower()))
-                            {
-                                m_supportedFileExtentionList.AddRange(m_mimeTypeDictionary[mimeType.ToLower()]);
-                            }
-                        }
+                    m_supportedFileExtentionList.Clear();
 
+                    foreach (CloudStorageType storageItem in result)
+                    {
+                        if (storageItem.provider.Equals("OneDrive", StringComparison.InvariantCultureIgnoreCase))
+                        {
+                            foreach (string mimeType in storageItem.mimeTypes)
+                            {
+                                if (m_mimeTypeDictionary.ContainsKey(mimeType.ToLower()))
+                                {
+                                    m_supportedFileExtentionList.AddRange(m_mimeTypeDictionary[mimeType.ToLower()]);
+                                }
+                            }
+
+                        }
                     }
                 }
 
@@ -541,9 +544,12 @@ namespace RealPresenceContent.Model.Pholio
 
             if (!string.IsNullOrEmpty(fileExtention))
             {
-                if (m_supportedFileExtentionList.IndexOf(fileExtention.ToLower()) >= 0)
+                lock (m_supportedFileExtentionList)
                 {
-                    result = true;
+                    if (m_supportedFileExtentionList.IndexOf(fileExtention.ToLower()) >= 0)
+                    {
+                        result = true;
+                    }
                 }
             }
             return result;
