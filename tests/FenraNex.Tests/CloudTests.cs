@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
+using RealPresenceContent.Model.Hendrix;
 using RealPresenceContent.Model.Orion;
 using RealPresenceContent.Model.Pholio;
 using RealPresenceContent.Model.Pholio.JsonData;
@@ -113,6 +114,41 @@ namespace FenraNex.Tests
 
             Assert.Equal(PholioError.DEVICE_NOT_FOUND, orion.GetIpAddress("gone", out ip));
             Assert.Equal(string.Empty, ip);
+        }
+
+        // A room's iBeacon with the BLE_SIGNAL_GUID_LOCATOR UUID carries its cloud locator id (major and minor), which
+        // HendrixManager looks up through PholioManager.Instance. Both make WPF's timers: they are taken uninitialized, with
+        // the fields their constructors set (App.config's UUIDs, the Orion engine).
+        [Fact]
+        public void LocatorBeacon_FindsTheRoomsCloudLocation()
+        {
+            cloud.Routes["GET /locations"] = r => r.QueryString["locatorId"] == "0000ABCD"
+                ? Json("{\"locations\":[{\"locationId\":\"loc-1\",\"locationName\":\"Room A\",\"masterDeviceId\":\"master-1\",\"pinLength\":4}]}")
+                : Answer(404, "");
+            Guid locatorUuid = new Guid("{9347a518-755c-ae49-af6d-3edda84dffc4}");
+            HendrixManager hendrix = (HendrixManager)RuntimeHelpers.GetUninitializedObject(typeof(HendrixManager));
+            SetField(hendrix, "m_dectedHendixInfoList", new List<HendrixInfo>());
+            SetField(hendrix, "m_ipAddressGuidFilter", new Guid("{9347a518-755c-ae49-af6d-3edda84dffc3}"));
+            SetField(hendrix, "m_locatorGuidFilter", locatorUuid);
+            PholioManager pholio = (PholioManager)RuntimeHelpers.GetUninitializedObject(typeof(PholioManager));
+            SetField(pholio, "m_orionEngine", orion);
+            FieldInfo pholioInstance = typeof(PholioManager).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static);
+            pholioInstance.SetValue(null, pholio);
+            try
+            {
+                byte[] payload = new byte[] { 0x02, 0x15 }.Concat(locatorUuid.ToByteArray()).Concat(new byte[] { 0x00, 0x00, 0xAB, 0xCD, 0xC5 }).ToArray();
+                typeof(HendrixManager).GetMethod("_beaconEngine_BeaconDetected", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(hendrix, new object[] { null, new BeaconDetectedEventArgs("Pano Room", -60, payload) });
+
+                HendrixInfo room = Assert.Single(hendrix.DectedHendixInfoList);
+                Assert.Equal("loc-1", room.CloudLocation.locationId);
+                Assert.Equal("Room A", room.Name);
+                Assert.Equal(-60, room.Rssi);
+            }
+            finally
+            {
+                pholioInstance.SetValue(null, null);
+            }
         }
 
         [Fact]

@@ -950,6 +950,11 @@ namespace RealPresenceContent.Model.Hendrix
                     byte[] ipBytes = new byte[] { e.PayloadData[18], e.PayloadData[19], e.PayloadData[20], e.PayloadData[21] };
                     ProcessDetectedIpAddressSignal(e, ipBytes);
                 }
+                else if (m_locatorGuidFilter == signalGuid)
+                {
+                    byte[] locatorBytes = new byte[] { e.PayloadData[18], e.PayloadData[19], e.PayloadData[20], e.PayloadData[21] };
+                    ProcessDetectedLocatorSignal(e, locatorBytes);
+                }
             }
         }
 
