@@ -1062,8 +1062,11 @@ namespace RealPresenceContent.ServiceEngine
                 if (null != tempResponse)
                 {
                     statusCode = tempResponse.StatusCode;
-                    StreamReader reader = new StreamReader(tempResponse.GetResponseStream());
-                    LogManager.Error("[Pholio] WebError, status_code: [{0}], response: [{1}]", (int)tempResponse.StatusCode, reader.ReadToEnd());
+                    using (tempResponse)
+                    using (StreamReader reader = new StreamReader(tempResponse.GetResponseStream()))
+                    {
+                        LogManager.Error("[Pholio] WebError, status_code: [{0}], response: [{1}]", (int)tempResponse.StatusCode, reader.ReadToEnd());
+                    }
                 }
 
                 LogManager.Exception(webEx);
@@ -1135,8 +1138,11 @@ namespace RealPresenceContent.ServiceEngine
                 if (null != tempResponse)
                 {
                     statusCode = tempResponse.StatusCode;
-                    StreamReader reader = new StreamReader(tempResponse.GetResponseStream());
-                    LogManager.Error("[Pholio] WebError, status_code: [{0}], response: [{1}]", (int)tempResponse.StatusCode, reader.ReadToEnd());
+                    using (tempResponse)
+                    using (StreamReader reader = new StreamReader(tempResponse.GetResponseStream()))
+                    {
+                        LogManager.Error("[Pholio] WebError, status_code: [{0}], response: [{1}]", (int)tempResponse.StatusCode, reader.ReadToEnd());
+                    }
                 }
 
                 LogManager.Exception(webEx);
