@@ -333,12 +333,13 @@ namespace RealPresenceContent.ServiceEngine
                 LogManager.Exception(webEx);
                 if (webEx.Response != null)
                 {
-                    var tempResponse = (HttpWebResponse)webEx.Response;
-                    StreamReader reader = new StreamReader(tempResponse.GetResponseStream());
+                    using (var tempResponse = (HttpWebResponse)webEx.Response)
+                    using (StreamReader reader = new StreamReader(tempResponse.GetResponseStream()))
+                    {
+                        LogManager.Error("Error, status_code: [{0}], response: [{1}]", (int)tempResponse.StatusCode, reader.ReadToEnd());
 
-                    LogManager.Error("Error, status_code: [{0}], response: [{1}]", (int)tempResponse.StatusCode, reader.ReadToEnd());
-
-                    status_code = tempResponse.StatusCode;
+                        status_code = tempResponse.StatusCode;
+                    }
                 }
             }
             catch (Exception ex)
