@@ -247,8 +247,9 @@ namespace RealPresenceContent.Model.Hendrix
                 {
                     contentLayoutState = (ContentLayoutState)JsonHelper.ParseDetailResponse(resultString, typeof(ContentLayoutState));
                 }
-                catch
+                catch (Exception e)
                 {
+                    LogManager.Exception(e);
                 }
             }
             return contentLayoutState;
