@@ -472,8 +472,10 @@ namespace RealPresenceContent.Model.Pholio
 
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                LogManager.Exception(ex);
+            }
 
             IsSynchingCloudFiles = false;
 
@@ -530,8 +532,10 @@ namespace RealPresenceContent.Model.Pholio
                 }
 
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                LogManager.Exception(ex);
+            }
 
             IsSynchingCloudFiles = false;
 
