@@ -218,7 +218,7 @@ namespace FenraNex.Tests
 
         // The cloud files screen asks IsFileSupportedToShare on the UI thread while AsyncGetCloudDocs refreshes the supported
         // storage in the background. PholioManager and PholioEngine make WPF's timers: both are taken uninitialized, with
-        // their fields as their constructors leave them (the MIME map: 30 types, PDF last).
+        // the fields these calls use (a MIME map of 30 types, PDF last).
         [Fact]
         public void SupportedFileTypes_StayKnownWhileTheCloudStorageIsRefreshed()
         {

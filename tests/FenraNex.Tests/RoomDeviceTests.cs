@@ -198,6 +198,7 @@ namespace FenraNex.Tests
             {
                 expiry = Task.Run(() => tick.Invoke(manager, new object[] { null, EventArgs.Empty }));
                 Thread.Sleep(500);
+                // As ProcessDetectedIpAddressSignal adds a room it has just found.
                 manager.DectedHendixInfoList.Add(found);
             }
             Assert.True(expiry.Wait(10000));
