@@ -4,9 +4,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
+using RealPresenceContent.Model.Hendrix;
 using RealPresenceContent.Model.Orion;
+using RealPresenceContent.Model.Pholio;
 using RealPresenceContent.Model.Pholio.JsonData;
 using RealPresenceContent.Model.Update;
 using RealPresenceContent.ServiceEngine;
@@ -112,6 +116,41 @@ namespace FenraNex.Tests
             Assert.Equal(string.Empty, ip);
         }
 
+        // A room's iBeacon with the BLE_SIGNAL_GUID_LOCATOR UUID carries its cloud locator id (major and minor), which
+        // HendrixManager looks up through PholioManager.Instance. Both make WPF's timers: they are taken uninitialized, with
+        // the fields their constructors set (App.config's UUIDs, the Orion engine).
+        [Fact]
+        public void LocatorBeacon_FindsTheRoomsCloudLocation()
+        {
+            cloud.Routes["GET /locations"] = r => r.QueryString["locatorId"] == "0000ABCD"
+                ? Json("{\"locations\":[{\"locationId\":\"loc-1\",\"locationName\":\"Room A\",\"masterDeviceId\":\"master-1\",\"pinLength\":4}]}")
+                : Answer(404, "");
+            Guid locatorUuid = new Guid("{9347a518-755c-ae49-af6d-3edda84dffc4}");
+            HendrixManager hendrix = (HendrixManager)RuntimeHelpers.GetUninitializedObject(typeof(HendrixManager));
+            SetField(hendrix, "m_dectedHendixInfoList", new List<HendrixInfo>());
+            SetField(hendrix, "m_ipAddressGuidFilter", new Guid("{9347a518-755c-ae49-af6d-3edda84dffc3}"));
+            SetField(hendrix, "m_locatorGuidFilter", locatorUuid);
+            PholioManager pholio = (PholioManager)RuntimeHelpers.GetUninitializedObject(typeof(PholioManager));
+            SetField(pholio, "m_orionEngine", orion);
+            FieldInfo pholioInstance = typeof(PholioManager).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static);
+            pholioInstance.SetValue(null, pholio);
+            try
+            {
+                byte[] payload = new byte[] { 0x02, 0x15 }.Concat(locatorUuid.ToByteArray()).Concat(new byte[] { 0x00, 0x00, 0xAB, 0xCD, 0xC5 }).ToArray();
+                typeof(HendrixManager).GetMethod("_beaconEngine_BeaconDetected", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(hendrix, new object[] { null, new BeaconDetectedEventArgs("Pano Room", -60, payload) });
+
+                HendrixInfo room = Assert.Single(hendrix.DectedHendixInfoList);
+                Assert.Equal("loc-1", room.CloudLocation.locationId);
+                Assert.Equal("Room A", room.Name);
+                Assert.Equal(-60, room.Rssi);
+            }
+            finally
+            {
+                pholioInstance.SetValue(null, null);
+            }
+        }
+
         [Fact]
         public void CheckUpdate_ThroughTheLoginManager_ThenDownloadsThePackageToATempFile()
         {
@@ -175,6 +214,45 @@ namespace FenraNex.Tests
             update.DownloadPercentChanged += (s, e) => update.Cancel();
             Assert.False(update.Download());
             Assert.False(File.Exists(path));
+        }
+
+        // The cloud files screen asks IsFileSupportedToShare on the UI thread while AsyncGetCloudDocs refreshes the supported
+        // storage in the background. PholioManager and PholioEngine make WPF's timers: both are taken uninitialized, with
+        // the fields these calls use (a MIME map of 30 types, PDF last).
+        [Fact]
+        public void SupportedFileTypes_StayKnownWhileTheCloudStorageIsRefreshed()
+        {
+            Dictionary<string, List<string>> mimeMap = Enumerable.Range(0, 30).ToDictionary(i => "application/x-" + i, i => new List<string> { "x" + i });
+            mimeMap["application/pdf"] = new List<string> { "pdf" };
+            cloud.Routes["GET /document/supported"] = r => Json("[{\"provider\":\"OneDrive\",\"mimeTypes\":[\""
+                + string.Join("\",\"", mimeMap.Keys) + "\"]}]");
+            PholioEngine engine = (PholioEngine)RuntimeHelpers.GetUninitializedObject(typeof(PholioEngine));
+            SetField(engine, "m_orionEngine", orion);
+            PholioManager pholio = (PholioManager)RuntimeHelpers.GetUninitializedObject(typeof(PholioManager));
+            SetField(pholio, "m_pholioEngine", engine);
+            SetField(pholio, "m_mimeTypeDictionary", mimeMap);
+            SetField(pholio, "m_supportedFileExtentionList", new List<string>());
+
+            Assert.Single(pholio.GetSupportedCloudStorage());
+            Assert.True(pholio.IsFileSupportedToShare("PDF"));
+            Task refresh = Task.Run(() =>
+            {
+                for (int i = 0; i < 100; i++)
+                {
+                    pholio.GetSupportedCloudStorage();
+                }
+            });
+            int unsupported = 0;
+            while (!refresh.IsCompleted)
+            {
+                unsupported += pholio.IsFileSupportedToShare("pdf") ? 0 : 1;
+            }
+            Assert.Equal(0, unsupported);
+        }
+
+        private static void SetField(object target, string name, object value)
+        {
+            target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
         }
 
         private static Func<HttpListenerRequest, Tuple<int, byte[]>> None = r => Answer(404, "");

@@ -141,6 +141,7 @@ namespace RealPresenceContent.ServiceEngine
         }
 
         private List<ContentSession> m_sharingDocumentSessionList = new List<ContentSession>(4);
+        private readonly object m_sharingDocumentSessionListLock = new object();
         public List<ContentSession> SharingDocumentSessionList
         {
             get
@@ -332,12 +333,13 @@ namespace RealPresenceContent.ServiceEngine
                 LogManager.Exception(webEx);
                 if (webEx.Response != null)
                 {
-                    var tempResponse = (HttpWebResponse)webEx.Response;
-                    StreamReader reader = new StreamReader(tempResponse.GetResponseStream());
+                    using (var tempResponse = (HttpWebResponse)webEx.Response)
+                    using (StreamReader reader = new StreamReader(tempResponse.GetResponseStream()))
+                    {
+                        LogManager.Error("Error, status_code: [{0}], response: [{1}]", (int)tempResponse.StatusCode, reader.ReadToEnd());
 
-                    LogManager.Error("Error, status_code: [{0}], response: [{1}]", (int)tempResponse.StatusCode, reader.ReadToEnd());
-
-                    status_code = tempResponse.StatusCode;
+                        status_code = tempResponse.StatusCode;
+                    }
                 }
             }
             catch (Exception ex)
@@ -449,7 +451,11 @@ namespace RealPresenceContent.ServiceEngine
             }
             else if (CloudPairStatusManager.Instance.PairStatus == CLOUD_PAIR_STATUS.SHARING)
             {
-                List<ContentSession> contentSessionTempList = new List<ContentSession>(m_sharingDocumentSessionList);
+                List<ContentSession> contentSessionTempList;
+                lock (m_sharingDocumentSessionListLock)
+                {
+                    contentSessionTempList = new List<ContentSession>(m_sharingDocumentSessionList);
+                }
                 foreach (ContentSession stopSharingContentSession in contentSessionTempList)
                 {
                     StopShare(stopSharingContentSession.SharingDocumentID);
@@ -603,11 +609,14 @@ namespace RealPresenceContent.ServiceEngine
                 (CloudPairStatusManager.Instance.PairStatus == CLOUD_PAIR_STATUS.STARTSHARE))
             {
                 CloudPairStatusManager.Instance.PairStatus = CLOUD_PAIR_STATUS.STOPSHARE;
-                ContentSession stopSharingContentSession = m_sharingDocumentSessionList.Find(c => c.SharingDocumentID == documentId);
-                if (stopSharingContentSession != null)
+                lock (m_sharingDocumentSessionListLock)
                 {
-                    WssCloseSessionRequestForShare(stopSharingContentSession.ContentSessionID);
-                    m_sharingDocumentSessionList.Remove(stopSharingContentSession);
+                    ContentSession stopSharingContentSession = m_sharingDocumentSessionList.Find(c => c.SharingDocumentID == documentId);
+                    if (stopSharingContentSession != null)
+                    {
+                        WssCloseSessionRequestForShare(stopSharingContentSession.ContentSessionID);
+                        m_sharingDocumentSessionList.Remove(stopSharingContentSession);
+                    }
                 }
 
                 if (m_sharingDocumentSessionList.Count == 0)
@@ -761,7 +770,10 @@ namespace RealPresenceContent.ServiceEngine
                             if (response != null && response.data != null && response.data.id != null 
                                 && m_pendingShareSessionId.Equals(response.data.id, StringComparison.CurrentCultureIgnoreCase))
                             {
-                                m_sharingDocumentSessionList.Add(new ContentSession { ContentSessionID = m_pendingShareSessionId, SharingDocumentID = m_pendingShareDocumentId, SharingRemoteURL = response.data.attributes.remoterUrl, SharingViewerURL = response.data.attributes.viewerUrl});
+                                lock (m_sharingDocumentSessionListLock)
+                                {
+                                    m_sharingDocumentSessionList.Add(new ContentSession { ContentSessionID = m_pendingShareSessionId, SharingDocumentID = m_pendingShareDocumentId, SharingRemoteURL = response.data.attributes.remoterUrl, SharingViewerURL = response.data.attributes.viewerUrl});
+                                }
                                 m_pendingShareDocumentId = String.Empty;
                                 m_pendingShareSessionId = String.Empty;
                                 CloudPairStatusManager.Instance.PairStatus = CLOUD_PAIR_STATUS.SHARING;
@@ -788,11 +800,14 @@ namespace RealPresenceContent.ServiceEngine
                             ContentStop response = JsonHelper.ParseDetailResponse(e.Data, typeof(ContentStop)) as ContentStop;
                             if (response != null && response.data != null)
                             {
-                                ContentSession stopSharingContentSession = m_sharingDocumentSessionList.Find(c => c.ContentSessionID == response.data.id);
-                                if (stopSharingContentSession != null)
+                                lock (m_sharingDocumentSessionListLock)
                                 {
-                                    RaiseHendrixStopShareEvent(stopSharingContentSession.SharingDocumentID);
-                                    m_sharingDocumentSessionList.Remove(stopSharingContentSession);
+                                    ContentSession stopSharingContentSession = m_sharingDocumentSessionList.Find(c => c.ContentSessionID == response.data.id);
+                                    if (stopSharingContentSession != null)
+                                    {
+                                        RaiseHendrixStopShareEvent(stopSharingContentSession.SharingDocumentID);
+                                        m_sharingDocumentSessionList.Remove(stopSharingContentSession);
+                                    }
                                 }
                             }
                         }
@@ -1048,8 +1063,11 @@ namespace RealPresenceContent.ServiceEngine
                 if (null != tempResponse)
                 {
                     statusCode = tempResponse.StatusCode;
-                    StreamReader reader = new StreamReader(tempResponse.GetResponseStream());
-                    LogManager.Error("[Pholio] WebError, status_code: [{0}], response: [{1}]", (int)tempResponse.StatusCode, reader.ReadToEnd());
+                    using (tempResponse)
+                    using (StreamReader reader = new StreamReader(tempResponse.GetResponseStream()))
+                    {
+                        LogManager.Error("[Pholio] WebError, status_code: [{0}], response: [{1}]", (int)tempResponse.StatusCode, reader.ReadToEnd());
+                    }
                 }
 
                 LogManager.Exception(webEx);
@@ -1121,8 +1139,11 @@ namespace RealPresenceContent.ServiceEngine
                 if (null != tempResponse)
                 {
                     statusCode = tempResponse.StatusCode;
-                    StreamReader reader = new StreamReader(tempResponse.GetResponseStream());
-                    LogManager.Error("[Pholio] WebError, status_code: [{0}], response: [{1}]", (int)tempResponse.StatusCode, reader.ReadToEnd());
+                    using (tempResponse)
+                    using (StreamReader reader = new StreamReader(tempResponse.GetResponseStream()))
+                    {
+                        LogManager.Error("[Pholio] WebError, status_code: [{0}], response: [{1}]", (int)tempResponse.StatusCode, reader.ReadToEnd());
+                    }
                 }
 
                 LogManager.Exception(webEx);
