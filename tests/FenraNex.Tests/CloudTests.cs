@@ -203,6 +203,8 @@ namespace FenraNex.Tests
 
             Assert.False(update.CheckUpdate());
             Assert.Equal(0, needUpdated);
+            // No package to start: RunUpdate is told, not left to think the installer runs.
+            Assert.False(update.ExecNewPackage());
 
             newer = true;
             Assert.True(update.CheckUpdate());
