@@ -71,7 +71,11 @@ namespace RealPresenceContent.ServiceEngine
         public bool Start()
         {
             this._messageQueueProcessorStopped = false;
-            this._messageQueueProcessorThread.Start();
+            // Stop only pauses the notifications: the processor thread runs on, so a Start after it resumes them.
+            if (this._messageQueueProcessorThread.IsAlive == false)
+            {
+                this._messageQueueProcessorThread.Start();
+            }
             while (this._messageQueueProcessorThread.IsAlive == false)
             {
                 Thread.Sleep(100);
