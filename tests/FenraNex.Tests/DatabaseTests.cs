@@ -139,5 +139,15 @@ namespace FenraNex.Tests
             table.DeleteAllDataCollectionInfo();
             Assert.Empty(table.GetAllOfDataCollectionInfo());
         }
+
+        [Fact]
+        public void Config_UpdateConfig_ReturnsTheRowsItUpdated()
+        {
+            database.CreateConfigTable("/home/user/Downloads");
+            SQLiteConfigTable table = (SQLiteConfigTable)DBManager.Instance.ConfigTable;
+
+            Assert.Equal(1, table.UpdateConfig("PPA_SETTING_DOWNLOAD_LOCATION", "/tmp/shared files"));
+            Assert.Equal(0, table.UpdateConfig("NoSuchSetting", "value"));
+        }
     }
 }

@@ -148,9 +148,9 @@ namespace RealPresenceContent.ServiceEngine
 
                     command.Parameters.Add(new SQLiteParameter(string.Format("@{0}",ConfigTableColumnName.VALUE), value));
                     command.Parameters.Add(new SQLiteParameter(string.Format("@{0}",ConfigTableColumnName.NAME ), keyName));
-                    int updatedRows = command.ExecuteNonQuery();
+                    rowAffect = command.ExecuteNonQuery();
                     connection.Close();
-                    LogManager.Debug("ConfigTable update {0} rows", updatedRows);
+                    LogManager.Debug("ConfigTable update {0} rows", rowAffect);
                 }
             }
             finally
