@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -138,6 +139,28 @@ namespace FenraNex.Tests
 
             table.DeleteAllDataCollectionInfo();
             Assert.Empty(table.GetAllOfDataCollectionInfo());
+        }
+
+        [Fact]
+        public void DataCollection_ACountRowPastAThousandRows_TheNextInsertStillClearsTheTable()
+        {
+            SQLiteDataCollectionTable table = (SQLiteDataCollectionTable)DBManager.Instance.DataCollectionTable;
+            table.Initialize();
+            using (SQLiteConnection connection = new SQLiteConnection("Data Source = " + database.FilePath))
+            {
+                connection.Open();
+                using (SQLiteCommand command = new SQLiteCommand("WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 1000) " +
+                    "INSERT INTO DataCollectionTable (type, action, value, timestamp) SELECT 'DURATION', 'shareDuration', '1500', 0 FROM n", connection))
+                {
+                    command.ExecuteNonQuery();
+                }
+            }
+
+            // The first count of an action adds its row: 1001 rows.
+            table.UpdateDataCollectionCountInfo(DataCollectionType.COUNT, DataCollectionAction.pairManual);
+            table.InsertDataCollectionInfo(DataCollectionType.DURATION, DataCollectionAction.shareDuration, "2500");
+
+            Assert.Equal("2500", Assert.Single(table.GetAllOfDataCollectionInfo()).Value);
         }
 
         [Fact]

@@ -200,7 +200,7 @@ namespace RealPresenceContent.ServiceEngine
             int count = GetDataCollectionInfoCount();
             if (count >= 0)
             {
-                if (count == 1000)
+                if (count >= 1000)
                 {  // delete all the rows
                     DeleteAllDataCollectionInfo();
                 }
