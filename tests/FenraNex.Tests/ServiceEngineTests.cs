@@ -261,6 +261,35 @@ namespace FenraNex.Tests
             engine.Stop();
         }
 
+        [Fact]
+        public void Stub_ReadsAnAnswerWhoseHeaderArrivesInPieces()
+        {
+            TcpListener engine = new TcpListener(IPAddress.Loopback, 0);
+            engine.Start();
+            Stub stub = Stub.CreateInstance("UiToMp");
+            stub.ConnectToServer(IPAddress.Loopback.ToString(), ((IPEndPoint)engine.LocalEndpoint).Port);
+            object response = new PPCIPDisconnectResp();
+            Task<int> sent = Task.Run(() => stub.sendReqSync(new PPCIPDisconnectReq(), ref response));
+            using (NetworkStream link = new NetworkStream(engine.AcceptSocket(), true))
+            {
+                byte[] header = new byte[8];
+                link.ReadExactly(header, 0, 8);
+                link.ReadExactly(new byte[IPAddress.NetworkToHostOrder(BitConverter.ToInt32(header, 4))]);
+                byte[] answer = RealPresenceDesktop.XMLAPI.XMLUtils.ObjToXml(new PPCIPDisconnectResp(), "n4");
+                // The answer's message id comes in two pieces.
+                link.Write(header, 0, 2);
+                Thread.Sleep(200);
+                link.Write(header, 2, 2);
+                link.Write(BitConverter.GetBytes(IPAddress.HostToNetworkOrder(answer.Length)));
+                link.Write(answer);
+                Assert.True(sent.Wait(WAIT));
+            }
+            Assert.Equal(0, sent.Result);
+            Assert.IsType<PPCIPDisconnectResp>(response);
+            stub.Stop();
+            engine.Stop();
+        }
+
         private void OnNotificationReceived(object sender, ServiceEngineNotificationEventArgs e)
         {
             notifications.Add(e.xmlEvent);

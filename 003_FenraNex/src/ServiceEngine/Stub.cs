@@ -93,10 +93,22 @@ namespace RealPresenceContent.ServiceEngine
                     else
                         LogManager.Debug("--++++++--> Send request: {0} : reqXml = {1}", request.GetType().Name, reqXmlString);
                     byte[] buf = new byte[4];
-                    this._socket.Receive(buf);
+                    leftLen = buf.Length;
+                    while (leftLen > 0)
+                    {
+                        int received = this._socket.Receive(buf, (buf.Length - leftLen), leftLen, SocketFlags.None);
+                        if (received == 0) throw new SocketException((int)SocketError.ConnectionReset); // the engine closed the link
+                        leftLen -= received;
+                    }
                     nMsgId = IPAddress.NetworkToHostOrder(BitConverter.ToInt32(buf, 0));
                     buf = new byte[4];
-                    this._socket.Receive(buf);
+                    leftLen = buf.Length;
+                    while (leftLen > 0)
+                    {
+                        int received = this._socket.Receive(buf, (buf.Length - leftLen), leftLen, SocketFlags.None);
+                        if (received == 0) throw new SocketException((int)SocketError.ConnectionReset); // the engine closed the link
+                        leftLen -= received;
+                    }
                     int messageLength = BitConverter.ToInt32(buf, 0);
                     messageLength = IPAddress.NetworkToHostOrder(messageLength);
                     if (messageLength < 0)
