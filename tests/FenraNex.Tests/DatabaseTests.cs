@@ -172,5 +172,14 @@ namespace FenraNex.Tests
             Assert.Equal(1, table.UpdateConfig("PPA_SETTING_DOWNLOAD_LOCATION", "/tmp/shared files"));
             Assert.Equal(0, table.UpdateConfig("NoSuchSetting", "value"));
         }
+
+        [Fact]
+        public void Config_InsertConfig_ReturnsTheRowItInserted()
+        {
+            database.CreateConfigTable("/home/user/Downloads");
+            SQLiteConfigTable table = (SQLiteConfigTable)DBManager.Instance.ConfigTable;
+
+            Assert.Equal(1, table.InsertConfig("NewSetting", "value"));
+        }
     }
 }

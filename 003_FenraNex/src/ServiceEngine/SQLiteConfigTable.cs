@@ -179,9 +179,9 @@ namespace RealPresenceContent.ServiceEngine
                     command.CommandText = m_strInsertConfigInfoCommand;
                     command.Parameters.Add(new SQLiteParameter(string.Format("@{0}",ConfigTableColumnName.NAME), keyName));
                     command.Parameters.Add(new SQLiteParameter(string.Format("@{0}", ConfigTableColumnName.VALUE), value));
-                    int insertedRows = command.ExecuteNonQuery();
+                    rowAffect = command.ExecuteNonQuery();
                     connection.Close();
-                    LogManager.Debug("ConfigTable update {0} rows", insertedRows);
+                    LogManager.Debug("ConfigTable update {0} rows", rowAffect);
                 }
             }
             finally
