@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -180,6 +181,30 @@ namespace FenraNex.Tests
             SQLiteConfigTable table = (SQLiteConfigTable)DBManager.Instance.ConfigTable;
 
             Assert.Equal(1, table.InsertConfig("NewSetting", "value"));
+        }
+
+        [Fact]
+        public void BackupOrRestoreDb_RestoringADatabaseThatLacksATable_LeavesNoHandleOnTheFile()
+        {
+            // The tables as the start-up opens them (DBManager.Initialize), on a database from an earlier run.
+            database.CreateConfigTable("/home/user/Downloads");
+            ((SQLitePairHistoryTable)DBManager.Instance.PairHistoryTable).Initialize();
+            ((SQLiteDataCollectionTable)DBManager.Instance.DataCollectionTable).Initialize();
+            ((SQLiteConfigTable)DBManager.Instance.ConfigTable).Initialize();
+            File.Copy(database.FilePath, database.FilePath + ".bak");
+            using (SQLiteConnection connection = new SQLiteConnection("Data Source = " + database.FilePath))
+            {
+                connection.Open();
+                using (SQLiteCommand command = new SQLiteCommand("DROP TABLE DataCollectionTable", connection))
+                {
+                    command.ExecuteNonQuery();
+                }
+            }
+
+            SQLiteDBProvider.BackupOrRestoreDb();
+
+            // Windows can't delete or replace a file that is still open; here the process's open files show it.
+            Assert.DoesNotContain(Directory.GetFiles("/proc/self/fd"), fd => (new FileInfo(fd).LinkTarget ?? string.Empty).StartsWith(database.FilePath));
         }
     }
 }

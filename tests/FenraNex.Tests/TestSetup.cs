@@ -32,10 +32,12 @@ namespace FenraNex.Tests
             using (SQLiteConnection connection = new SQLiteConnection("Data Source = " + FilePath))
             {
                 connection.Open();
-                SQLiteCommand command = connection.CreateCommand();
-                command.CommandText = "CREATE TABLE ConfigTable (Name TEXT NOT NULL, Value TEXT); " +
-                    "INSERT INTO ConfigTable (Name, Value) VALUES ('PPA_SETTING_DOWNLOAD_LOCATION', '" + downloadLocation + "')";
-                command.ExecuteNonQuery();
+                using (SQLiteCommand command = connection.CreateCommand())
+                {
+                    command.CommandText = "CREATE TABLE ConfigTable (Name TEXT NOT NULL, Value TEXT); " +
+                        "INSERT INTO ConfigTable (Name, Value) VALUES ('PPA_SETTING_DOWNLOAD_LOCATION', '" + downloadLocation + "')";
+                    command.ExecuteNonQuery();
+                }
             }
         }
 

@@ -118,6 +118,7 @@ namespace RealPresenceContent.ServiceEngine
                         returnConfigItems.Add(keyName, strValue);
                     }
                     reader.Close();
+                    command.Dispose();
                     connection.Close();
                 }
             }
@@ -149,6 +150,7 @@ namespace RealPresenceContent.ServiceEngine
                     command.Parameters.Add(new SQLiteParameter(string.Format("@{0}",ConfigTableColumnName.VALUE), value));
                     command.Parameters.Add(new SQLiteParameter(string.Format("@{0}",ConfigTableColumnName.NAME ), keyName));
                     rowAffect = command.ExecuteNonQuery();
+                    command.Dispose();
                     connection.Close();
                     LogManager.Debug("ConfigTable update {0} rows", rowAffect);
                 }
@@ -180,6 +182,7 @@ namespace RealPresenceContent.ServiceEngine
                     command.Parameters.Add(new SQLiteParameter(string.Format("@{0}",ConfigTableColumnName.NAME), keyName));
                     command.Parameters.Add(new SQLiteParameter(string.Format("@{0}", ConfigTableColumnName.VALUE), value));
                     rowAffect = command.ExecuteNonQuery();
+                    command.Dispose();
                     connection.Close();
                     LogManager.Debug("ConfigTable update {0} rows", rowAffect);
                 }
@@ -234,6 +237,7 @@ namespace RealPresenceContent.ServiceEngine
                     bExist = true;
                 }
                 reader.Close();
+                command.Dispose();
                 connection.Close();
             }
             return bExist;

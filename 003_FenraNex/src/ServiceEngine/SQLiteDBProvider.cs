@@ -92,12 +92,16 @@ namespace RealPresenceContent.ServiceEngine
                     connect.Open();
 
                     // Check the table is exist or not
-                    SQLiteCommand cmd = new SQLiteCommand("SELECT * FROM sqlite_master WHERE name = @name and type='table'", connect);
-                    cmd.Parameters.Add(new SQLiteParameter("@name", tableName));
-                    var reader = cmd.ExecuteReader();
-                    if (reader.HasRows)
+                    using (SQLiteCommand cmd = new SQLiteCommand("SELECT * FROM sqlite_master WHERE name = @name and type='table'", connect))
                     {
-                        checkRet = true;
+                        cmd.Parameters.Add(new SQLiteParameter("@name", tableName));
+                        using (var reader = cmd.ExecuteReader())
+                        {
+                            if (reader.HasRows)
+                            {
+                                checkRet = true;
+                            }
+                        }
                     }
                 }
             }
