@@ -290,6 +290,53 @@ namespace FenraNex.Tests
             engine.Stop();
         }
 
+        // Stop gives up after a second while a notification's handler still runs; the link is then connected again.
+        [Fact]
+        public void Skeleton_ConnectedAgainAfterAStopThatGaveUp_EndsTheOldLinkAndKeepsTheNewOne()
+        {
+            TcpListener engine = new TcpListener(IPAddress.Loopback, 0);
+            engine.Start();
+            int port = ((IPEndPoint)engine.LocalEndpoint).Port;
+            ManualResetEventSlim handled = new ManualResetEventSlim();
+            Skeleton skeleton = Skeleton.CreateInstance("MpToUi");
+            skeleton.NotificatonEventHandler += (sender, e) =>
+            {
+                notifications.Add(e.xmlEvent);
+                handled.Wait();
+            };
+            byte[] notification = RealPresenceDesktop.XMLAPI.XMLUtils.ObjToXml(new PPCIPStatusChangedReq(), "n3");
+            byte[] frame = new byte[8 + notification.Length];
+            BitConverter.GetBytes(IPAddress.HostToNetworkOrder(1)).CopyTo(frame, 0);
+            BitConverter.GetBytes(IPAddress.HostToNetworkOrder(notification.Length)).CopyTo(frame, 4);
+            notification.CopyTo(frame, 8);
+
+            skeleton.ConnectToServer(IPAddress.Loopback.ToString(), port);
+            using (NetworkStream oldLink = new NetworkStream(engine.AcceptSocket(), true))
+            {
+                oldLink.Write(frame);
+                Take(notifications);
+                skeleton.Stop();
+                skeleton.ConnectToServer(IPAddress.Loopback.ToString(), port);
+                using (NetworkStream newLink = new NetworkStream(engine.AcceptSocket(), true))
+                {
+                    handled.Set();
+                    oldLink.ReadTimeout = newLink.ReadTimeout = WAIT;
+                    byte[] ack = new byte[8];
+                    oldLink.ReadExactly(ack, 0, 8);
+                    oldLink.ReadExactly(new byte[IPAddress.NetworkToHostOrder(BitConverter.ToInt32(ack, 4))]);
+                    // The old link's thread ends and closes its link.
+                    Assert.Equal(0, oldLink.Read(new byte[1]));
+
+                    newLink.Write(frame);
+                    Assert.IsType<PPCIPStatusChangedReq>(Take(notifications));
+                    newLink.ReadExactly(ack, 0, 8);
+                    Assert.Equal(1, IPAddress.NetworkToHostOrder(BitConverter.ToInt32(ack, 0)));
+                }
+            }
+            skeleton.Stop();
+            engine.Stop();
+        }
+
         private void OnNotificationReceived(object sender, ServiceEngineNotificationEventArgs e)
         {
             notifications.Add(e.xmlEvent);

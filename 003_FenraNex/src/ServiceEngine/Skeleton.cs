@@ -49,8 +49,8 @@ namespace RealPresenceContent.ServiceEngine
 
             _workerThread = new Thread(SkeletonThreadMain);
             _workerThread.Name = _name;
+            _stopThread = false;
             _workerThread.Start(_socket);
-            _stopThread = false;            
         }
 
         public void Stop()
@@ -102,7 +102,7 @@ namespace RealPresenceContent.ServiceEngine
             leftBytes = 4;
 
             ReceiveStage receiveStage = ReceiveStage.ReceiveMsgId;
-            _socket.Blocking = false;
+            mySocket.Blocking = false;
             while (true)
             {
                 try
@@ -117,11 +117,11 @@ namespace RealPresenceContent.ServiceEngine
                             if (received == 0) throw new SocketException((int)SocketError.ConnectionReset); // the engine closed the link
                             leftBytes -= received;
                         }
-                        else if (_stopThread)
+                        else if (_stopThread || _socket != mySocket) // stopped, or a later connect replaced this link
                         {
-                            _socket.Shutdown(SocketShutdown.Both);
-                            _socket.Close();
-                            _socket = null;
+                            mySocket.Shutdown(SocketShutdown.Both);
+                            mySocket.Close();
+                            Interlocked.CompareExchange(ref _socket, null, mySocket);
                             return;
                         }
                     }
@@ -206,9 +206,9 @@ namespace RealPresenceContent.ServiceEngine
                     LogManager.Debug("Socket Exception = {0}", e);
                     LogManager.Debug("Socket Exception Native code: " + e.NativeErrorCode);
                     OnNetworkError(new NetworkErrorEventArgs(e.Message));
-                    _socket.Shutdown(SocketShutdown.Both);
-                    _socket.Close();
-                    _socket = null;
+                    mySocket.Shutdown(SocketShutdown.Both);
+                    mySocket.Close();
+                    Interlocked.CompareExchange(ref _socket, null, mySocket);
                     break;
                 }
             }
