@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -138,6 +140,71 @@ namespace FenraNex.Tests
 
             table.DeleteAllDataCollectionInfo();
             Assert.Empty(table.GetAllOfDataCollectionInfo());
+        }
+
+        [Fact]
+        public void DataCollection_ACountRowPastAThousandRows_TheNextInsertStillClearsTheTable()
+        {
+            SQLiteDataCollectionTable table = (SQLiteDataCollectionTable)DBManager.Instance.DataCollectionTable;
+            table.Initialize();
+            using (SQLiteConnection connection = new SQLiteConnection("Data Source = " + database.FilePath))
+            {
+                connection.Open();
+                using (SQLiteCommand command = new SQLiteCommand("WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 1000) " +
+                    "INSERT INTO DataCollectionTable (type, action, value, timestamp) SELECT 'DURATION', 'shareDuration', '1500', 0 FROM n", connection))
+                {
+                    command.ExecuteNonQuery();
+                }
+            }
+
+            // The first count of an action adds its row: 1001 rows.
+            table.UpdateDataCollectionCountInfo(DataCollectionType.COUNT, DataCollectionAction.pairManual);
+            table.InsertDataCollectionInfo(DataCollectionType.DURATION, DataCollectionAction.shareDuration, "2500");
+
+            Assert.Equal("2500", Assert.Single(table.GetAllOfDataCollectionInfo()).Value);
+        }
+
+        [Fact]
+        public void Config_UpdateConfig_ReturnsTheRowsItUpdated()
+        {
+            database.CreateConfigTable("/home/user/Downloads");
+            SQLiteConfigTable table = (SQLiteConfigTable)DBManager.Instance.ConfigTable;
+
+            Assert.Equal(1, table.UpdateConfig("PPA_SETTING_DOWNLOAD_LOCATION", "/tmp/shared files"));
+            Assert.Equal(0, table.UpdateConfig("NoSuchSetting", "value"));
+        }
+
+        [Fact]
+        public void Config_InsertConfig_ReturnsTheRowItInserted()
+        {
+            database.CreateConfigTable("/home/user/Downloads");
+            SQLiteConfigTable table = (SQLiteConfigTable)DBManager.Instance.ConfigTable;
+
+            Assert.Equal(1, table.InsertConfig("NewSetting", "value"));
+        }
+
+        [Fact]
+        public void BackupOrRestoreDb_RestoringADatabaseThatLacksATable_LeavesNoHandleOnTheFile()
+        {
+            // The tables as the start-up opens them (DBManager.Initialize), on a database from an earlier run.
+            database.CreateConfigTable("/home/user/Downloads");
+            ((SQLitePairHistoryTable)DBManager.Instance.PairHistoryTable).Initialize();
+            ((SQLiteDataCollectionTable)DBManager.Instance.DataCollectionTable).Initialize();
+            ((SQLiteConfigTable)DBManager.Instance.ConfigTable).Initialize();
+            File.Copy(database.FilePath, database.FilePath + ".bak");
+            using (SQLiteConnection connection = new SQLiteConnection("Data Source = " + database.FilePath))
+            {
+                connection.Open();
+                using (SQLiteCommand command = new SQLiteCommand("DROP TABLE DataCollectionTable", connection))
+                {
+                    command.ExecuteNonQuery();
+                }
+            }
+
+            SQLiteDBProvider.BackupOrRestoreDb();
+
+            // Windows can't delete or replace a file that is still open; here the process's open files show it.
+            Assert.DoesNotContain(Directory.GetFiles("/proc/self/fd"), fd => (new FileInfo(fd).LinkTarget ?? string.Empty).StartsWith(database.FilePath));
         }
     }
 }

@@ -261,6 +261,82 @@ namespace FenraNex.Tests
             engine.Stop();
         }
 
+        [Fact]
+        public void Stub_ReadsAnAnswerWhoseHeaderArrivesInPieces()
+        {
+            TcpListener engine = new TcpListener(IPAddress.Loopback, 0);
+            engine.Start();
+            Stub stub = Stub.CreateInstance("UiToMp");
+            stub.ConnectToServer(IPAddress.Loopback.ToString(), ((IPEndPoint)engine.LocalEndpoint).Port);
+            object response = new PPCIPDisconnectResp();
+            Task<int> sent = Task.Run(() => stub.sendReqSync(new PPCIPDisconnectReq(), ref response));
+            using (NetworkStream link = new NetworkStream(engine.AcceptSocket(), true))
+            {
+                byte[] header = new byte[8];
+                link.ReadExactly(header, 0, 8);
+                link.ReadExactly(new byte[IPAddress.NetworkToHostOrder(BitConverter.ToInt32(header, 4))]);
+                byte[] answer = RealPresenceDesktop.XMLAPI.XMLUtils.ObjToXml(new PPCIPDisconnectResp(), "n4");
+                // The answer's message id comes in two pieces.
+                link.Write(header, 0, 2);
+                Thread.Sleep(200);
+                link.Write(header, 2, 2);
+                link.Write(BitConverter.GetBytes(IPAddress.HostToNetworkOrder(answer.Length)));
+                link.Write(answer);
+                Assert.True(sent.Wait(WAIT));
+            }
+            Assert.Equal(0, sent.Result);
+            Assert.IsType<PPCIPDisconnectResp>(response);
+            stub.Stop();
+            engine.Stop();
+        }
+
+        // Stop gives up after a second while a notification's handler still runs; the link is then connected again.
+        [Fact]
+        public void Skeleton_ConnectedAgainAfterAStopThatGaveUp_EndsTheOldLinkAndKeepsTheNewOne()
+        {
+            TcpListener engine = new TcpListener(IPAddress.Loopback, 0);
+            engine.Start();
+            int port = ((IPEndPoint)engine.LocalEndpoint).Port;
+            ManualResetEventSlim handled = new ManualResetEventSlim();
+            Skeleton skeleton = Skeleton.CreateInstance("MpToUi");
+            skeleton.NotificatonEventHandler += (sender, e) =>
+            {
+                notifications.Add(e.xmlEvent);
+                handled.Wait();
+            };
+            byte[] notification = RealPresenceDesktop.XMLAPI.XMLUtils.ObjToXml(new PPCIPStatusChangedReq(), "n3");
+            byte[] frame = new byte[8 + notification.Length];
+            BitConverter.GetBytes(IPAddress.HostToNetworkOrder(1)).CopyTo(frame, 0);
+            BitConverter.GetBytes(IPAddress.HostToNetworkOrder(notification.Length)).CopyTo(frame, 4);
+            notification.CopyTo(frame, 8);
+
+            skeleton.ConnectToServer(IPAddress.Loopback.ToString(), port);
+            using (NetworkStream oldLink = new NetworkStream(engine.AcceptSocket(), true))
+            {
+                oldLink.Write(frame);
+                Take(notifications);
+                skeleton.Stop();
+                skeleton.ConnectToServer(IPAddress.Loopback.ToString(), port);
+                using (NetworkStream newLink = new NetworkStream(engine.AcceptSocket(), true))
+                {
+                    handled.Set();
+                    oldLink.ReadTimeout = newLink.ReadTimeout = WAIT;
+                    byte[] ack = new byte[8];
+                    oldLink.ReadExactly(ack, 0, 8);
+                    oldLink.ReadExactly(new byte[IPAddress.NetworkToHostOrder(BitConverter.ToInt32(ack, 4))]);
+                    // The old link's thread ends and closes its link.
+                    Assert.Equal(0, oldLink.Read(new byte[1]));
+
+                    newLink.Write(frame);
+                    Assert.IsType<PPCIPStatusChangedReq>(Take(notifications));
+                    newLink.ReadExactly(ack, 0, 8);
+                    Assert.Equal(1, IPAddress.NetworkToHostOrder(BitConverter.ToInt32(ack, 0)));
+                }
+            }
+            skeleton.Stop();
+            engine.Stop();
+        }
+
         private void OnNotificationReceived(object sender, ServiceEngineNotificationEventArgs e)
         {
             notifications.Add(e.xmlEvent);

@@ -118,6 +118,7 @@ namespace RealPresenceContent.ServiceEngine
                         returnConfigItems.Add(keyName, strValue);
                     }
                     reader.Close();
+                    command.Dispose();
                     connection.Close();
                 }
             }
@@ -148,9 +149,10 @@ namespace RealPresenceContent.ServiceEngine
 
                     command.Parameters.Add(new SQLiteParameter(string.Format("@{0}",ConfigTableColumnName.VALUE), value));
                     command.Parameters.Add(new SQLiteParameter(string.Format("@{0}",ConfigTableColumnName.NAME ), keyName));
-                    int updatedRows = command.ExecuteNonQuery();
+                    rowAffect = command.ExecuteNonQuery();
+                    command.Dispose();
                     connection.Close();
-                    LogManager.Debug("ConfigTable update {0} rows", updatedRows);
+                    LogManager.Debug("ConfigTable update {0} rows", rowAffect);
                 }
             }
             finally
@@ -179,9 +181,10 @@ namespace RealPresenceContent.ServiceEngine
                     command.CommandText = m_strInsertConfigInfoCommand;
                     command.Parameters.Add(new SQLiteParameter(string.Format("@{0}",ConfigTableColumnName.NAME), keyName));
                     command.Parameters.Add(new SQLiteParameter(string.Format("@{0}", ConfigTableColumnName.VALUE), value));
-                    int insertedRows = command.ExecuteNonQuery();
+                    rowAffect = command.ExecuteNonQuery();
+                    command.Dispose();
                     connection.Close();
-                    LogManager.Debug("ConfigTable update {0} rows", insertedRows);
+                    LogManager.Debug("ConfigTable update {0} rows", rowAffect);
                 }
             }
             finally
@@ -234,6 +237,7 @@ namespace RealPresenceContent.ServiceEngine
                     bExist = true;
                 }
                 reader.Close();
+                command.Dispose();
                 connection.Close();
             }
             return bExist;
