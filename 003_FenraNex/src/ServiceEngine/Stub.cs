@@ -92,7 +92,7 @@ namespace RealPresenceContent.ServiceEngine
                         LogManager.Debug("--++++++--> Send request: {0} : reqXml = ******", request.GetType().Name);
                     else
                         LogManager.Debug("--++++++--> Send request: {0} : reqXml = {1}", request.GetType().Name, reqXmlString);
-                    byte[] buf = new byte[4];
+                    byte[] buf = new byte[8]; // the message id, then the length
                     leftLen = buf.Length;
                     while (leftLen > 0)
                     {
@@ -101,15 +101,7 @@ namespace RealPresenceContent.ServiceEngine
                         leftLen -= received;
                     }
                     nMsgId = IPAddress.NetworkToHostOrder(BitConverter.ToInt32(buf, 0));
-                    buf = new byte[4];
-                    leftLen = buf.Length;
-                    while (leftLen > 0)
-                    {
-                        int received = this._socket.Receive(buf, (buf.Length - leftLen), leftLen, SocketFlags.None);
-                        if (received == 0) throw new SocketException((int)SocketError.ConnectionReset); // the engine closed the link
-                        leftLen -= received;
-                    }
-                    int messageLength = BitConverter.ToInt32(buf, 0);
+                    int messageLength = BitConverter.ToInt32(buf, 4);
                     messageLength = IPAddress.NetworkToHostOrder(messageLength);
                     if (messageLength < 0)
                     {

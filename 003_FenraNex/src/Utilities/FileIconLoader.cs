@@ -90,8 +90,6 @@ namespace RealPresenceContent.Utilities
                     flag |= SHGFI_LARGEICON;
                     break;
                 case IconSize.ExtraLarge:
-                    flag = SHGFI_SYSICONINDEX | SHGFI_USEFILEATTRIBUTES;
-                    break;
                 case IconSize.Jumbo:
                     flag = SHGFI_SYSICONINDEX | SHGFI_USEFILEATTRIBUTES;
                     break;
