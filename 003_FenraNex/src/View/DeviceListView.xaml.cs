@@ -419,7 +419,7 @@ namespace RealPresenceContent.View
                 }
                 else
                 {
-                    if (hendrixInfo.Data.pinRequired)
+                    if (hendrixInfo.pinRequired)
                     {
                         ViewUtils.NavigateToTargetView(CentralViewType.PinCodeView, null);
                         ViewUtils.InitializePinCodeView(new DeviceInfo(hendrixInfo), false, false);

@@ -444,7 +444,7 @@ namespace RealPresenceContent.ViewModel.SignInMode
                 localHendrix = hendrix;
             }
 
-            if (localHendrix.CloudLocation != null && localHendrix.Data.serviceEnabled)
+            if (localHendrix.CloudLocation != null && (localHendrix.Data == null || localHendrix.Data.serviceEnabled))
             {
                 pairResult = PairCloudHendrixDevice(localHendrix);
             }
